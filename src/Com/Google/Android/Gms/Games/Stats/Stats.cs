@@ -1,0 +1,11 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats {
+public interface Stats {
+/// <summary>
+/// Loads asynchronously; the outcome arrives through the returned PendingResult.
+/// </summary>
+PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient
+arg_GoogleApiClient_1, bool arg_bool_2);
+}
+}

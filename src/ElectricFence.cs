@@ -1,0 +1,11 @@
+/// <summary>
+/// Start and Update are empty, so this component has no behaviour of its own.
+/// </summary>
+public class ElectricFence : UnityEngine.MonoBehaviour {
+    public ElectricFence() {
+    }
+    private void Start() {
+    }
+    private void Update() {
+    }
+}

@@ -1,0 +1,23 @@
+/// <summary>
+/// Shows the arrow if the selected level is listed in levels; it never hides it.
+/// </summary>
+public class EnableArrow : UnityEngine.MonoBehaviour {
+    public int[] levels;
+    public UnityEngine.GameObject arrow;
+    public EnableArrow() {
+    }
+    private void Start() {
+        // Invoked by method name, so renaming EnableStrangle stops the arrow with no compile
+        // error.
+        base.Invoke("EnableStrangle", 1f);
+    }
+    private void Update() {
+    }
+    private void EnableStrangle() {
+        for (int i = 0; i < levels.Length; i++) {
+            if (Constants.Selected_Level == levels[i]) {
+                arrow.SetActive(true);
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class EnergyBar : FillerBar
+{
+
+	// Use this for initialization
+	void Start ()
+	{
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		
+	}
+
+	void OnEnable ()
+	{
+		EnergyManager.onEnergyUpdate += updateBar;
+		updateBar (EnergyManager.EnergyValue);
+	}
+
+	void OnDisable ()
+	{
+		EnergyManager.onEnergyUpdate -= updateBar;
+	}
+
+}

@@ -1,0 +1,25 @@
+public class FollowThePlayer : UnityEngine.MonoBehaviour {
+    public UnityEngine.GameObject player_parachute;
+    public FollowThePlayer() {
+    }
+    private void Start() {
+    }
+    private void Update() {
+    }
+    /// <summary>
+    /// Shows the Follow target, starts its tween at index 0, then calls Moveplayer after the
+    /// tween's time field in seconds.
+    /// </summary>
+    public void follow_player() {
+        base.gameObject.GetComponentInChildren<Follow>().target.gameObject.SetActive(true);
+        base.gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(0);
+        // Moveplayer is invoked by name, so renaming it breaks this call silently.
+        base.Invoke("Moveplayer", base.gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<AnimateTweenUsingPositionArray>().time);
+    }
+    private void Moveplayer() {
+        player_parachute.SetActive(false);
+        // Follow is enabled only after the parachute is hidden.
+        base.gameObject.GetComponentInChildren<Follow>().enabled = true;
+        base.gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<MockupMovePlayer>().mock_move();
+    }
+}

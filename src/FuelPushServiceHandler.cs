@@ -1,0 +1,101 @@
+using UnityEngine;
+
+/// <summary>
+/// Lives across scene loads and forwards reminder scheduling to the Android plugin class through
+/// JNI.
+/// </summary>
+public class FuelPushServiceHandler : MonoBehaviour
+{
+	public static AndroidJavaObject fuelPushServiceApi;
+	
+	void Start()
+	{
+        DontDestroyOnLoad(gameObject);
+        // Attaches the calling thread to the Java VM before the JNI calls below.
+        AndroidJNI.AttachCurrentThread();
+        // Cancels any pending reminder on launch. An object tagged "FuelServiceManager" with this
+        // component must exist, or this throws.
+        GameObject.FindGameObjectWithTag("FuelServiceManager").GetComponent<FuelPushServiceHandler>().AppResume();
+	}
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// timeToNotify is in milliseconds. Zero or negative delays are replaced with -2000 before the
+    /// plugin call.
+    /// </summary>
+    public void AppExit(int timeToNotify)
+    {
+        if (timeToNotify <= 0)
+        {
+            timeToNotify = -2000;
+        }
+
+        int _l = -2;
+        if (_l <= 0)
+        {
+            _l = -2;
+        }
+
+        int _dl = (int)Constants.DailyTimer;
+        if (_dl <= 0)
+        {
+            _dl = -2;
+        }
+        int _wl = (int)Constants.WeeklyTimer;
+        if (_wl <= 0)
+        {
+            _wl = -2;
+        }
+        int _ml = (int)Constants.MonthlyTimer;
+        if (_ml <= 0)
+        {
+            _ml = -2;
+        }
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                AndroidJavaClass pluginClass = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
+				pluginClass.CallStatic("appExit", timeToNotify, 172800, -100, -100, -100, -100);
+            }
+        }
+    }
+
+    public void AppResume()
+    {
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                AndroidJavaClass pluginClass = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
+                pluginClass.CallStatic("StopService");
+            }
+        }
+    }
+
+    /// <summary>
+    /// On pause, a reminder is scheduled only when notifications are enabled and EnergyManager is
+    /// initialized. Its delay is the remaining energy time in milliseconds, so 90 seconds gives
+    /// 90000. On resume, the reminder is cancelled.
+    /// </summary>
+    private void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+        {
+            if (PreferenceManager.getNotificationStatus() && EnergyManager.isInitalized())
+            {
+                AppExit((int)(EnergyManager.RemainingSeconds * 1000));
+            }
+        }
+        else
+        {
+            print("OnApplicationResume");
+            AppResume();
+        }
+    }
+}

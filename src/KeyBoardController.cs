@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class KeyBoardController : MonoBehaviour {
+
+	public ShipController Tank;
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetKeyDown(KeyCode.Space))
+		{
+            GameObject.FindGameObjectWithTag("cameraholder").GetComponent<CameraEffects>().fireShakeCamera();
+            Tank.fireRocket();
+		}
+		
+		if (Input.GetKey(KeyCode.A))
+		{
+			Tank.turnTurretLeft();
+		}
+		
+		if (Input.GetKey(KeyCode.D))
+		{
+			Tank.turnTurretRight();
+		}
+		
+		if (Input.GetKeyUp(KeyCode.UpArrow) || Input.GetKeyUp(KeyCode.DownArrow) || Input.GetKeyUp(KeyCode.RightArrow) || Input.GetKeyUp(KeyCode.LeftArrow))
+		{
+			Tank.setIdle();
+		}
+		
+		if (Input.GetKey(KeyCode.UpArrow))
+		{
+			Tank.moveForward();
+		}
+		
+		if (Input.GetKey(KeyCode.DownArrow))
+		{
+			Tank.moveBackward();
+		}
+		
+		if (Input.GetKey(KeyCode.RightArrow))
+		{
+			Tank.moveRight();
+		}
+		
+		if (Input.GetKey(KeyCode.LeftArrow))
+		{
+			Tank.moveLeft();
+		}
+	}
+}

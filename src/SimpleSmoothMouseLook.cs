@@ -1,0 +1,101 @@
+using UnityEngine;
+using System.Collections;
+
+[AddComponentMenu("Camera/Simple Smooth Mouse Look ")]
+public class SimpleSmoothMouseLook : MonoBehaviour
+{
+
+    /// <summary>
+    /// Minimum seconds between shots. enableFire sets canFire back after this delay, so holding the
+    /// button fires at most twice a second.
+    /// </summary>
+    private const float FIRE_RATE = 0.5f;
+
+    private bool canFire = true;
+    public Vector2 clampInDegrees = new Vector2(360, 180);
+    public Vector2 sensitivity = new Vector2(2, 2);
+    public Vector2 smoothing = new Vector2(3, 3);
+
+    private Vector2 _mouseAbsolute;
+    private Vector2 _smoothMouse;
+    public Vector2 targetDirection;
+    public Vector2 targetCharacterDirection;
+    public Bullet bulletPrefab;
+
+    private bool missFrame = false;
+
+    void Start()
+    {
+        // Set target direction to the camera's initial orientation.
+        targetDirection = transform.localRotation.eulerAngles;
+    }
+    void Update()
+    {
+        if (Input.GetMouseButton(0) && canFire)
+        {
+            bulletPrefab.Spawn(transform.position, transform.rotation);
+            // missFrame makes the rest of this Update leave localRotation alone, so the frame that
+            // spawns a bullet keeps the rotation the bullet took. Mouse input is still added to
+            // _mouseAbsolute.
+            missFrame = true;
+            this.canFire = false;
+            StartCoroutine("enableFire");
+        }
+
+        // Allow the script to clamp based on a desired target value.
+        var targetOrientation = Quaternion.Euler(targetDirection);
+        var targetCharacterOrientation = Quaternion.Euler(targetCharacterDirection);
+
+        // Get raw mouse input for a cleaner reading on more sensitive mice.
+        var mouseDelta = new Vector2(Input.GetAxisRaw("Mouse X"), Input.GetAxisRaw("Mouse Y"));
+
+        // Scale input against the sensitivity setting and multiply that against the smoothing value.
+        mouseDelta = Vector2.Scale(mouseDelta, new Vector2(sensitivity.x * smoothing.x, sensitivity.y * smoothing.y));
+
+        // Interpolate mouse movement over time to apply smoothing delta.
+        _smoothMouse.x = Mathf.Lerp(_smoothMouse.x, mouseDelta.x, 1f / smoothing.x);
+        // Lerp factor is 1/smoothing. At smoothing 3, each frame closes a third of the gap to the
+        // scaled delta.
+        _smoothMouse.y = Mathf.Lerp(_smoothMouse.y, mouseDelta.y, 1f / smoothing.y);
+
+        // Find the absolute mouse movement value from point zero.
+        _mouseAbsolute += _smoothMouse;
+
+
+        // Clamp and apply the local x value first, so as not to be affected by world transforms.
+        if (clampInDegrees.x < 360)
+        {
+            // The range is split evenly each side, e.g. 180 gives -90..90. A value of 360 or more
+            // leaves the axis unclamped.
+            _mouseAbsolute.x = Mathf.Clamp(_mouseAbsolute.x, -clampInDegrees.x * 0.5f, clampInDegrees.x * 0.5f);
+        }
+        var xRotation = Quaternion.AngleAxis(-_mouseAbsolute.y, targetOrientation * Vector3.right);
+        if (!missFrame)
+            transform.localRotation = xRotation;
+
+        // Then clamp and apply the global y value.
+        if (clampInDegrees.y < 360)
+        {
+            _mouseAbsolute.y = Mathf.Clamp(_mouseAbsolute.y, -clampInDegrees.y * 0.5f, clampInDegrees.y * 0.5f);
+        }
+
+        if (!missFrame)
+            transform.localRotation *= targetOrientation;
+
+        // Yaw uses world up expressed in local space after pitch and target orientation were
+        // applied, so it turns about the world vertical.
+        var yRotation = Quaternion.AngleAxis(_mouseAbsolute.x, transform.InverseTransformDirection(Vector3.up));
+        if (!missFrame)
+            transform.localRotation *= yRotation;
+
+        // Cleared here so only the firing frame skips rotation.
+        missFrame = false;
+    }
+    IEnumerator enableFire()
+    {
+        yield return new WaitForSeconds(FIRE_RATE);
+        this.canFire = true;
+
+
+    }
+}

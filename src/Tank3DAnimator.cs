@@ -1,0 +1,55 @@
+using UnityEngine;
+using System.Collections;
+
+public class Tank3DAnimator : MonoBehaviour {
+    public Transform[] Arrows;
+    public int ArrowsPerSecond;
+	// Use this for initialization
+	void Start () {
+	}
+
+    void OnEnable()
+    {
+        HideArrows();
+        StartCoroutine(AnimateArrows());
+    }
+
+    void OnDisable()
+    {
+        foreach (Transform arrow in Arrows)
+        {
+            if (arrow != null)
+            {
+                arrow.gameObject.SetActive(true);
+            }
+        }
+    }
+
+    IEnumerator AnimateArrows()
+    {
+        int index = 0;
+        while (true)
+        {
+            yield return new WaitForSeconds(1f / ArrowsPerSecond);
+            Arrows[index++].gameObject.SetActive(true);
+            if (index == Arrows.Length)
+            {
+                index = 0;
+                HideArrows();
+            }
+        }
+    }
+
+    void HideArrows()
+    {
+        foreach (Transform arrow in Arrows)
+        {
+            arrow.gameObject.SetActive(false);
+        }
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

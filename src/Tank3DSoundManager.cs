@@ -1,0 +1,85 @@
+using UnityEngine;
+using System.Collections;
+using System;
+
+public class Tank3DSoundManager : MonoBehaviour {
+	public AudioSource TurretFire;
+	public AudioSource TankFire;
+	public AudioSource HitExplosion;
+	public AudioSource Garage;
+	public AudioSource TankMove;
+    public AudioSource Purchase;
+	private float MoveVolume = 0.6f;
+
+	public enum Sound {TurretFire, TankFire, HitExplosion, Garage, TankMove, Purchase}
+
+	// Use this for initialization
+	void Start () {}	
+	// Update is called once per frame
+	void Update () {}
+
+    public void Play(Sound sound) {
+        if (!PreferenceManager.getSoundStatus()) {
+            return;
+        }
+
+        try {
+            if (sound == Sound.TurretFire)
+                TurretFire.PlayOneShot(TurretFire.clip);
+
+            if (sound == Sound.TankFire)
+                TankFire.PlayOneShot(TankFire.clip);
+
+            if (sound == Sound.HitExplosion)
+                HitExplosion.PlayOneShot(HitExplosion.clip);
+
+            if (sound == Sound.Garage) {
+                StartCoroutine(DelayedPlay(this.Garage, 0.5f, 3.0f));
+            }
+
+            if (sound == Sound.TankMove) {
+                if (!TankMove.isPlaying)
+                    TankMove.Play();
+            }
+
+            if (sound == Sound.Purchase) {
+                this.Purchase.PlayOneShot(this.Purchase.clip);
+            }
+        } catch (Exception e) {
+            Debug.Log(e.Message);
+        }
+    }
+
+    System.Collections.IEnumerator DelayedPlay(AudioSource clip ,float time, float time2)
+    {
+        yield return new WaitForSeconds(time);
+        clip.PlayOneShot(clip.clip);
+        yield return new WaitForSeconds(time2);
+        clip.PlayOneShot(clip.clip);
+    }
+
+	public void Stop(Sound sound)
+	{
+		try
+		{
+			if(sound == Sound.TurretFire)
+				TurretFire.Stop();
+			
+			if(sound == Sound.TankFire)
+				TankFire.Stop();
+			
+			if(sound == Sound.HitExplosion)
+				HitExplosion.Stop();
+			
+			if(sound == Sound.Garage)
+				Garage.Stop();
+			
+			if(sound == Sound.TankMove)
+                TankMove.Stop();
+		}
+		catch(Exception e)
+		{
+			Debug.Log(e.Message);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This class holds no fields or methods.
+/// </summary>
+public class princessSpawnManager : MonoBehaviour {
+
+}

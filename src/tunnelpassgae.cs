@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections;
+
+public class tunnelpassgae : MonoBehaviour
+{
+	public Vector3 end_position_offset;
+	public GameObject fadeIn;
+	AudioSource fadeInSound;
+	private Vector3 playertransform;
+	void Start()
+	{
+		fadeInSound = GameObject.FindGameObjectWithTag("FadeSound").GetComponent<AudioSource>();
+	}
+	
+	void Update()
+	{
+		
+	}
+	
+	void OnTriggerEnter(Collider other)
+	{   
+		if(other.gameObject.tag == Constants.TANK3D_TAG_PLAYER)
+		{
+			playertransform=other.gameObject.transform.localPosition;
+			fadeIn.SetActive(true);	
+			other.gameObject.GetComponent<NavMeshAgent>().enabled=false;
+			fadeInSound.Play();
+			Invoke("tempfunction",1.0f);
+			other.gameObject.transform.parent.transform.position+=end_position_offset;
+
+			StartCoroutine(EnableNavMesh(other) );
+		}
+	}
+	IEnumerator EnableNavMesh(Collider obj){
+
+		yield return new WaitForSeconds(0.3f);	
+
+		obj.gameObject.transform.localPosition = playertransform;
+		obj.gameObject.GetComponent<NavMeshAgent>().enabled=true;
+	}
+	void tempfunction()
+	{
+		Invoke("ResetFade",10f);
+	}
+	void ResetFade()
+	{
+		fadeIn.SetActive(false);
+		Color tmp=Color.black;
+		tmp.a = 255.0f;
+		fadeIn.GetComponent<tk2dSprite>().color = tmp;
+	}
+}
