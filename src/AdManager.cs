@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using GoogleMobileAds.Api;
+using Tapdaq;
 
 public class AdManager {
 	public const string AD_COUNT_PREFERENCE = "AD_COUNT_PREFERENCE";
@@ -277,4 +278,26 @@ public class AdManager {
 			}
 		}
 	}
+}
+
+public delegate void AdAvailableDelegate(AdTypes ad, AdSizes size);
+public delegate void RewardUserDelegate(TDVideoReward ad);
+public delegate void TapdaqReadyDelegate();
+
+public enum AdSizes {
+    Small,
+    Medium,
+    Large,
+}
+
+public enum AdTypes {
+    CPOverAll,
+    CPCategory,
+    Video,
+    Interstitial,
+    Rewarded,
+    /// <summary>
+    /// None is last, so adding a type before it shifts its value.
+    /// </summary>
+    None,
 }

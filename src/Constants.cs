@@ -300,7 +300,8 @@ public class Constants
     {
         ESCAPE,
         RIOT,
-        SURVIVAL
+        SURVIVAL,
+        CHASECAST
     }
 
     public static GAME_MODE SelectedGameMode = GAME_MODE.ESCAPE;
@@ -457,6 +458,7 @@ public class Constants
 
     public static int levelKillPoints = 0;
     public const string PACKAGE_NAME = "com.example.santa.christmas.canyouescape";
+    public const string APP_RATING_LINK_URL = "market://details?id=" + PACKAGE_NAME;
 
     public static class WeaponDamage
     {

@@ -5,11 +5,12 @@ public class F22Script : MonoBehaviour
 	public Transform [] WayPoints;
 
 	// Use this for initialization
-	void Start ()
+	System.Collections.IEnumerator Start ()
 	{
 	
 		while (true) {
 			iTween.PutOnPath (gameObject, WayPoints, 1);
+			yield return null;
 		}
 	}
 	

@@ -3,10 +3,6 @@ using System.Collections;
 using System;
 using GameAnalyticsSDK;
 using System.Collections.Generic;
-using YP;
-using AbstractGame;
-using AbstractGame.Monetisation;
-using MoPubInternal.ThirdParty.MiniJSON;
 
 
 public class HudScript : MonoBehaviour {
@@ -73,7 +69,7 @@ public class HudScript : MonoBehaviour {
 		private float currentPower;
 		public AudioSource plusBtnSound;
 
-        public StickManSpawnManager spawnManager;
+        public EnemySpawnManager spawnManager;
 		private int collectedCash;
 		public AnimateTweenUsingPositionArray RateUs;
 		public AnimateTweenUsingPositionArray LevelUp;
@@ -504,7 +500,7 @@ public class HudScript : MonoBehaviour {
         {
             pauseBtn.SetActive(false);
         }
-        spawnManager.EnableEnemiesAndKids();
+        spawnManager.EnableEnemies();
 		StartCoroutine ("TimerProgress");
 		StartCoroutine ("startTimer");
 	}

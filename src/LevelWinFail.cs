@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using AnimRoutines;
 using UnityEngine.SocialPlatforms;
 
 public class LevelWinFail : MonoBehaviour
@@ -155,7 +154,7 @@ public class LevelWinFail : MonoBehaviour
     {
         if (Constants.isGameOver)
         {
-            if (MoPubManager.INTERSTITIAL_AD_STATE != MoPubManager.INTERSTITIAL_STATES.READY)
+            if (MoPubManager.INTERSTITIAL_AD_STATE != MoPubManager.INTERSTITIAL_STATES.LOADED)
             {
                 ReviveButton.SetActive(false);
             }

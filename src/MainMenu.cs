@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 using UnityEngine.SocialPlatforms;
-using AnimRoutines;
 
 public class MainMenu : MonoBehaviour
 {
@@ -433,7 +432,7 @@ public class MainMenu : MonoBehaviour
 
     void OnEnergyRefillPressed()
     {
-        if (MoPubManager.INTERSTITIAL_AD_STATE == MoPubManager.INTERSTITIAL_STATES.READY)
+        if (MoPubManager.INTERSTITIAL_AD_STATE == MoPubManager.INTERSTITIAL_STATES.LOADED)
         {
             AdManager.ShowMopubVideo();
             EnergyManager.incEnergy();

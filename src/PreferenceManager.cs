@@ -1,5 +1,4 @@
 using UnityEngine;
-using P31.RestKit;
 using System;
 
 public class PreferenceManager  {
@@ -140,6 +139,7 @@ public class PreferenceManager  {
     private const string SOUND = "sound";
     private const string MUSIC = "music";
     private const string NOTIFICATION = "NOTIFICATION";
+    private const string NOTIFICATION_COUNT = "NOTIFICATION_COUNT";
     private const string LEADERBOARDCOUNT = "LEADERBOARDCOUNT";
     private const int leaderboardShowCount = 5;
 
@@ -1106,6 +1106,16 @@ public class PreferenceManager  {
     public static void setNotificationStatus(bool flag)
     {
         PlayerPrefs.SetInt(NOTIFICATION, flag ? 1 : 0);
+    }
+
+    public static int GetNotificationCount()
+    {
+        return PlayerPrefs.GetInt(NOTIFICATION_COUNT, 0);
+    }
+
+    public static void SetNotificationCount(int count)
+    {
+        PlayerPrefs.SetInt(NOTIFICATION_COUNT, count);
     }
 
     public static bool ShouldShowLeaderboard()

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Tank3D;
 public class fadeToOtherPosition : MonoBehaviour
 {
 

@@ -6,7 +6,7 @@ using Prime31;
 /// Enemy AI: after ActivateAfter seconds it chases its current target on the NavMesh, turns to face
 /// it, and an attack loop triggers attacks while isAttacking is set.
 /// </summary>
-public class tutorialAI : MonoBehaviour
+public class AIController : MonoBehaviour
 {
     public enum animationType {punch,stick,taser,random};
 
@@ -42,6 +42,8 @@ public class tutorialAI : MonoBehaviour
     // infomation bools for input on inspector
 
     public bool is_prisoner;
+
+    public bool is_tutorial;
 	
 	public bool have_gifts;
 

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// The player controller: the input axes move the player's CharacterController, relative to the
+/// main camera's heading, and turn the player the way it walks; the Animator's "Translate" gets the
+/// walking speed. The dead player does not move.
+/// </summary>
+public class Controller3DExample : MonoBehaviour
+{
+	public float movementSpeed = 3f;
+	public bool isDead = false;
+
+	/// <summary>
+	/// The locked door the player stands at with a key, or null.
+	/// </summary>
+	public GameObject DoorToUnlock;
+
+	private CharacterController controller;
+	private Animator anim;
+
+	void Start()
+	{
+		controller = GetComponent<CharacterController>();
+		anim = GetComponentInChildren<Animator>();
+	}
+
+	void Update()
+	{
+		if (isDead)
+			return;
+
+		Vector3 move = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
+		if (move.sqrMagnitude > 1f)
+			move = move.normalized;
+		if (Camera.main != null)
+			move = Quaternion.Euler(0f, Camera.main.transform.eulerAngles.y, 0f) * move;
+		if (move != Vector3.zero)
+			transform.rotation = Quaternion.LookRotation(move);
+
+		controller.Move(move * movementSpeed * Time.deltaTime);
+		anim.SetFloat("Translate", move.magnitude * movementSpeed);
+	}
+
+	/// <summary>
+	/// Undoes what death left on the Animator: root motion goes off again and the player stands.
+	/// </summary>
+	public void ReLivePlayerAnim()
+	{
+		anim.applyRootMotion = false;
+		anim.SetFloat("Translate", 0f);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The error screen of the result view.
+/// </summary>
+public class ErrorScreenHandler : MonoBehaviour
+{
+}

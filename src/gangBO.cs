@@ -1,0 +1,6 @@
+/// <summary>
+/// A gang as the game server lists it.
+/// </summary>
+public class gangBO
+{
+}
