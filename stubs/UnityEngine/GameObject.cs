@@ -69,6 +69,7 @@ namespace UnityEngine
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in req.types) if (GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(type, true);
+            Object.FillSerializedObjects(c);
             Attach(c);
             c.OnEngineAwake();
             if (activeInHierarchy) Engine.Awaken(c);

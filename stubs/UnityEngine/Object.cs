@@ -53,7 +53,13 @@ namespace UnityEngine
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcGo is null) return (Object)CloneValue(original, new Dictionary<object, object>());
+            if (srcGo is null)
+            {
+                var asset = (Object)original.MemberwiseClone();
+                asset.m_id = ++s_nextId;
+                asset.m_name = original.m_name + "(Clone)";
+                return asset;
+            }
             var map = new Dictionary<object, object>();
             GameObject copy = CloneHierarchy(srcGo, map);
             foreach (var pair in map.ToList())
@@ -110,6 +116,17 @@ namespace UnityEngine
                 }
             }
             if (src is Behaviour b) ((Behaviour)dst).m_enabled = b.m_enabled;
+        }
+
+        // The engine's serializer never leaves a serialized field of a [Serializable] class null.
+        internal static void FillSerializedObjects(Component c)
+        {
+            for (Type t = c.GetType(); t != null && !CoreTypes.Contains(t); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (IsSerialized(f) && f.GetValue(c) == null && f.FieldType.IsClass && !f.FieldType.IsArray && f.FieldType != typeof(string)
+                        && !typeof(Object).IsAssignableFrom(f.FieldType) && f.FieldType.IsDefined(typeof(SerializableAttribute), false)
+                        && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
         }
 
         static bool IsSerialized(FieldInfo f)

@@ -51,6 +51,7 @@ namespace UnityEngine
             PlayerPrefs.Clear(false);
             Debug.Entries.Clear();
             SceneBuilder = null;
+            ComponentsStandIn.Reset();
             ResetHooks?.Invoke();
         }
         // Other parts of the stand-in (and plug-in stand-ins) clear their own state here.

@@ -1,5 +1,6 @@
 // Stand-in for the CameraFade script (a screen overlay colour faded over time): a component that
 // moves its current overlay colour towards the target each frame; nothing is drawn.
+using System;
 using UnityEngine;
 
 public class CameraFade : MonoBehaviour
@@ -33,8 +34,13 @@ public class CameraFade : MonoBehaviour
     {
         Color c = m_CurrentScreenOverlayColor, t = m_TargetScreenOverlayColor, d = m_DeltaColor;
         float dt = Time.deltaTime;
-        m_CurrentScreenOverlayColor = new Color(
-            Mathf.MoveTowards(c.r, t.r, Mathf.Abs(d.r) * dt), Mathf.MoveTowards(c.g, t.g, Mathf.Abs(d.g) * dt),
-            Mathf.MoveTowards(c.b, t.b, Mathf.Abs(d.b) * dt), Mathf.MoveTowards(c.a, t.a, Mathf.Abs(d.a) * dt));
+        m_CurrentScreenOverlayColor = new Color(Step(c.r, t.r, d.r * dt), Step(c.g, t.g, d.g * dt), Step(c.b, t.b, d.b * dt), Step(c.a, t.a, d.a * dt));
+    }
+
+    // Moves value towards target by the size of step, without passing it.
+    static float Step(float value, float target, float step)
+    {
+        float room = target - value, size = Math.Abs(step);
+        return Math.Abs(room) <= size ? target : value + Math.Sign(room) * size;
     }
 }

@@ -56,7 +56,7 @@ public class CNJoystick : CNAbstractController
     void Release()
     {
         finger = -1;
-        axes = Vector2.zero;
+        axes = default(Vector2);
     }
 
     void Update()
@@ -68,15 +68,16 @@ public class CNJoystick : CNAbstractController
             Release();
             return;
         }
-        Vector2 drag = (pos - origin) / Mathf.Max(DragRadius, 1f);
-        axes = drag.magnitude > 1f ? drag.normalized : drag;
+        Vector2 drag = (pos - origin) / Math.Max(DragRadius, 1f);
+        float length = Mathf.Sqrt(drag.sqrMagnitude);
+        axes = length > 1f ? drag / length : drag;
     }
 
     // Follows the finger (or mouse) it holds, or takes a new one that goes down in the zone;
     // false when no finger holds the stick.
     bool FingerPosition(out Vector2 pos)
     {
-        pos = Vector2.zero;
+        pos = default(Vector2);
         if (finger == MouseFinger)
         {
             if (!Input.GetMouseButton(0)) return false;

@@ -32,7 +32,7 @@ public class DragRecognizer : MonoBehaviour
             start = last = pos;
             return;
         }
-        if (!dragging && (pos - start).magnitude < MoveTolerance) return;
+        if (!dragging && (pos - start).sqrMagnitude < MoveTolerance * MoveTolerance) return;
         dragging = true;
         Vector2 delta = pos - last;
         last = pos;

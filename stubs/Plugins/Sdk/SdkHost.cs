@@ -1,6 +1,6 @@
-// Stand-in support for the native side of the SDK plug-ins below: one hidden object kept across
-// scenes that answers calls on a later frame, as a store, ad network or service answers
-// asynchronously. StandIn.Reset destroys it; it is re-created on the next use.
+// Stand-in support for the native side of the SDK stand-ins in this folder: one hidden object,
+// kept across scenes, that answers calls on a later frame as a store, ad network or service
+// answers asynchronously. StandIn.Reset destroys it; it is re-created on the next use.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class tk2dBaseSprite : MonoBehaviour
 {
-    public Color color = Color.white;
+    public Color color = new Color(1f, 1f, 1f, 1f);
     public int spriteId { get; private set; }
     public string spriteName { get; private set; }
 

@@ -1,5 +1,5 @@
 // Plain stand-in of the engine's Random: a xorshift128 generator, seeded from the clock at start and
-// re-seedable with InitState (or seed) so tests get repeatable draws.
+// re-seedable with InitState so tests get repeatable draws.
 using System;
 
 namespace UnityEngine
@@ -7,20 +7,16 @@ namespace UnityEngine
     public static class Random
     {
         static uint s0, s1, s2, s3;
-        static int lastSeed;
 
         static Random() { InitState(Environment.TickCount); }
 
         public static void InitState(int seed)
         {
-            lastSeed = seed;
             s0 = (uint)seed;
             s1 = s0 * 1812433253u + 1u;
             s2 = s1 * 1812433253u + 1u;
             s3 = s2 * 1812433253u + 1u;
         }
-
-        public static int seed { get { return lastSeed; } set { InitState(value); } }
 
         static uint Next()
         {

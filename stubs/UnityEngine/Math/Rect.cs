@@ -15,23 +15,15 @@ namespace UnityEngine
         public float width { get { return m_width; } set { m_width = value; } }
         public float height { get { return m_height; } set { m_height = value; } }
 
-        public Vector2 center
-        {
-            get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); }
-            set { m_x = value.x - m_width / 2f; m_y = value.y - m_height / 2f; }
-        }
-
-        // Setting an edge keeps the opposite edge where it is, as the engine does.
-        public float xMin { get { return m_x; } set { float old = xMax; m_x = value; m_width = old - m_x; } }
-        public float yMin { get { return m_y; } set { float old = yMax; m_y = value; m_height = old - m_y; } }
-        public float xMax { get { return m_x + m_width; } set { m_width = value - m_x; } }
-        public float yMax { get { return m_y + m_height; } set { m_height = value - m_y; } }
+        public float xMin { get { return m_x; } }
+        public float yMin { get { return m_y; } }
+        public float xMax { get { return m_x + m_width; } }
+        public float yMax { get { return m_y + m_height; } }
 
         public bool Contains(Vector2 point)
         {
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
-        public bool Contains(Vector3 point) { return Contains(new Vector2(point.x, point.y)); }
 
         public static bool operator ==(Rect a, Rect b) { return a.m_x == b.m_x && a.m_y == b.m_y && a.m_width == b.m_width && a.m_height == b.m_height; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
