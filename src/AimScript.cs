@@ -18,6 +18,8 @@ public class AimScript : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0))
 		{
 			isMouseDown = true;
+			// A new press starts from where it touches, not from where the last drag ended.
+			curPos = Input.mousePosition;
 		}
 		if (Input.GetMouseButtonUp(0))
 		{

@@ -43,7 +43,8 @@ public class AirStrikeScript : MonoBehaviour {
 		while (true) {
 			yield return new WaitForEndOfFrame();
 			distance = jet.transform.position.z-player.transform.position.z;
-			if(Mathf.Abs(distance)<DROP_BOMB_DISTANCE && !bombsDropped){
+			// The jet moves SPEED*deltaTime a frame, so the window is at least that wide or it is flown past.
+			if(Mathf.Abs(distance)<Mathf.Max(DROP_BOMB_DISTANCE, SPEED*Time.deltaTime) && !bombsDropped){
 				Methods.playSound(launchSound);
 				bombsDropped=true;
 				for (int i = 0; i < mTotalBombs; i++) {

@@ -24,6 +24,13 @@ public class Bonus : MonoBehaviour
 
 	}
 
+	// The player picks the bonus up by walking into it.
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.CompareTag(Constants.TANK3D_TAG_PLAYER))
+			giveBonus();
+	}
+
 	void giveBonus()
 	{
 

@@ -27,7 +27,8 @@ public class Civilian : MonoBehaviour {
 	// Use this for initialization
 	IEnumerator Start () {
 		yield return new WaitForEndOfFrame();
-		tempTarget =GameObject.FindGameObjectWithTag("PlayerTank").transform;
+		// The player carries Constants.TANK3D_TAG_PLAYER ("PlayerTank" was the tank game's tag).
+		tempTarget =GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform;
 		
 		self.enabled = true;
 		if(isEscapeLevel)
@@ -35,6 +36,7 @@ public class Civilian : MonoBehaviour {
 			target = tempTarget;
 		}
 		die_count = 4;
+		StartCoroutine(family_death());
 	}
 	
 	
@@ -108,7 +110,7 @@ public class Civilian : MonoBehaviour {
 		}
 		
 		if(collision.gameObject.tag == Constants.TANK3D_TAG_ESCAPE_CHECKPOINT){
-			
+			reachSafeArea();
 		}
 		
 		if(collision.gameObject.tag == Constants.TANK3D_TAG_TEMP){

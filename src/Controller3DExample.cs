@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The player controller: the input axes move the player's CharacterController, relative to the
-/// main camera's heading, and turn the player the way it walks; the Animator's "Translate" gets the
+/// The player controller: the on-screen joystick (the input axes when the scene has none) moves the
+/// player's CharacterController, relative to the main camera's heading, and turn the player the way
+/// it walks; the Animator's "Translate" gets the
 /// walking speed. The dead player does not move.
 /// </summary>
 public class Controller3DExample : MonoBehaviour
@@ -15,6 +16,11 @@ public class Controller3DExample : MonoBehaviour
 	/// </summary>
 	public GameObject DoorToUnlock;
 
+	/// <summary>
+	/// The HUD's stick; the tutorials disable it to hold the player still.
+	/// </summary>
+	public CNJoystick joystick;
+
 	private CharacterController controller;
 	private Animator anim;
 
@@ -22,6 +28,8 @@ public class Controller3DExample : MonoBehaviour
 	{
 		controller = GetComponent<CharacterController>();
 		anim = GetComponentInChildren<Animator>();
+		if (joystick == null)
+			joystick = FindObjectOfType<CNJoystick>();
 	}
 
 	void Update()
@@ -29,7 +37,9 @@ public class Controller3DExample : MonoBehaviour
 		if (isDead)
 			return;
 
-		Vector3 move = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
+		Vector3 move = (joystick != null)
+			? new Vector3(joystick.GetAxis("Horizontal"), 0f, joystick.GetAxis("Vertical"))
+			: new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
 		if (move.sqrMagnitude > 1f)
 			move = move.normalized;
 		if (Camera.main != null)

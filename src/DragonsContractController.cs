@@ -41,14 +41,16 @@ public class DragonsContractController : MonoBehaviour {
 			index = Mathf.Clamp(index, 0, dragons.Length - 1);
 			var spawnCount = Random.Range(dragons[index].minSpawn, dragons[index].prefabs.Length);
 			
-			totalSpawnCount+=spawnCount;
-			
 			print("Spawning "+spawnCount+" of type "+index);
 			
 			for(var j=0; j<spawnCount; ++j)
 			{   
+				// A type drawn again finds its dragons already out: each dragon counts once.
+				if(dragons[index].prefabs[j].activeSelf)
+					continue;
 				dragons[index].prefabs[j].SetActive(true);
 				totalValue+=(int)dragons[index].value;
+				++totalSpawnCount;
 			}
 		}
 		

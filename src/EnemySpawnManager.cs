@@ -400,7 +400,7 @@ public class EnemySpawnManager : MonoBehaviour {
 			wife.GetComponent<Civilian>().isEscapeLevel = def.isEscapeLevel;
 
 			safeArea.transform.position = def.SafeArea.position;
-			safeArea.transform.rotation = def.transform.rotation;
+			safeArea.transform.rotation = def.SafeArea.rotation;
 			wife.GetComponent<Civilian>().safeArea = safeArea;
 		}
 		else
@@ -553,6 +553,8 @@ public class EnemySpawnManager : MonoBehaviour {
 	/// </summary>
 	public void EnableEnemies()
 	{
+		// The mission has started: survival spawning begins.
+		survival_mode_started = true;
 		foreach (GameObject enemy in enemyObjects) {
 			enemy.GetComponent<AIController>().isEnabled = true;
 		}

@@ -3,7 +3,7 @@ using UnityEngine;
 public class FireTutorial : MonoBehaviour {
 
 	// Use this for initialization
-    private static bool isPlayer = false;	
+    private bool isPlayer = false;	
 	void Start () 
 	{
 	}

@@ -7,6 +7,7 @@ public class GamePlayEnvirontmentLoader : MonoBehaviour {
 	void Start () {
         // The additive load keeps this scene's objects alongside the loaded scene.
         Application.LoadLevelAdditive("Dragon_simulator_New_Day");
+        StartCoroutine(setEnvirontment());
 	}
 
     IEnumerator setEnvirontment()

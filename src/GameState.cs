@@ -44,6 +44,7 @@ public class GameState : MonoBehaviour
 
 		PlayGamesPlatform.DebugLogEnabled = true;
 		PlayGamesPlatform.Activate();
+		StartCoroutine(LoginPlayServices());
 
 		DontDestroyOnLoad(this.gameObject);
 	}

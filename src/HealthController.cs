@@ -176,7 +176,7 @@ public class HealthController : MonoBehaviour
                 gameObject.transform.FindChild("tutorialCollider").gameObject.SetActive(false);
 				DelayedDestroy ();
                 if (hit_count == 1) {
-                    StartCoroutine ("displayCriticalShot", 0.0f);
+                    StartCoroutine ("displayCriticalShot");
                 }
                 if (Constants.Selected_Level == 2 && PreferenceManager.getFighttutorial () != 1) {
                 	Constants.tutorialIncremental++;

@@ -3,7 +3,7 @@ using UnityEngine;
 
 
 public class ItemUpgradeManager {
-	public static  string KEY_IS_UPGRADE_PENDING ;
+	public static  string KEY_IS_UPGRADE_PENDING="IsUpgradePending";
 	public static string Key_cashDelta="CashDelta";
 	public static string Key_goldDelta="GoldDelta";
     public static string backUp="bkp";

@@ -34,7 +34,7 @@ public class LevelSelection : MonoBehaviour
 		
 		for(int i = 0 ; i < 10 ; i++)
 		{
-			if(i < (currentLevel%10 - 1))
+			if(i < ((currentLevel - 1) % 10))
 			{
 			levels[i].collider.enabled = false;
 			levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(2);
@@ -42,14 +42,14 @@ public class LevelSelection : MonoBehaviour
 			LeanTween.cancel(levels[i]);
 			
 			}
-			else if(i == (currentLevel%10 - 1))
+			else if(i == ((currentLevel - 1) % 10))
 			{
 			levels[i].collider.enabled = true;
 			levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(0);
 			levels[i].gameObject.GetComponentInChildren<TextMesh>().text = currentLevel.ToString();
 			LeanTween.scale(levels[i].gameObject,new Vector3(1.2f, 1.2f, 1), 0.3f).setLoopPingPong();
 			}
-			else if(i > (currentLevel%10 - 1))
+			else if(i > ((currentLevel - 1) % 10))
 			{
 			levels[i].collider.enabled = false;
 			levels[i].gameObject.GetComponent<tk2dSprite>().SetSprite(5);

@@ -67,7 +67,7 @@ public class LevelWinFail : MonoBehaviour
         {
             return;
         }
-        Social.ReportScore(KIllS, "YOUR_LEADERBOARD_ID", OnSubmitScore);
+        Social.ReportScore(KIllS, PlayServicesManager.LEADERBOARD_ID_SURVIVAL_KILLS, OnSubmitScore);
     }
 
     void OnSubmitScore(bool result)

@@ -8,7 +8,7 @@ public class RateUsScript : MonoBehaviour {
 
     public void OnYes () {
         GameObject hudRoot = GameObject.FindGameObjectWithTag("Hud");
-        Application.OpenURL("market://details?id=YOUR_PACKAGE_NAME");
+        Application.OpenURL(Constants.APP_RATING_LINK_URL);
         PreferenceManager.HasRatedUs = true;
         self.MoveToPostion(1,false,0.0f);
         hudRoot.GetComponent<HudScript>().levelFailComplete.SetActive(true);

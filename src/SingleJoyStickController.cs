@@ -90,6 +90,9 @@ public class SingleJoyStickController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+        // The joystick's deflection is the drag that drives the tank.
+        if (joystick != null)
+            OnMove(new Vector3(joystick.GetAxis("Horizontal"), joystick.GetAxis("Vertical"), 0f));
         Tank.ControlChanged(DragVector);
         if (lastVal == DragVector.y)
         {

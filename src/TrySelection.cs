@@ -26,6 +26,8 @@ public class TrySelection : MonoBehaviour {
 		for (int i=0; i<Buttons.Length; i++) {
 			Buttons[i].SetActive(false);	
 		}
+		// PushObjects reads which of push and pull is held; another tab holds neither.
+		Constants.PushButtonPressed = Constants.PullButtonPressed = false;
 	}
 	
 	void DisableAllWeapons () {
@@ -53,6 +55,8 @@ public class TrySelection : MonoBehaviour {
 		// Key, hammer, file and wrench do not clear other buttons, so earlier highlights stay on.
 		Buttons [0].SetActive (true);
 		DisableAllWeapons ();
+		// The key in hand lets a locked door take it (KeyAndLockPick, DoorUnlocking).
+		Constants.KeyEquipped = true;
 	}
 
 	void OnPushSelection()
@@ -60,6 +64,7 @@ public class TrySelection : MonoBehaviour {
 		DisableAllButtons ();
 		Buttons [2].SetActive (true);
 		DisableAllWeapons ();
+		Constants.PushButtonPressed = true;
 		LeanTween.moveLocalX(Pointer, 38.4f, 1.0f);
 	}
 	
@@ -68,6 +73,7 @@ public class TrySelection : MonoBehaviour {
 		DisableAllButtons ();
 		Buttons [1].SetActive (true);
 		DisableAllWeapons ();
+		Constants.PullButtonPressed = true;
 		LeanTween.moveLocalX(Pointer, 106.0f, 1.0f);
 	}
 

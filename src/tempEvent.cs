@@ -60,6 +60,16 @@ public class tempEvent : MonoBehaviour {
 	}
 
 	void Update () { 
+		// Reload: rockets again rateOfFire seconds after a shot, guided rockets after 10 s.
+		if (!canFire) {
+			reloadTime += Time.deltaTime;
+			reloadBar.fillAmount = Mathf.Min(1f, reloadTime / rateOfFire);
+			canFire = reloadTime >= rateOfFire;
+		}
+		if (!canFireGuided) {
+			reloadTimeGuided += Time.deltaTime;
+			canFireGuided = reloadTimeGuided >= 10f;
+		}
 	}
 
 	public void reset () {

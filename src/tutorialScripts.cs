@@ -97,6 +97,7 @@ public class tutorialScripts : MonoBehaviour
 		CameraMovementTutorial.SetActive(false);
 		CameraForcedPath.SetActive(false);
 		yield return new WaitForSeconds(0.5f);
+		Joystick.SetActive(true);
 		Joystick.GetComponent<CNJoystick>().Enable();
 		TutorialMsg.GetComponent<TextMesh>().text="Just move towards escape point.";
 		interiorOnOff.InteriorOn();

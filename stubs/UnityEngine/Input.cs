@@ -88,6 +88,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) { return current[index]; }
 
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0 ? 1f : v < 0 ? -1f : 0f; }
+        // the host sets each axis as the device reports it: no smoothing to take off
+        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
     }
 }

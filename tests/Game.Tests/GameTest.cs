@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 
 public abstract class GameTest : IDisposable
@@ -23,14 +24,22 @@ public abstract class GameTest : IDisposable
         if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
     }
 
-    // Static fields go back to their defaults, then each class's static initialiser runs again.
+    // Static fields go back to their defaults, then each class's static initialiser runs again
+    // (called through its code pointer: the runtime runs a type initialiser only once by itself).
     static void ResetStatics(Assembly assembly)
     {
         foreach (var type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
         {
             foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
+            if (type.TypeInitializer == null) continue;
+            var method = new DynamicMethod("cctor", typeof(void), Type.EmptyTypes, typeof(GameTest).Module, true);
+            var il = method.GetILGenerator();
+            il.Emit(OpCodes.Ldc_I8, (long)type.TypeInitializer.MethodHandle.GetFunctionPointer());
+            il.Emit(OpCodes.Conv_I);
+            il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
+            il.Emit(OpCodes.Ret);
+            ((Action)method.CreateDelegate(typeof(Action)))();
         }
     }
 

@@ -98,7 +98,9 @@ namespace UnityEngine
 
     public sealed class Light : Behaviour
     {
-        public float intensity = 1f;
+        float m_intensity = 1f;
+        // The engine keeps a light's intensity at zero or above.
+        public float intensity { get { return m_intensity; } set { m_intensity = Mathf.Max(0f, value); } }
     }
 
     public sealed class TextMesh : Component
