@@ -8,8 +8,6 @@ public class AdTests : GameTest
 {
     const string Video = AdManager.MP_VIDEO, Interstitial = AdManager.MP_AllInterstitial;
 
-    public AdTests() { Initialisers.RunAll(); }
-
     static string[] Said(string prefix)
     {
         return Debug.Entries.Where(e => e.message.StartsWith(prefix)).Select(e => e.message.Substring(prefix.Length)).ToArray();

@@ -10,12 +10,12 @@ public class EnergyTests : GameTest
     const string Plugin = "com.velmevo.fuelPushManager.MainActivity.";
 
     // The energy objects as the scene holds them (defaults: 100 units refilled over 600 s, 10 a level).
-    static EnergyManager Energy(out FuelPushServiceHandler push)
+    static EnergyManager Energy()
     {
         var go = new GameObject("FuelService");
         go.tag = "FuelServiceManager";
         go.SetActive(false);
-        push = go.AddComponent<FuelPushServiceHandler>();
+        go.AddComponent<FuelPushServiceHandler>();
         var energy = go.AddComponent<EnergyManager>();
         go.SetActive(true);
         StandIn.Frame();
@@ -40,22 +40,22 @@ public class EnergyTests : GameTest
     [Fact]
     public void ALevelSpendsEnergyThatRefillsAndTimeAwayCountsAfterPause()
     {
-        Energy(out var push);
-        Assert.Equal(new[] { Plugin + "StopService()" }, PluginCalls());   // launch cancels the reminder
+        Energy();
+        Assert.Equal(new[] { Plugin + "StopService()" }, PluginCalls());  // launch cancels the reminder
         Assert.Equal(100f, EnergyManager.EnergyValue);
 
         EnergyManager.UseEnergy();
         EnergyManager.UseEnergy();
         Assert.Equal(80f, EnergyManager.EnergyValue, 1);
-        StandIn.Run(30f, 0.1f);                                             // 100 units in 600 s: 5 in 30 s
+        StandIn.Run(30f, 0.1f);  // 100 units in 600 s: 5 in 30 s
         Assert.Equal(85f, EnergyManager.EnergyValue, 1);
 
         StandIn.Pause(true);
         Assert.Equal(0.85f, PreferenceManager.getEnergyValue(), 2);
         Assert.InRange((DateTime.Now - PreferenceManager.getGameCloseTime()).TotalSeconds, 0, 2);
-        Assert.InRange(AppExitDelay(), 89900, 90100);                      // 15 units to go: 90 s
+        Assert.InRange(AppExitDelay(), 89900, 90100);  // 15 units to go: 90 s
 
-        ClosedSecondsAgo(60);                                               // a minute away: 10 units more
+        ClosedSecondsAgo(60);  // a minute away: 10 units more
         StandIn.Pause(false);
         Assert.Equal(95.0, EnergyManager.EnergyValue, 0.5);
         Assert.Equal(Plugin + "StopService()", PluginCalls().Last());
@@ -69,24 +69,24 @@ public class EnergyTests : GameTest
             StandIn.Reset();
             PreferenceManager.setEnergyValue(saved);
             if (away >= 0) ClosedSecondsAgo(away);
-            Energy(out _);
+            Energy();
             Assert.Equal(expected, EnergyManager.EnergyValue, 0);
         }
         StandIn.Reset();
-        Application.platform = RuntimePlatform.WindowsPlayer;               // elsewhere nothing is loaded at start
+        Application.platform = RuntimePlatform.WindowsPlayer;  // elsewhere nothing is loaded at start
         PreferenceManager.setEnergyValue(0.5f);
-        Energy(out _);
+        Energy();
         Assert.Equal(0f, EnergyManager.EnergyValue, 0);
     }
 
     [Fact]
     public void EnergyRulesForPlayingRefillingAndRemainingTime()
     {
-        Energy(out _);
+        Energy();
         PreferenceManager.setEnergyValue(0.1f);
-        StandIn.Pause(false);                                               // resume reads exactly 10 units
-        Assert.False(EnergyManager.HasEnoughEnergyToPlay());                // a level needs more than its 10
-        EnergyManager.incEnergy();                                          // a tenth of the bar, saved
+        StandIn.Pause(false);  // resume reads exactly 10 units
+        Assert.False(EnergyManager.HasEnoughEnergyToPlay());  // a level needs more than its 10
+        EnergyManager.incEnergy();  // a tenth of the bar, saved
         Assert.Equal(20f, EnergyManager.EnergyValue, 3);
         Assert.Equal(0.2f, PreferenceManager.getEnergyValue(), 4);
         Assert.Equal(480f, EnergyManager.RemainingSeconds, 2);
@@ -94,7 +94,7 @@ public class EnergyTests : GameTest
         EnergyManager.UseEnergy();
         EnergyManager.UseEnergy();
         EnergyManager.UseEnergy();
-        Assert.Equal(0f, EnergyManager.EnergyValue);                        // never below empty
+        Assert.Equal(0f, EnergyManager.EnergyValue);  // never below empty
         Assert.Equal(0f, PreferenceManager.getEnergyValue());
         Assert.Equal(600f, EnergyManager.RemainingSeconds);
 
@@ -108,14 +108,14 @@ public class EnergyTests : GameTest
     public void QuitSavesEnergyAndSchedulesTheReminderOnlyWithNotificationsOn()
     {
         PreferenceManager.setEnergyValue(0.25f);
-        Energy(out _);
+        Energy();
         StandIn.Quit();
         Assert.Equal(0.25f, PreferenceManager.getEnergyValue(), 3);
         Assert.InRange((DateTime.Now - PreferenceManager.getGameCloseTime()).TotalSeconds, 0, 2);
-        Assert.InRange(AppExitDelay(), 449900, 450000);                     // 75 units to go: 450 s
+        Assert.InRange(AppExitDelay(), 449900, 450000);  // 75 units to go: 450 s
 
         EnergyManager.FillEnergy();
-        StandIn.Pause(true);                                                // full: no delay, -2000 instead
+        StandIn.Pause(true);  // full: no delay, -2000 instead
         Assert.Equal(-2000, AppExitDelay());
 
         PreferenceManager.setNotificationStatus(false);
@@ -129,7 +129,7 @@ public class EnergyTests : GameTest
     public void EnergyBarScalesToTheValueWithinItsRange()
     {
         PreferenceManager.setEnergyValue(0.5f);
-        Energy(out _).enabled = false;                                      // hold the value still
+        Energy().enabled = false;  // hold the value still
         var go = new GameObject("bar");
         go.SetActive(false);
         var bar = go.AddComponent<EnergyBar>();
@@ -137,16 +137,16 @@ public class EnergyTests : GameTest
         go.SetActive(true);
         StandIn.Run(0.6f);
         Assert.Equal(0.5f, go.transform.localScale.x, 3);
-        bar.updateBar(250f);                                                // clamped to full
+        bar.updateBar(250f);  // clamped to full
         StandIn.Run(0.6f);
         Assert.Equal(1f, go.transform.localScale.x, 3);
 
         bar.valueText = new GameObject("t").AddComponent<TextMesh>();
         bar.defaultScale = 0.05f;
-        bar.valueText.text = "30+5";                                        // the value before "+"
+        bar.valueText.text = "30+5";  // the value before "+"
         bar.updateBar();
         Assert.Equal(0.3f, go.transform.localScale.x, 4);
-        bar.updateBar(true);                                                // inverse: 1 - 0.3 + default
+        bar.updateBar(true);  // inverse: 1 - 0.3 + default
         Assert.Equal(0.75f, go.transform.localScale.x, 4);
         bar.valueText.text = "0";
         bar.updateBar();
@@ -159,15 +159,15 @@ public class EnergyTests : GameTest
         PreferenceManager.setEnergyValue(0.3f);
         var s = MenuScene.Build();
         StandIn.Frame();
-        s.energy.enabled = false;                                           // hold the value still
+        s.energy.enabled = false;  // hold the value still
         s.menu.energyRefillSound.clip = Resources.Load<AudioClip>("refill");
         MoPubManager.INTERSTITIAL_AD_STATE = MoPubManager.INTERSTITIAL_STATES.LOADING;
-        s.menu.SendMessage("OnEnergyRefillPressed");                        // no video yet
+        s.menu.SendMessage("OnEnergyRefillPressed");  // no video yet
         StandIn.Run(0.8f);
         Assert.Equal(Vector3.zero, s.menu.Notification.transform.localPosition);
         Assert.Equal(3f, EnergyManager.EnergyValue, 3);
 
-        s.menu.SendMessage("onNotificationRetryPressed");                   // retries after 1 s, video loaded by then
+        s.menu.SendMessage("onNotificationRetryPressed");  // retries after 1 s, video loaded by then
         MoPubManager.INTERSTITIAL_AD_STATE = MoPubManager.INTERSTITIAL_STATES.LOADED;
         StandIn.Run(1.1f);
         Assert.Equal(4f, EnergyManager.EnergyValue, 3);
@@ -198,11 +198,11 @@ public class EnergyTests : GameTest
             return t;
         }
         GenericTimer chest = Timer("chest"), spin = Timer("spin");
-        Assert.Equal(0.35f, chest.TimerPercentage, 2);                      // 150 s saved + 60 s away of 600
+        Assert.Equal(0.35f, chest.TimerPercentage, 2);  // 150 s saved + 60 s away of 600
         Assert.Equal(0.1f, spin.TimerPercentage, 2);
         StandIn.Run(60f, 0.1f);
         Assert.Equal(45.0, chest.TimerValue, 0.5);
-        Assert.Equal(330.0, chest.RemainingSeconds, 2.0);                     // the close time is kept to the second
+        Assert.Equal(330.0, chest.RemainingSeconds, 2.0);  // the close time is kept to the second
 
         StandIn.Pause(true);
         Assert.Equal(0.45f, PreferenceManager.getGenericTimerValue("chest"), 2);

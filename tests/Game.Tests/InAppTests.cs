@@ -14,7 +14,6 @@ public class InAppTests : GameTest
 
     public InAppTests()
     {
-        Initialisers.RunAll();
         InAppHandler.CashPurchased += n => cashPurchased.Add(n);
         InAppHandler.InAppCompleted += () => completed++;
         InAppHandler.InAppCanceled += () => canceled++;

@@ -45,7 +45,7 @@ public class LevelSelectTests : GameTest
         foreach (var b in s.levels.levels) b.isEscapeLevel = false;
         StandIn.Frame();
         var l = s.levels.levels;
-        Assert.Equal(new[] { true, false, false }, States(l[1]));         // no selected state for riot
+        Assert.Equal(new[] { true, false, false }, States(l[1]));  // no selected state for riot
         Assert.Equal(new[] { false, false, true }, States(l[2]));
     }
 
@@ -58,7 +58,7 @@ public class LevelSelectTests : GameTest
         StandIn.Run(1.05f);
         Assert.True(s.levels.levels[0].gameObject.activeSelf);
         Assert.False(s.levels.levels[2].gameObject.activeSelf);
-        StandIn.Run(0.5f);                                                  // one every 0.2 s
+        StandIn.Run(0.5f);  // one every 0.2 s
         Assert.True(s.levels.levels[2].gameObject.activeSelf);
         StandIn.Run(1.8f);
         Assert.True(s.levels.levels[9].gameObject.activeSelf);
@@ -124,13 +124,13 @@ public class LevelSelectTests : GameTest
     [Fact]
     public void InGamePickerAtLevelTenShowsTheNineBeforeAsPlayed()
     {
-        PreferenceManager.setLevelNumber(14);                               // capped at 10
+        PreferenceManager.setLevelNumber(14);  // capped at 10
         var picker = Picker(out _);
         picker.gameObject.SetActive(true);
         Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 2, 2, 2, 0 }, Sprites(picker));
         Assert.Equal("10", picker.levels[9].GetComponentInChildren<TextMesh>().text);
 
-        Constants.LevelSwitchFromMenu = true;                               // from the menu: straight to the level
+        Constants.LevelSwitchFromMenu = true;  // from the menu: straight to the level
         picker.onLevelButton();
         StandIn.Frame();
         Assert.Equal("LoadingScene", Application.loadedLevelName);

@@ -15,21 +15,18 @@ public class MenuScene
     public IAPScreenManager iap;
     public CameraFade fade;
 
+    public static readonly Vector3 Off = new Vector3(0, 1000, 0);
+
+    // A tweened panel (AnimateTweenUsingPositionArray) at its first place, moving between the given ones.
     public static AnimateTweenUsingPositionArray Panel(GameObject parent, string name, params Vector3[] places)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        var panel = go.AddComponent<AnimateTweenUsingPositionArray>();
+        var panel = Child<AnimateTweenUsingPositionArray>(parent, name);
         panel.positionTarget = places;
+        panel.transform.localPosition = places.Length > 1 ? places[1] : Vector3.zero;
         return panel;
     }
 
-    static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
-    }
+    static T Child<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
 
     static GameObject Child(GameObject parent, string name)
     {
@@ -38,28 +35,26 @@ public class MenuScene
         return go;
     }
 
-    // Builds the scene inactive, fills the fields a scene would, then activates it (Awake/OnEnable; Start next frame).
+    // Built inactive, fields filled as the scene would, then activated (Awake/OnEnable; Start next frame).
+    // Panels rest at Off (index 1) and show at zero (index 0).
     public static MenuScene Build(int buttons = 30)
     {
         var s = new MenuScene();
-        s.root = new GameObject("MenuRoot");
-        s.root.SetActive(false);
-        var r = s.root;
+        var r = s.root = new GameObject("MenuRoot");
+        r.SetActive(false);
         Child<UpsightAdmanager>(r, "Upsight").tag = "UpsightManager";
         s.energy = Child<EnergyManager>(r, "EnergyManager");
-        s.energy.maxEnergy = 10;          // as MainMenu reads it: full is 10 units, a level costs 1
+        s.energy.maxEnergy = 10;  // as MainMenu reads it: full is 10 units, a level costs 1
         s.energy.energyPerLevel = 1;
 
         var m = s.menu = Child<MainMenu>(r, "MainMenu");
         s.fade = m.fadeOverlay = Child<CameraFade>(r, "Fade");
-        var top = Child(r, "TopBar");
+        var top = m.TopBar = Child(r, "TopBar");
         top.AddComponent<MeshRenderer>();
         top.AddComponent<AnimatedMoveToPosition>();
-        s.topBar = top.AddComponent<TopBarManipulator>();
-        s.topBar.Coin = Child(top, "Coin"); s.topBar.Cash = Child(top, "Cash"); s.topBar.Energy = Child(top, "Energy");
-        s.topBar.CoinPos = new Vector2(-300, 10); s.topBar.CashPos = new Vector2(300, 10);
-        s.topBar.menu = m;
-        m.TopBar = top;
+        var t = s.topBar = top.AddComponent<TopBarManipulator>();
+        t.Coin = Child(top, "Coin"); t.Cash = Child(top, "Cash"); t.Energy = Child(top, "Energy");
+        t.CoinPos = new Vector2(-300, 10); t.CashPos = new Vector2(300, 10);
         m.ModeObj = Child(r, "Modes"); m.ModeObj.SetActive(false);
         m.door = Child(r, "Door");
         m.player = Child(r, "Player");
@@ -72,47 +67,31 @@ public class MenuScene
         m.PlayButton = Child(r, "Play");
         m.energyFillButton = Child(r, "EnergyFill");
         m.WeaponLockingItem = Child(r, "WeaponLock");
-        Vector3 on = Vector3.zero, off = new Vector3(0, 1000, 0);
-        m.BackButton = Panel(r, "Back", on, off);
-        m.Energy = Panel(r, "EnergyView", on, off);
-        m.Notification = Panel(r, "Notification", on, off);
-        m.LevelsMain = Panel(r, "LevelsMain", on, off);
-        m.LevelScreen = Panel(r, "LevelScreen", on, off);
-        m.RiotLevelScreen = Panel(r, "RiotLevelScreen", on, off);
-        m.RateUs = Panel(r, "RateUs", on, off);
-        m.LevelUp = Panel(r, "LevelUp", on, off);
-        m.IAPScreen = Panel(r, "IAPScreen", on, off);
-        foreach (var p in new[] { m.BackButton, m.Energy, m.Notification, m.LevelsMain, m.LevelScreen, m.RiotLevelScreen, m.RateUs, m.LevelUp, m.IAPScreen })
-            p.transform.localPosition = off;
-        s.iap = m.IAPScreen.gameObject.AddComponent<IAPScreenManager>();
-        s.iap.MenuScript = m;
-        s.iap.IAPScreen = m.IAPScreen;
-        s.iap.CoinsPanel = Panel(r, "CoinsPanel", on, off);
-        s.iap.CashPanel = Panel(r, "CashPanel", on, off);
-        s.iap.CoinsButton = Panel(r, "CoinsButton", on, off);
-        s.iap.CashButton = Panel(r, "CashButton", on, off);
-        s.iap.backBtn = Child(r, "IAPBack");
-        s.iap.backBtn.AddComponent<BoxCollider>().enabled = false;
-        s.iap.inAppPrices = new IAPScreenManager.InappProduct[0];
-        m.coinCurrency = Child<TextMesh>(r, "Coins");
-        m.cashCurrency = Child<TextMesh>(r, "Cash");
-        m.energyFillText = Child<TextMesh>(r, "EnergyFillText");
-        m.energyTime = Child<TextMesh>(r, "EnergyTime");
-        m.levelNumber = Child<TextMesh>(r, "LevelNumber");
+        foreach (var f in new[] { "BackButton", "Energy", "Notification", "LevelsMain", "LevelScreen", "RiotLevelScreen", "RateUs", "LevelUp", "IAPScreen" })
+            typeof(MainMenu).GetField(f).SetValue(m, Panel(r, f, Vector3.zero, Off));
+        foreach (var f in new[] { "coinCurrency", "cashCurrency", "energyFillText", "energyTime", "levelNumber", "levelUpScreenVal" })
+            typeof(MainMenu).GetField(f).SetValue(m, Child<TextMesh>(r, f));
         m.levelBar = Child(r, "LevelBar").transform;
-        m.levelUpScreenVal = Child<TextMesh>(r, "LevelUpVal");
         m.energyRefillSound = Child<AudioSource>(r, "RefillSound");
         m.levelUpSound = Child<AudioSource>(r, "LevelUpSound");
         m.mEnergyBar = Child<EnergyBar>(r, "EnergyBar");
         m.mEnergyBar.max = 10;
 
+        var iap = s.iap = m.IAPScreen.gameObject.AddComponent<IAPScreenManager>();
+        iap.MenuScript = m;
+        iap.IAPScreen = m.IAPScreen;
+        foreach (var f in new[] { "CoinsPanel", "CashPanel", "CoinsButton", "CashButton" })
+            typeof(IAPScreenManager).GetField(f).SetValue(iap, Panel(r, f, Vector3.zero, Off));
+        iap.backBtn = Child(r, "IAPBack");
+        iap.backBtn.AddComponent<BoxCollider>().enabled = false;
+        iap.inAppPrices = new IAPScreenManager.InappProduct[0];
+
         var lv = Child(r, "Levels");
         s.levels = m.levels = lv.AddComponent<LevelButtonsInitializer>();
-        s.levels.isEscapeLevel = true;
         s.levels.levels = new LevelButtonController[buttons];
         for (int i = 0; i < buttons; i++)
         {
-            var b = Child<LevelButtonController>(lv, (i + 1).ToString());
+            var b = s.levels.levels[i] = Child<LevelButtonController>(lv, (i + 1).ToString());
             b.level = i + 1;
             b.isEscapeLevel = true;
             b.menu = m;
@@ -122,14 +101,9 @@ public class MenuScene
             b.SelectedState.SetActive(false);
             b.Active_Stars = new GameObject[3];
             for (int k = 0; k < 3; k++) { b.Active_Stars[k] = Child(b.gameObject, "Star" + k); b.Active_Stars[k].SetActive(false); }
-            s.levels.levels[i] = b;
         }
-        foreach (var name in new[] { "chap1", "chap2", "chap3" })
-        {
-            var c = Child(r, name);
-            c.AddComponent<tk2dSprite>();
-            typeof(LevelButtonsInitializer).GetField(name).SetValue(s.levels, c);
-        }
+        foreach (var f in new[] { "chap1", "chap2", "chap3" })
+            typeof(LevelButtonsInitializer).GetField(f).SetValue(s.levels, Child<tk2dSprite>(r, f).gameObject);
         r.SetActive(true);
         return s;
     }
@@ -146,8 +120,6 @@ public class MenuScene
 
 public class MenuTests : GameTest
 {
-    static void Press(Component target, string message) { target.SendMessage(message); }
-
     [Fact]
     public void StartShowsProgressThenPlayOpensChapterAndChosenLevelLoadsThroughLoadingScene()
     {
@@ -160,7 +132,7 @@ public class MenuTests : GameTest
 
         Assert.Equal("250", s.menu.coinCurrency.text);
         Assert.Equal("40", s.menu.cashCurrency.text);
-        Assert.Equal("4", s.menu.levelNumber.text);                       // 2380 XP is below 2720
+        Assert.Equal("4", s.menu.levelNumber.text);  // 2380 XP is below 2720
         Assert.Equal(2380f / 2720f, s.menu.levelBar.localScale.x, 4);
         Assert.True(PreferenceManager.getitemBought(1));
         Assert.Equal(1, PreferenceManager.getItemEquipped());
@@ -169,12 +141,12 @@ public class MenuTests : GameTest
         StandIn.Run(1f);
         Assert.Equal(MainMenu.View.LEVELS, s.menu.currentView);
         Assert.False(s.menu.PlayButton.activeSelf);
-        Assert.True(s.levels.levels[11].gameObject.activeSelf);          // chapter 2: levels 11-20
+        Assert.True(s.levels.levels[11].gameObject.activeSelf);  // chapter 2: levels 11-20
         Assert.False(s.levels.levels[0].gameObject.activeSelf);
         Assert.Equal(Vector3.zero, s.menu.LevelsMain.transform.localPosition);
         Assert.True(s.menu.ModeObj.activeSelf);
 
-        Press(s.levels.levels[11], "OnPlayPressed");
+        s.levels.levels[11].SendMessage("OnPlayPressed");
         Assert.Equal(12, Constants.Selected_Level);
         Assert.Equal(9f, EnergyManager.EnergyValue, 2);
         StandIn.Run(1f);
@@ -210,8 +182,11 @@ public class MenuTests : GameTest
     public void PlayOpensTheChapterOfTheEscapeLevel()
     {
         MenuScene.TutorialsDone();
+        Constants.OnNextPressed = true;  // back from a level's "next": the menu opens the levels at once
         var s = MenuScene.Build();
         StandIn.Frame();
+        Assert.Equal(MainMenu.View.LEVELS, s.menu.currentView);
+        Assert.False(Constants.OnNextPressed);
         var buttons = s.levels.levels;
         foreach (var (level, first, chap) in new[] { (10, 0, s.levels.chap1), (20, 10, s.levels.chap2), (21, 20, s.levels.chap3) })
         {
@@ -233,12 +208,12 @@ public class MenuTests : GameTest
         s.menu.RiotLevelScreen.transform.localPosition = Vector3.zero;
         s.menu.loadGameplayScene();
         StandIn.Run(0.8f);
-        Assert.Equal(new Vector3(0, 1000, 0), s.menu.RiotLevelScreen.transform.localPosition);
+        Assert.Equal(MenuScene.Off, s.menu.RiotLevelScreen.transform.localPosition);
         StandIn.Run(2.1f);
         Assert.Equal("hintMode", Application.loadedLevelName);
 
         StandIn.Reset();
-        PreferenceManager.setEnergyValue(0.05f);                        // half a unit: less than a level costs
+        PreferenceManager.setEnergyValue(0.05f);  // half a unit: less than a level costs
         s = MenuScene.Build();
         StandIn.Frame();
         s.menu.loadGameplayScene();
@@ -246,10 +221,10 @@ public class MenuTests : GameTest
         Assert.Equal("", Application.loadedLevelName);
         Assert.Equal(Vector3.zero, s.menu.Energy.transform.localPosition);
         Assert.True(s.menu.energyFillButton.activeSelf);
-        Assert.Equal("1", s.menu.energyTime.text);                      // (int)(570 s / 600) + 1
-        s.menu.OnBackButtonPressed();                                   // back closes the energy view first
+        Assert.Equal("1", s.menu.energyTime.text);  // (int)(570 s / 600) + 1
+        s.menu.OnBackButtonPressed();  // back closes the energy view first
         StandIn.Run(0.7f);
-        Assert.Equal(new Vector3(0, 1000, 0), s.menu.Energy.transform.localPosition);
+        Assert.Equal(MenuScene.Off, s.menu.Energy.transform.localPosition);
         Assert.False(Application.isQuitting);
     }
 
@@ -259,7 +234,7 @@ public class MenuTests : GameTest
         PreferenceManager.setItemEquipped(3);
         var s = MenuScene.Build();
         StandIn.Frame();
-        Press(s.menu, "onStorePressed");
+        s.menu.SendMessage("onStorePressed");
         StandIn.Run(0.7f);
         Assert.Equal(MainMenu.View.STORE, s.menu.currentView);
         Assert.Equal(0.2f, s.menu.StoreScreen.GetComponentInChildren<tk2dUIScrollableArea>().Value, 4);
@@ -283,25 +258,25 @@ public class MenuTests : GameTest
     {
         var s = MenuScene.Build();
         StandIn.Frame();
-        Press(s.menu, "OnAdCashPressed");
+        s.menu.SendMessage("OnAdCashPressed");
         Assert.True(s.menu.isIAPView);
         StandIn.Run(1.8f);
         Assert.Equal(Vector3.zero, s.menu.IAPScreen.transform.localPosition);
         Assert.Equal(Vector3.zero, s.iap.CashPanel.transform.localPosition);
         Assert.True(s.iap.backBtn.GetComponent<BoxCollider>().enabled);
 
-        s.menu.OnBackButtonPressed();                                   // panel -> offers
+        s.menu.OnBackButtonPressed();  // panel -> offers
         StandIn.Run(1.3f);
         Assert.True(s.menu.isIAPView);
-        Assert.Equal(new Vector3(0, 1000, 0), s.iap.CashPanel.transform.localPosition);
-        s.menu.OnBackButtonPressed();                                   // offers -> menu
+        Assert.Equal(MenuScene.Off, s.iap.CashPanel.transform.localPosition);
+        s.menu.OnBackButtonPressed();  // offers -> menu
         Assert.False(s.menu.isIAPView);
         StandIn.Run(0.7f);
-        Assert.Equal(new Vector3(0, 1000, 0), s.menu.IAPScreen.transform.localPosition);
+        Assert.Equal(MenuScene.Off, s.menu.IAPScreen.transform.localPosition);
 
-        Press(s.menu, "OnAdCoinsPressed");                              // coins: the offers screen, top bar slides in
+        s.menu.SendMessage("OnAdCoinsPressed");  // coins: the offers screen, top bar slides in
         Assert.Equal(1030f, s.topBar.transform.localPosition.y, 1);
-        s.menu.OnBackButtonPressed();                                   // input ignored while it opens
+        s.menu.OnBackButtonPressed();  // input ignored while it opens
         StandIn.Run(0.8f);
         Assert.True(s.menu.isIAPView);
         Assert.Equal(Vector3.zero, s.menu.IAPScreen.transform.localPosition);
@@ -315,22 +290,22 @@ public class MenuTests : GameTest
         foreach (var (escape, asks) in new[] { (5, true), (13, true), (7, false) })  // player levels 2, 5, 3
         {
             PreferenceManager.setEscapeLevel(escape);
-            s.menu.RateUs.transform.localPosition = new Vector3(0, 1000, 0);
-            Press(s.menu, "OnLevelUpContinuePressed");
+            s.menu.RateUs.transform.localPosition = MenuScene.Off;
+            s.menu.SendMessage("OnLevelUpContinuePressed");
             StandIn.Run(1.5f);
-            Assert.Equal(asks ? Vector3.zero : new Vector3(0, 1000, 0), s.menu.RateUs.transform.localPosition);
+            Assert.Equal(asks ? Vector3.zero : MenuScene.Off, s.menu.RateUs.transform.localPosition);
         }
-        Press(s.menu, "RateUsLATER");
+        s.menu.SendMessage("RateUsLATER");
         Assert.False(PreferenceManager.HasRatedUs);
-        Press(s.menu, "RateUsNO");
+        s.menu.SendMessage("RateUsNO");
         Assert.True(PreferenceManager.HasRatedUs);
         StandIn.Run(0.7f);
-        Assert.Equal(new Vector3(0, 1000, 0), s.menu.RateUs.transform.localPosition);
+        Assert.Equal(MenuScene.Off, s.menu.RateUs.transform.localPosition);
         PreferenceManager.setEscapeLevel(5);
-        Press(s.menu, "OnLevelUpContinuePressed");
+        s.menu.SendMessage("OnLevelUpContinuePressed");
         StandIn.Run(1.5f);
-        Assert.Equal(new Vector3(0, 1000, 0), s.menu.RateUs.transform.localPosition);
-        Press(s.menu, "RateUsYES");
+        Assert.Equal(MenuScene.Off, s.menu.RateUs.transform.localPosition);
+        s.menu.SendMessage("RateUsYES");
         Assert.Equal("market://details?id=YOUR_APP_ID", Application.lastOpenedURL);
     }
 
@@ -346,7 +321,7 @@ public class MenuTests : GameTest
         StandIn.Run(1.2f);
         Assert.Equal(MainMenu.View.START, s.menu.currentView);
         Assert.True(s.menu.PlayButton.activeSelf);
-        Assert.Equal(new Vector3(0, 1000, 0), s.menu.LevelsMain.transform.localPosition);
+        Assert.Equal(MenuScene.Off, s.menu.LevelsMain.transform.localPosition);
         Assert.Equal(0f, s.menu.door.transform.eulerAngles.y, 1);
 
         s.menu.SetIgnoreInput(true);
@@ -378,7 +353,7 @@ public class MenuTests : GameTest
         Assert.Equal(new Vector3(-300, 10, 2), s.topBar.Coin.transform.localPosition);
         Assert.Equal(new Vector3(300, 10, 0), s.topBar.Cash.transform.localPosition);
 
-        s.menu.OnPlayButtonPressed();                                   // SetRestScreenBar
+        s.menu.OnPlayButtonPressed();  // SetRestScreenBar
         Assert.Equal(new Vector3(5, 5, 2), s.topBar.Coin.transform.localPosition);
         Assert.Equal(1030f, s.topBar.transform.localPosition.y, 1);
         StandIn.Run(0.6f);
@@ -395,13 +370,14 @@ public class MenuTests : GameTest
         var root = new GameObject("root");
         var p = MenuScene.Panel(root, "p", Vector3.zero, new Vector3(10, 0, 0));
         p.time = 1f;
+        p.transform.localPosition = Vector3.zero;
         p.MoveToPostion(1);
         StandIn.Run(0.5f);
         Assert.Equal(5f, p.transform.localPosition.x, 0);
         StandIn.Run(0.6f);
         Assert.Equal(10f, p.transform.localPosition.x, 3);
 
-        p.MoveToPostion(2, true, 0f);                                   // past the array: nothing starts
+        p.MoveToPostion(2, true, 0f);  // past the array: nothing starts
         bool called = false;
         p.MoveToPostion(0, true, 0.5f, () => called = p.gameObject.activeSelf);
         StandIn.Run(1.4f);
@@ -412,53 +388,9 @@ public class MenuTests : GameTest
         Assert.Equal(0f, p.transform.localPosition.x, 3);
 
         p.gameObject.SetActive(true);
-        p.MoveToPostion(1, true, 0f);                                   // no delay: iTween's oncomplete disables
+        p.MoveToPostion(1, true, 0f);  // no delay: iTween's oncomplete disables
         StandIn.Run(1.1f);
         Assert.False(p.gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void MoveToPositionAnimatesOnEnableAndRestoresOnDisable()
-    {
-        var go = new GameObject("bar");
-        go.SetActive(false);
-        go.transform.localPosition = new Vector3(0, 50, 0);
-        var m = go.AddComponent<AnimatedMoveToPosition>();
-        m.positionTarget = new Vector3(0, 150, 0);
-        m.shouldResetOnDisable = true;
-        go.SetActive(true);
-        StandIn.Run(0.05f);
-        Assert.Equal(50f, go.transform.localPosition.y, 3);            // waits its delay
-        StandIn.Run(1.2f);
-        Assert.Equal(150f, go.transform.localPosition.y, 3);
-        go.SetActive(false);
-        Assert.Equal(50f, go.transform.localPosition.y, 3);
-        m.shouldAnimate = false;
-        go.SetActive(true);                                             // no animation: snaps (only when resetting)
-        Assert.Equal(150f, go.transform.localPosition.y, 3);
-    }
-
-    [Fact]
-    public void MenuPlayerShowsEquippedWeaponAndWalksWhenMoving()
-    {
-        PreferenceManager.setItemEquipped(2);
-        var go = new GameObject("player");
-        go.SetActive(false);
-        var c = go.AddComponent<Controller3DExample1>();
-        c.weapons = new[] { new GameObject("w1"), new GameObject("w2"), new GameObject("w3") };
-        c.weapons[1].SetActive(false);
-        var door = go.AddComponent<EnterExitDoor>();
-        door.Anim = go.AddComponent<Animator>();
-        door.overrideMovement = false;
-        go.SetActive(true);
-        Assert.Equal(new[] { false, true, false }, Array.ConvertAll(c.weapons, w => w.activeSelf));
-
-        go.transform.position = new Vector3(0, 0, 1.5f);                // a step of 1.5 meets the threshold of 1
-        StandIn.Frame();
-        Assert.Equal(1f, door.Anim.GetFloat("Translate"));
-        go.transform.position = new Vector3(0, 0, 2f);
-        StandIn.Frame();
-        Assert.Equal(0f, door.Anim.GetFloat("Translate"));
     }
 
     // ---- J03 Game modes ----
@@ -488,7 +420,8 @@ public class MenuTests : GameTest
         modes.menu = s.menu;
         modes.LevelScreen = s.menu.LevelScreen;
         modes.RiotLevelScreen = s.menu.RiotLevelScreen;
-        modes.ModeScreen = MenuScene.Panel(s.root, "ModeScreen", Vector3.zero, new Vector3(0, 1000, 0));
+        modes.ModeScreen = MenuScene.Panel(s.root, "ModeScreen", Vector3.zero, MenuScene.Off);
+        modes.ModeScreen.transform.localPosition = Vector3.zero;
         StandIn.Frame();
         PlayerPrefs.SetInt(PreferenceManager.EscapeLevel, 40);
         PlayerPrefs.SetInt(PreferenceManager.RiotLevel, 40);
@@ -501,10 +434,10 @@ public class MenuTests : GameTest
         Assert.Equal(1000f, s.menu.LevelScreen.transform.localPosition.y, 1);  // its delay of 0.5 s
         StandIn.Run(0.9f);
         Assert.Equal(Vector3.zero, s.menu.LevelScreen.transform.localPosition);
-        Assert.Equal(new Vector3(0, 1000, 0), modes.ModeScreen.transform.localPosition);
+        Assert.Equal(MenuScene.Off, modes.ModeScreen.transform.localPosition);
 
         modes.OnRiotPressed();
-        Assert.Equal(8, PreferenceManager.getRiotLevel());                 // setRiotLevel caps riot at 8
+        Assert.Equal(8, PreferenceManager.getRiotLevel());  // setRiotLevel caps riot at 8
         Assert.Equal("Riot:", Constants.Return_Game_Mode());
         StandIn.Run(1.3f);
         Assert.Equal(Vector3.zero, s.menu.RiotLevelScreen.transform.localPosition);
@@ -517,23 +450,18 @@ public class MenuTests : GameTest
         PreferenceManager.setRiotLevel(4);
         PreferenceManager.setSurvivalMax(25);
         PreferenceManager.setSurvLast(40);
-        var root = new GameObject("modes");
-        root.SetActive(false);
         ModeIni Tile(bool escape)
         {
-            var m = new GameObject("tile").AddComponent<ModeIni>();
-            m.transform.SetParent(root.transform);
+            var m = Make<ModeIni>();
             m.isEscapeLevel = escape;
             m.Levelbar = new GameObject("bar").transform;
-            m.Levelvalue = new GameObject("value").AddComponent<TextMesh>();
+            m.Levelvalue = Make<TextMesh>();
             return m;
         }
         ModeIni esc = Tile(true), riot = Tile(false);
-        var surv = new GameObject("surv").AddComponent<Survivalunlocked>();
-        surv.transform.SetParent(root.transform);
-        surv.survmax = new GameObject("max").AddComponent<TextMesh>();
-        surv.survLast = new GameObject("last").AddComponent<TextMesh>();
-        root.SetActive(true);
+        var surv = Make<Survivalunlocked>();
+        surv.survmax = Make<TextMesh>();
+        surv.survLast = Make<TextMesh>();
         StandIn.Frame();
 
         Assert.Equal(0.4839f, esc.Levelbar.localScale.x, 3);

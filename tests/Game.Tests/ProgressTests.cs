@@ -3,33 +3,11 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
-// Runs every game class's static initialiser again (GameTest's reset leaves the fields at their
-// defaults on .NET 10, where TypeInitializer.Invoke does nothing once a class is initialised).
-static class Initialisers
-{
-    public static void RunAll()
-    {
-        foreach (var type in typeof(GameState).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && t.TypeInitializer != null))
-        {
-            var dm = new DynamicMethod("cctor", typeof(void), Type.EmptyTypes, typeof(Initialisers).Module, true);
-            var il = dm.GetILGenerator();
-            il.Emit(OpCodes.Ldc_I8, (long)type.TypeInitializer.MethodHandle.GetFunctionPointer());
-            il.Emit(OpCodes.Conv_I);
-            il.EmitCalli(OpCodes.Calli, CallingConventions.Standard, typeof(void), Type.EmptyTypes, null);
-            il.Emit(OpCodes.Ret);
-            ((Action)dm.CreateDelegate(typeof(Action)))();
-        }
-    }
-}
-
 public class ProgressTests : GameTest
 {
-    public ProgressTests() { Initialisers.RunAll(); }
-
     [Fact]
     public void ProgressSavedInOneSessionIsReadBackInTheNext()
     {

@@ -12,8 +12,6 @@ public class StoreTests : GameTest
     NewStoreScript store;
     IAPScreenManager iap;
 
-    public StoreTests() { Initialisers.RunAll(); }
-
     static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
