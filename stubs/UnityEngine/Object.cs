@@ -118,15 +118,18 @@ namespace UnityEngine
             if (src is Behaviour b) ((Behaviour)dst).m_enabled = b.m_enabled;
         }
 
-        // The engine's serializer never leaves a serialized field of a [Serializable] class null.
+        // The engine's serializer never leaves a serialized array, list or [Serializable] class field null.
         internal static void FillSerializedObjects(Component c)
         {
             for (Type t = c.GetType(); t != null && !CoreTypes.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (IsSerialized(f) && f.GetValue(c) == null && f.FieldType.IsClass && !f.FieldType.IsArray && f.FieldType != typeof(string)
-                        && !typeof(Object).IsAssignableFrom(f.FieldType) && f.FieldType.IsDefined(typeof(SerializableAttribute), false)
-                        && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
-                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
+                {
+                    Type ft = f.FieldType;
+                    if (!IsSerialized(f) || f.GetValue(c) != null || !ft.IsClass || ft == typeof(string) || typeof(Object).IsAssignableFrom(ft)) continue;
+                    if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if ((ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) || (ft.IsDefined(typeof(SerializableAttribute), false) && ft.GetConstructor(Type.EmptyTypes) != null))
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
         }
 
         static bool IsSerialized(FieldInfo f)
