@@ -10,8 +10,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public static class Application
@@ -20,12 +18,7 @@ namespace UnityEngine
         public static RuntimePlatform platform = RuntimePlatform.Android;
         public static string loadedLevelName { get; private set; } = "";
         public static int loadedLevel { get; private set; }
-        public static bool isLoadingLevel { get { return Engine.pendingScene != null; } }
-        public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor; } }
-        public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
         public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "game-standin");
-        public static int targetFrameRate = -1;
-        public static bool runInBackground;
         public static string lastOpenedURL;
         public static bool isQuitting { get; internal set; }
 
@@ -43,7 +36,7 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string name) { Request(name, false); var op = new AsyncOperation(); Engine.pendingOps.Add(op); return op; }
         public static AsyncOperation LoadLevelAsync(int index) { return LoadLevelAsync(NameOf(index)); }
         internal static void Request(string name, bool additive) { Engine.pendingScene = name; Engine.pendingAdditive = additive; }
-        internal static void SetLoaded(string name) { loadedLevelName = name; loadedLevel = IndexOf(name); Time.levelLoadTime = Time.time; }
+        internal static void SetLoaded(string name) { loadedLevelName = name; loadedLevel = IndexOf(name); }
 
         public static void Quit() { isQuitting = true; Engine.Broadcast("OnApplicationQuit", null); PlayerPrefs.Save(); }
         public static void OpenURL(string url) { lastOpenedURL = url; Debug.Log("OpenURL " + url); }
@@ -60,16 +53,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene { public string name { get; internal set; } public int buildIndex { get; internal set; } }
-
-    public enum LoadSceneMode { Single, Additive }
-
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Application.Request(sceneName, mode == LoadSceneMode.Additive); }
-        public static void LoadScene(int index) { Application.LoadLevel(index); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Application.LoadLevelAsync(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = Application.loadedLevelName, buildIndex = Application.loadedLevel }; }
     }
 }

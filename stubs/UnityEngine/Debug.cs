@@ -11,7 +11,6 @@ namespace UnityEngine
         public struct Entry { public LogType type; public string message; public override string ToString() { return type + ": " + message; } }
         public static readonly List<Entry> Entries = new List<Entry>();
         public static bool Echo = true;
-        public static bool isDebugBuild { get { return true; } }
 
         static void Write(LogType type, object message)
         {
@@ -20,22 +19,13 @@ namespace UnityEngine
             if (Echo) Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
         }
         public static void Log(object message) { Write(LogType.Log, message); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
         public static void LogError(object message) { Write(LogType.Error, message); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
         // nothing is drawn by the stand-in
         public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
         public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 }
 
@@ -43,7 +33,6 @@ namespace UnityEngine
 {
     public class UnityException : System.Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 }

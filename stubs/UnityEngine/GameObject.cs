@@ -40,7 +40,6 @@ namespace UnityEngine
         public Transform transform { get { return m_transform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_activeSelf; } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool activeInHierarchy
         {
             get
@@ -55,10 +54,6 @@ namespace UnityEngine
         {
             if (destroyed || m_activeSelf == value) return;
             Engine.ChangeActivation(this, () => m_activeSelf = value);
-        }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (var t in transform.GetComponentsInChildren<Transform>(true)) t.gameObject.SetActive(value);
         }
 
         public bool CompareTag(string t) { return tag == t; }
@@ -78,7 +73,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return m_components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type) { return m_components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
         public Component[] GetComponents(Type type) { return m_components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 

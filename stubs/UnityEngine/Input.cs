@@ -62,29 +62,21 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        static KeyCode Parse(string name)
+        // key names as the engine's input manager writes them: "space", "escape", "up", "a" ...
+        public static bool GetKeyDown(string name)
         {
-            switch (name.ToLowerInvariant())
-            {
-                case "escape": return KeyCode.Escape; case "space": return KeyCode.Space;
-                case "up": return KeyCode.UpArrow; case "down": return KeyCode.DownArrow;
-                case "left": return KeyCode.LeftArrow; case "right": return KeyCode.RightArrow;
-                case "return": return KeyCode.Return;
-            }
-            return name.Length == 1 && char.IsLetter(name[0]) ? (KeyCode)char.ToLowerInvariant(name[0]) : KeyCode.None;
+            string n = name.ToLowerInvariant();
+            KeyCode key = n == "space" ? KeyCode.Space : n == "escape" ? KeyCode.Escape : n == "return" ? KeyCode.Return
+                : n == "up" ? KeyCode.UpArrow : n == "down" ? KeyCode.DownArrow : n == "left" ? KeyCode.LeftArrow : n == "right" ? KeyCode.RightArrow
+                : n.Length == 1 ? (KeyCode)n[0] : KeyCode.None;
+            return GetKeyDown(key);
         }
-        public static bool GetKey(string name) { return GetKey(Parse(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(Parse(name)); }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
         public static int touchCount { get { return current.Length; } }
-        public static Touch[] touches { get { return current.ToArray(); } }
         public static Touch GetTouch(int index) { return current[index]; }
 
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }

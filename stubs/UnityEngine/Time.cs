@@ -5,19 +5,14 @@ namespace UnityEngine
     {
         static float s_deltaTime, s_unscaledDeltaTime;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-        internal static float levelLoadTime;
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.3333333f;
+        const float maximumDeltaTime = 0.3333333f;   // as the engine caps one frame
         internal static bool inFixedTimeStep;
         public static float deltaTime { get { return inFixedTimeStep ? fixedDeltaTime : s_deltaTime; } }
         public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedTime { get { return time; } }
 
         internal static void BeginFrame(float dt)
         {
@@ -25,13 +20,12 @@ namespace UnityEngine
             s_unscaledDeltaTime = dt;
             s_deltaTime = System.Math.Min(dt, maximumDeltaTime) * timeScale;
             time += s_deltaTime;
-            unscaledTime += dt;
             realtimeSinceStartup += dt;
         }
 
         internal static void Reset()
         {
-            time = unscaledTime = realtimeSinceStartup = levelLoadTime = 0f;
+            time = realtimeSinceStartup = 0f;
             s_deltaTime = s_unscaledDeltaTime = 0f;
             frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; inFixedTimeStep = false;
         }
