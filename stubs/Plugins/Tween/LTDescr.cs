@@ -18,7 +18,6 @@ public class LTDescr : ITweenJob
     readonly GameObject target;
     readonly Kind kind;
     readonly int axis;
-    readonly float time;
     internal Vector3 from, to;
     internal float fromF, toF;
     internal Color fromC, toC;
@@ -26,18 +25,18 @@ public class LTDescr : ITweenJob
     internal bool paused;
 
     LeanTweenType ease = LeanTweenType.linear;
-    float delay, passed;
+    readonly TweenClock clock = new TweenClock();
     Loop loop = Loop.Once;
     int loopsLeft = -1;   // -1: loops forever
-    bool forward = true, started, finished, useEstimatedTime, orientToPath;
+    bool finished, useEstimatedTime, orientToPath;
 
     internal LTDescr(GameObject target, Kind kind, float time, int axis = 0)
     {
-        this.target = target; this.kind = kind; this.time = time; this.axis = axis;
+        this.target = target; this.kind = kind; clock.time = time; this.axis = axis;
     }
 
     public LTDescr setEase(LeanTweenType easeType) { ease = easeType; return this; }
-    public LTDescr setDelay(float delay) { this.delay = delay; return this; }
+    public LTDescr setDelay(float delay) { clock.delay = delay; return this; }
     public LTDescr setLoopPingPong() { loop = Loop.PingPong; return this; }
     public LTDescr setLoopClamp() { loop = Loop.Clamp; return this; }
     public LTDescr setLoopCount(int loopCount)
@@ -59,18 +58,9 @@ public class LTDescr : ITweenJob
     void ITweenJob.Step(float deltaTime, float unscaledDeltaTime)
     {
         if (finished || paused) return;
-        float dt = useEstimatedTime ? unscaledDeltaTime : deltaTime;
-        if (delay > 0f)
-        {
-            delay -= dt;
-            if (delay > 0f) return;
-            dt = -delay; delay = 0f;
-        }
-        if (!started) { started = true; Init(); }
-        passed += dt;
-        bool legDone = passed >= time;
-        float t = time > 0f ? Mathf.Clamp01(passed / time) : 1f;
-        Apply(forward ? t : 1f - t);
+        float t; bool legDone;
+        if (!clock.Advance(useEstimatedTime ? unscaledDeltaTime : deltaTime, Init, out t, out legDone)) return;
+        Apply(t);
         if (!legDone) return;
         if (loop == Loop.Once || (loopsLeft > 0 && --loopsLeft == 0))
         {
@@ -79,8 +69,7 @@ public class LTDescr : ITweenJob
             if (onCompleteObject != null) onCompleteObject(null);
             return;
         }
-        passed = time > 0f ? Mathf.Min(passed - time, time) : 0f;
-        if (loop == Loop.PingPong) forward = !forward;
+        clock.NextLeg(loop == Loop.PingPong);
     }
 
     void Init()

@@ -12,6 +12,37 @@ internal interface ITweenJob
     void Step(float deltaTime, float unscaledDeltaTime);
 }
 
+// The timing both plug-ins share: a delay, then legs of `time` seconds, forwards or (ping-pong) back.
+internal sealed class TweenClock
+{
+    internal float time, delay, passed;
+    bool forward = true, started;
+
+    // Moves the clock on; false while the delay runs. t is this leg's progress (reversed going back).
+    internal bool Advance(float dt, Action init, out float t, out bool legDone)
+    {
+        t = 0f; legDone = false;
+        if (delay > 0f)
+        {
+            delay -= dt;
+            if (delay > 0f) return false;
+            dt = -delay; delay = 0f;
+        }
+        if (!started) { started = true; init(); }
+        passed += dt;
+        legDone = passed >= time;
+        t = time > 0f ? Mathf.Clamp01(passed / time) : 1f;
+        if (!forward) t = 1f - t;
+        return true;
+    }
+
+    internal void NextLeg(bool pingPong)
+    {
+        passed = time > 0f ? Mathf.Min(passed - time, time) : 0f;
+        if (pingPong) forward = !forward;
+    }
+}
+
 internal sealed class TweenDriver : MonoBehaviour
 {
     static TweenDriver instance;

@@ -90,19 +90,19 @@ public static class iTween
         internal readonly Kind kind;
         readonly GameObject target;
         readonly Dictionary<string, object> args;
-        readonly float time;
         readonly bool local, realTime;
         readonly EaseType ease;
         readonly LoopType loop;
-        float delay, passed, lastEased;
-        bool forward = true, started, finished;
+        readonly TweenClock clock = new TweenClock();
+        float lastEased;
+        bool finished;
         Vector3 from, to;
 
         internal Tween(GameObject target, Kind kind, Dictionary<string, object> args)
         {
             this.target = target; this.kind = kind; this.args = args;
-            time = Float("time", 1f);
-            delay = Float("delay", 0f);
+            clock.time = Float("time", 1f);
+            clock.delay = Float("delay", 0f);
             local = Bool("islocal");
             realTime = Bool("ignoretimescale");
             ease = EnumArg(Get("easetype"), EaseType.easeOutExpo);
@@ -120,18 +120,9 @@ public static class iTween
         void ITweenJob.Step(float deltaTime, float unscaledDeltaTime)
         {
             if (finished || !target.activeInHierarchy) return;
-            float dt = realTime ? unscaledDeltaTime : deltaTime;
-            if (delay > 0f)
-            {
-                delay -= dt;
-                if (delay > 0f) return;
-                dt = -delay; delay = 0f;
-            }
-            if (!started) { started = true; Init(); }
-            passed += dt;
-            bool legDone = passed >= time;
-            float t = time > 0f ? Mathf.Clamp01(passed / time) : 1f;
-            Apply(Ease(ease, forward ? t : 1f - t));
+            float t; bool legDone;
+            if (!clock.Advance(realTime ? unscaledDeltaTime : deltaTime, Init, out t, out legDone)) return;
+            Apply(Ease(ease, t));
             if (!legDone) return;
             if (loop == LoopType.none)
             {
@@ -139,8 +130,7 @@ public static class iTween
                 SendComplete();
                 return;
             }
-            passed = time > 0f ? Mathf.Min(passed - time, time) : 0f;
-            if (loop == LoopType.pingPong) forward = !forward;
+            clock.NextLeg(loop == LoopType.pingPong);
         }
 
         void Init()
