@@ -7,7 +7,7 @@ static class Program
 {
     static void Main(string[] args)
     {
-        float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 2f;
+        float seconds = args.Length > 0 ? float.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture) : 4f;
         StandIn.SceneBuilder = scene => Debug.Log("[host] scene loaded: " + scene);
         var boot = new GameObject("GameState");
         boot.AddComponent<GameState>();
