@@ -129,14 +129,14 @@ public class HudTests : GameTest
         Assert.Equal(Constants.GAME_MODE.ESCAPE, Constants.SelectedGameMode);
 
         StandIn.Reset();
-        SwitchScreenScript.Target = "Santa Escape";
+        SwitchScreenScript.Target = Constants.SceneName.Gameplay;
         var hud = Play();
         Energy(1f);
         hud.onNextPressed();
         StandIn.Run(0.1f);
         Assert.Equal(7, Constants.Selected_Level);
         Assert.Equal("LoadingScene", Application.loadedLevelName);
-        Assert.Equal("Santa Escape", SwitchScreenScript.Target);
+        Assert.Equal(Constants.SceneName.Gameplay, SwitchScreenScript.Target);
         Assert.Equal(0.9f, PreferenceManager.getEnergyValue(), 3);
 
         StandIn.Reset();

@@ -34,7 +34,7 @@ public class LevelSelectTests : GameTest
         Assert.Equal(3, Constants.Selected_Level);
         StandIn.Run(3f);
         Assert.Equal("LoadingScene", Application.loadedLevelName);
-        Assert.Equal("Santa Escape", SwitchScreenScript.Target);
+        Assert.Equal(Constants.SceneName.Gameplay, SwitchScreenScript.Target);
     }
 
     [Fact]

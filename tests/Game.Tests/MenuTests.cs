@@ -154,7 +154,7 @@ public class MenuTests : GameTest
         StandIn.Run(2f);
 
         Assert.Equal("LoadingScene", Application.loadedLevelName);
-        Assert.Equal("Santa Escape", SwitchScreenScript.Target);
+        Assert.Equal(Constants.SceneName.Gameplay, SwitchScreenScript.Target);
         Assert.Equal(Constants.Android_Scene.GAMEPLAY, Constants.Current_Scene);
         Assert.Empty(StandIn.Errors);
     }

@@ -103,7 +103,7 @@ public class ResultScreenTests : GameTest
         s.OnRetry();
         StandIn.Frame();
         Assert.Equal("LoadingScene", Application.loadedLevelName);
-        Assert.Equal("Santa Escape", SwitchScreenScript.Target);
+        Assert.Equal(Constants.SceneName.Gameplay, SwitchScreenScript.Target);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Constants.isGameOver);
 

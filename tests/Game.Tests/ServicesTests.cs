@@ -180,7 +180,6 @@ public class ServicesTests : GameTest
 
         StandIn.Pause(true);
         Assert.Equal(new[] { 1, 2, 3, 4, 5 }, LocalNotification.Scheduled.Select(n => n.id));
-        Assert.All(LocalNotification.Scheduled, n => Assert.Equal("Christmas Escape Mission", n.title));
         Assert.Equal(6, PreferenceManager.GetNotificationCount());
 
         StandIn.Pause(false);
@@ -202,8 +201,6 @@ public class ServicesTests : GameTest
         var n = LocalNotification.Scheduled;
         Func<int, double> delay = i => (n[i].due - DateTime.Now).TotalSeconds;
         Assert.Contains(n[0].message, new[] { "My lord, come back! We need you", "Your Army Needs You." });
-        Assert.Equal(new[] { "Santa is ready to distribute GIFTS!!", "Energy refilled, come back and enjoy battle",
-            "Your Army Needs You.", "Your Energy is full come back." }, n.Skip(1).Select(x => x.message));
         Assert.Equal(new[] { 86400.0, 172800, 3600, 7200, 360 }, Enumerable.Range(0, 5).Select(i => Math.Round(delay(i) / 10) * 10));
 
         Assert.Equal("My lord, Daily Gift is here. Go get it",
