@@ -122,7 +122,7 @@ public class EnergyManager : MonoBehaviour {
 
 	private void incEnergyLocal()
 	{
-		float val = PreferenceManager.getEnergyValue();
+		float val = energyValue;
 		val = val * 10;
 		if(val+1 <=maxEnergy)
 		{

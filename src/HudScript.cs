@@ -111,6 +111,7 @@ public class HudScript : MonoBehaviour {
     void OnEnable()
     {
         Constants.IsGamePause = false;
+        Constants.Current_Scene = Constants.Android_Scene.GAMEPLAY;
         if (Constants.Selected_Level == 4)
         {
             UnlockLevel4doors();

@@ -13,6 +13,7 @@ public class InAppHandler : MonoBehaviour
 	public const string InAppID_Coins1 = "scem.energy";
 
 	//InApp IDs
+	public const string InAppID_AdRemoval = "fes0001";
 	public const string InAppID_Coins2 = "fes0002";
 	public const string InAppID_Coins3 = "fes0003";
 	public const string InAppID_Coins4 = "fes0004";
@@ -170,7 +171,7 @@ public class InAppHandler : MonoBehaviour
 		
 		GoogleIAB.queryInventory( new string[] { InAppID_Energy1, 
 			InAppID_Coins1, InAppID_Coins2, InAppID_Coins3, InAppID_Coins4, InAppID_Coins5,InAppID_Coins6,InAppID_Coins7,
-			InAppID_Cash1, InAppID_Cash2, InAppID_Cash3, InAppID_Cash4, InAppID_Cash5, InAppID_Cash6, InAppID_Cash7} );
+			InAppID_Cash1, InAppID_Cash2, InAppID_Cash3, InAppID_Cash4, InAppID_Cash5, InAppID_Cash6, InAppID_Cash7, InAppID_AdRemoval} );
 	}
 	
 	
@@ -355,6 +356,11 @@ public class InAppHandler : MonoBehaviour
 			PreferenceManager.incrementPlayerCash(Cash7);
 			CashPurchased(InAppHandler.Cash7);
 		}
+		else if(purchase.Equals(InAppID_AdRemoval))
+		{
+			areAdsDisabled = true;
+			AdStatusRecieved(true);
+		}
 	}
 	
 	void purchaseFailedEvent( string error, int errorcode )
@@ -368,7 +374,7 @@ public class InAppHandler : MonoBehaviour
 			Debug.Log("InAppHandler: Item Already Owned, now querying");
 			GoogleIAB.queryInventory( new string[] { InAppID_Energy1, 
 				InAppID_Coins1, InAppID_Coins2, InAppID_Coins3, InAppID_Coins4, InAppID_Coins5,InAppID_Coins6,InAppID_Coins7,
-				InAppID_Cash1, InAppID_Cash2, InAppID_Cash3, InAppID_Cash4, InAppID_Cash5, InAppID_Cash6, InAppID_Cash7} );
+				InAppID_Cash1, InAppID_Cash2, InAppID_Cash3, InAppID_Cash4, InAppID_Cash5, InAppID_Cash6, InAppID_Cash7, InAppID_AdRemoval} );
 		}
 		else
 		{
@@ -392,6 +398,7 @@ public class InAppHandler : MonoBehaviour
 	public static void Purchase_AdRemoval()
 	{
 		Debug.Log("InAppHandler: Purchasing ad removal");
+		GoogleIAB.purchaseProduct(InAppID_AdRemoval);
 	}
 
 	public static void Purchase_Cash1()
@@ -474,7 +481,7 @@ public class InAppHandler : MonoBehaviour
 	{
 		GoogleIAB.queryInventory( new string[] { InAppID_Energy1, 
 			InAppID_Coins1, InAppID_Coins2, InAppID_Coins3, InAppID_Coins4, InAppID_Coins5,InAppID_Coins6,InAppID_Coins7,
-			InAppID_Cash1, InAppID_Cash2, InAppID_Cash3, InAppID_Cash4, InAppID_Cash5, InAppID_Cash6, InAppID_Cash7} );
+			InAppID_Cash1, InAppID_Cash2, InAppID_Cash3, InAppID_Cash4, InAppID_Cash5, InAppID_Cash6, InAppID_Cash7, InAppID_AdRemoval} );
 	}
 	
 	//IOS - iPhone

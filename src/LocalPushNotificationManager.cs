@@ -121,7 +121,7 @@ public class LocalPushNotificationManager : SingeltonBase<LocalPushNotificationM
 		totalNotifications		=	PreferenceManager.GetNotificationCount();
 		count	=	1;
 
-		LocalNotification.ClearNotifications();
+		ClearNotifications();
 
 		if(shouldCalculateTimeDiff)
 			Invoke("getTroopController",1f);

@@ -43,7 +43,6 @@ public class BootTests : GameTest
     {
         Make<GameState>();
         StandIn.Run(0.2f);
-        Constants.Current_Scene = Constants.Android_Scene.GAMEPLAY;
         var music = Make<AudioSource>("Music", "BackGroundMusic");
         var hud = Make<HudScript>("Hud", Constants.T_HUD);
         StandIn.Frame();
@@ -54,5 +53,26 @@ public class BootTests : GameTest
 
         Assert.Equal(0.69f, music.volume);
         Assert.Equal(Constants.GAME_MODE.ESCAPE, Constants.SelectedGameMode);
+    }
+
+    // A level loaded through the loading scene: the HUD coming up puts the back key on pause/resume.
+    [Fact]
+    public void BackKeyPausesAndResumesALevelLoadedThroughTheLoadingScene()
+    {
+        Make<GameState>();
+        StandIn.Run(0.2f);
+        Constants.Selected_Level = 6;
+        GameplayScene.Def("LevelDetails_StickMan/Lvl6", true, 5f);
+        GameplayScene scene = null;
+        StandIn.SceneBuilder = name => { if (name == Constants.SceneName.Gameplay) scene = new GameplayScene(); };
+        Make<SwitchScreenScript>().loading = Make<TextMesh>();
+        StandIn.Run(0.2f);
+        scene.hud.onMissionContinuePressed();
+
+        Key(KeyCode.Escape);
+        StandIn.Run(1f);
+        Assert.True(Methods.isPaused());
+        Key(KeyCode.Escape);
+        Assert.False(Methods.isPaused());
     }
 }

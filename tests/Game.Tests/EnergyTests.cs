@@ -184,6 +184,19 @@ public class EnergyTests : GameTest
     }
 
     [Fact]
+    public void AVideoRefillAddsOneUnitToTheEnergyRefilledSinceTheLastSpend()
+    {
+        PreferenceManager.setEnergyValue(0.3f);
+        var s = MenuScene.Build();
+        StandIn.Frame();
+        EnergyManager.UseEnergy();  // 2 units, saved
+        StandIn.Run(120f, 0.1f);    // a unit a minute: 4 by now
+        MoPubManager.INTERSTITIAL_AD_STATE = MoPubManager.INTERSTITIAL_STATES.LOADED;
+        s.menu.SendMessage("OnEnergyRefillPressed");
+        Assert.Equal(5f, EnergyManager.EnergyValue, 1);
+    }
+
+    [Fact]
     public void GenericTimersKeepTheirValueByIdAndCountTimeAway()
     {
         PreferenceManager.setGenericTimerValue("chest", 0.25f);

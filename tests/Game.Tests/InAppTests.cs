@@ -94,6 +94,25 @@ public class InAppTests : GameTest
     }
 
     [Fact]
+    public void RemoveAdsIsCanceledUnpaidAndAVerifiedPurchaseDisablesAds()
+    {
+        Make<InAppHandler>("InAppHandler");
+        var s = MenuScene.Build();
+        StandIn.Run(0.2f);
+
+        s.iap.SendMessage("removeAdsSelected");
+        StandIn.Run(0.2f);
+        Assert.Equal(1, canceled);
+        Assert.False(PreferenceManager.AdsRemoved);
+
+        GoogleIAB.TestPaid = true;
+        s.iap.SendMessage("removeAdsSelected");
+        StandIn.Run(0.2f);
+        Assert.Contains(Debug.Entries, e => e.message == "ServerCallHandler: Verification Success: receipt verified for " + InAppHandler.InAppID_AdRemoval);
+        Assert.True(PreferenceManager.AdsRemoved);
+    }
+
+    [Fact]
     public void BillingIsInitialisedOnceAndQueriedOnce()
     {
         Menu();

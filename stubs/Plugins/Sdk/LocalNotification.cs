@@ -35,9 +35,9 @@ public static class LocalNotification
         Scheduled.RemoveAll(n => n.id == id);
     }
 
-    // Removes every notification of the app.
+    // Removes the app's notifications already shown (due); pending ones stay until cancelled.
     public static void ClearNotifications()
     {
-        Scheduled.Clear();
+        Scheduled.RemoveAll(n => n.due <= DateTime.Now);
     }
 }
