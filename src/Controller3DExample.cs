@@ -52,6 +52,27 @@ public class Controller3DExample : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The HUD's attack, punch and kick buttons send these on press and release. The swing's hits
+	/// come through the weapon's collider (weaponColliderHandler).
+	/// </summary>
+	public void OnAttackStart()
+	{
+		Constants.is_attacking = Constants.isAttackStart = true;
+		UpdateAttackStateMachine();
+	}
+
+	public void OnAttackEnd()
+	{
+		Constants.is_attacking = Constants.isAttackStart = false;
+		UpdateAttackStateMachine();
+	}
+
+	void UpdateAttackStateMachine()
+	{
+		anim.SetBool("Attacking", Constants.is_attacking);
+	}
+
+	/// <summary>
 	/// Undoes what death left on the Animator: root motion goes off again and the player stands.
 	/// </summary>
 	public void ReLivePlayerAnim()

@@ -34,6 +34,10 @@ public class DoorUnlocking : MonoBehaviour {
 			Constants.InDoorCollider=false;
 			// One key per unlock.
 			Constants.NoOfKeys--;
+			// Using the key is the last step of level 4's tutorial.
+			if(Constants.Selected_Level==4 && Constants.tutorialIncremental==3){
+				Constants.tutorialIncremental=4;
+			}
 			if(!DoorUnlockedText.gameObject.activeSelf){
 				DoorUnlockedText.gameObject.SetActive(true);
 				Invoke("HideDoorUnlocked",2f);

@@ -65,6 +65,7 @@ public class EnemySpawnManager : MonoBehaviour {
          Constants.ColorChangedVariable = true; 
         Constants.InDoorCollider = false;
         Constants.NoOfKeys = 0;
+        Constants.KeyEquipped = false;
         Constants.NoOfTimeBombs = 0;
         Constants.NoOfGasCylinders = 0;
         Constants.CardEquiped = false;

@@ -34,10 +34,10 @@ public class LadderUpDown : MonoBehaviour {
 	{
 		if (trueforDown == true)
 		{
-			// This only eases y toward DistanceToCover. This class never sets
-			// isReachedToDestination, so handing control back depends on another writer of that
-			// public flag.
 			Character.transform.position = new Vector3(Character.transform.position.x,Mathf.Lerp(Character.transform.position.y,DistanceToCover,Time.deltaTime * speed),Character.transform.position.z);
+			// The ease only nears DistanceToCover: within a centimetre counts as there.
+			if (Mathf.Abs(Character.transform.position.y - DistanceToCover) < 0.01f)
+				isReachedToDestination = true;
 			if (isReachedToDestination)
 			{
 

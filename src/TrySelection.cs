@@ -26,8 +26,9 @@ public class TrySelection : MonoBehaviour {
 		for (int i=0; i<Buttons.Length; i++) {
 			Buttons[i].SetActive(false);	
 		}
-		// PushObjects reads which of push and pull is held; another tab holds neither.
-		Constants.PushButtonPressed = Constants.PullButtonPressed = false;
+		// PushObjects reads which of push and pull is held, KeyAndLockPick whether the key is;
+		// another tab holds none of them.
+		Constants.PushButtonPressed = Constants.PullButtonPressed = Constants.KeyEquipped = false;
 	}
 	
 	void DisableAllWeapons () {

@@ -96,6 +96,21 @@ public class EnemyAiTests : GameTest
         Assert.True(ai.transform.position.x > 3f);
     }
 
+    [Fact]
+    public void SmartGuardInReachDodgesOnlyOnceThePlayerSwings()
+    {
+        Random.InitState(1);
+        var player = Actors.Player(new Vector3(0, 0, 1.5f));
+        var ai = Guard(Vector3.zero);
+        ai.SmartEnemy = true;
+        StandIn.Run(2f);
+        Assert.False(ai.Anim.GetBool("Dodge"));
+
+        player.SendMessage("OnAttackStart");
+        StandIn.Run(2f);
+        Assert.True(ai.Anim.GetBool("Dodge"));
+    }
+
     static Transform Point(float x, float z)
     {
         var t = new GameObject("Waypoint").transform;

@@ -70,29 +70,35 @@ public class HealthTests : GameTest
     public void HitEnemyFlinchesAndTheFirstSwingKillIsACriticalShot()
     {
         var s = Play(Constants.GAME_MODE.ESCAPE, true, 5f, -5f);
+        foreach (var e in s.Enemies) e.AddComponent<Rigidbody>().isKinematic = true;
         var a = s.Enemies[0].GetComponent<HealthController>();
         var b = s.Enemies[1].GetComponent<HealthController>();
+        var anim = s.player.GetComponent<Animator>();
         GameObject hit = null;
         a.onHit += go => hit = go;
 
-        Constants.is_attacking = true;
-        a.getHitWithDamage(10, 0, true);
+        s.player.SendMessage("OnAttackStart");   // the attack button pressed
+        Assert.True(anim.GetBool("Attacking"));
+        Punch(s, a.gameObject, 10);
         Assert.Same(a.gameObject, hit);
         Assert.True(a.GetComponent<AIController>().hudOverride);
         StandIn.Run(1.2f);
         Assert.False(a.GetComponent<AIController>().hudOverride);
-        a.getHitWithDamage(100, 0, true);   // same swing: still the first hit, so critical
+        Punch(s, a.gameObject, 100);   // same swing: still the first hit, so critical
+        s.player.SendMessage("OnAttackEnd");   // released
+        Assert.False(anim.GetBool("Attacking"));
         Assert.True(s.hud.CriticalShot.activeSelf);
         Assert.Equal("10", s.hud.txtCash.text);
         Assert.Equal(1, Constants.critical_shot_count);
         StandIn.Run(2.1f);
         Assert.False(s.hud.CriticalShot.activeSelf);
 
-        b.getHitWithDamage(10, 0, true);
-        Constants.is_attacking = false;
+        s.player.SendMessage("OnAttackStart");
+        Punch(s, b.gameObject, 10);
+        s.player.SendMessage("OnAttackEnd");
         StandIn.Frame();
-        Constants.is_attacking = true;
-        b.getHitWithDamage(100, 0, true);   // second swing
+        s.player.SendMessage("OnAttackStart");
+        Punch(s, b.gameObject, 100);   // second swing
         Assert.Equal(1, Constants.critical_shot_count);
         Assert.Equal("10", s.hud.txtCash.text);
     }

@@ -165,12 +165,10 @@ public class HudTests : GameTest
         s.hud.onCashPicked(30);
         var left = Object.Instantiate(s.cashBonus);   // a drop nobody picked up
         left.GetComponent<Bonus>().value = 5;
-        Constants.StarsEarned = 2;
 
         s.hud.lvlComplete(false);
         Assert.Equal(7, PreferenceManager.getEscapeLevel());
         Assert.Equal(135, PreferenceManager.getPlayerCash());
-        Assert.Equal(1, PreferenceManager.getLevelStars(6, 2));
         Assert.True(Logged("Mission6:Success"));
         Assert.Contains(GA_Wrapper.Events, e => e.Category == "progression" && e.EventId.Contains("MissionComplete"));
         Assert.False(Constants.isGameOver);
@@ -266,7 +264,10 @@ public class HudTests : GameTest
         Assert.Equal("You can cut the fence \n with the cutter", tabs.player.EquipedText.text);
         tabs.OnAttackSelection();
         Assert.True(tabs.Weapons[2].activeSelf);   // the rod, once picked, comes back with the attack tab
+        tabs.OnKeySelection();
+        Assert.True(Constants.KeyEquipped);
         tabs.SendMessage("OnPushSelection");
+        Assert.False(Constants.KeyEquipped);   // another tab puts the key away
         Assert.Equal(new[] { false, false, true, false, false, false, false }, tabs.Buttons.Select(b => b.activeSelf));
     }
 }

@@ -103,8 +103,8 @@ public class TransitionTests : GameTest
         StandIn.Run(1f, 0.1f);
         Assert.InRange(model.transform.position.y, 2.1f, y - 0.5f);   // eases towards 2
 
-        ladder.isReachedToDestination = true;
-        StandIn.Frame(0.1f);
+        StandIn.Run(5.5f, 0.1f);   // within a centimetre of 2
+        Assert.True(ladder.isReachedToDestination);
         Assert.True(player.gameObject.activeSelf);
         Assert.True(hudItems.activeSelf);
         Assert.False(dummy.activeSelf);

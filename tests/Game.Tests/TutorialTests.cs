@@ -31,6 +31,39 @@ public class TutorialTests : GameTest
         return t;
     }
 
+    // A step's trigger, as the level scene places it at the step's spot.
+    static Vector3 Step(int level, int step, Vector3 at)
+    {
+        var go = Obj("Step" + step);
+        go.transform.position = at;
+        go.AddComponent<BoxCollider>().isTrigger = true;
+        var trigger = go.AddComponent<tutorialStepTrigger>();
+        trigger.level = level; trigger.step = step;
+        return at;
+    }
+
+    // A guard with its catch zone (tutorialEnemyCatch), whose collider the level switches on.
+    static GameObject TutorialGuard(Vector3 at)
+    {
+        var enemy = Actors.Enemy(at);
+        enemy.GetComponent<AIController>().enabled = false;
+        var zone = enemy.transform.Find("tutorialCollider").gameObject;
+        zone.transform.localPosition = Vector3.zero;
+        zone.SetActive(false);
+        var box = zone.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.enabled = false;
+        zone.AddComponent<tutorialEnemyCatch>();
+        zone.SetActive(true);
+        return enemy;
+    }
+
+    static void WalkTo(tutorialScripts t, Vector3 at, float seconds = 0.1f)
+    {
+        t.Player.transform.position = at;
+        StandIn.Run(seconds);
+    }
+
     static string Msg(tutorialScripts t) { return t.TutorialMsg.GetComponent<TextMesh>().text; }
 
     static string[] DesignEvents() { return GA_Wrapper.Events.Where(e => e.Category == "design").Select(e => e.EventId).ToArray(); }
@@ -42,6 +75,9 @@ public class TutorialTests : GameTest
         var t = MakeTutorial();
         var room = Obj("room");
         Make<InteriorOnOff>("InteriorOnOff").allInteriors = new[] { room };
+        var forward = Step(1, 1, new Vector3(0, 0, 10));
+        var right = Step(1, 2, new Vector3(10, 0, 10));
+        var exit = Step(1, 3, new Vector3(10, 0, 30));
 
         t.gameObject.SetActive(true);
         Assert.False(room.activeSelf);
@@ -50,11 +86,11 @@ public class TutorialTests : GameTest
         Assert.Equal("Use JoyStick to move forward.", Msg(t));
         Assert.True(t.JoystickTutorial.activeSelf);
 
-        Constants.tutorialIncremental = 1;
-        StandIn.Run(1.1f);
+        WalkTo(t, right);   // reached early: counts nothing
+        Assert.Equal(0, Constants.tutorialIncremental);
+        WalkTo(t, forward, 1.1f);
         Assert.Equal("Move JoyStick right to move right side.", Msg(t));
-        Constants.tutorialIncremental = 2;
-        StandIn.Run(0.1f);
+        WalkTo(t, right);
         Assert.Equal("Swipe your finger to rotate the camera.", Msg(t));
         Assert.True(t.camFollow.enabled);
         Assert.False(t.Joystick.activeSelf);
@@ -71,8 +107,7 @@ public class TutorialTests : GameTest
         Assert.True(t.Joystick.activeInHierarchy);
         Assert.Equal(1, PreferenceManager.getMovementtutorial());
 
-        Constants.tutorialIncremental = 3;
-        StandIn.Frame();
+        WalkTo(t, exit);
         Assert.False(t.TutorialMsg.activeSelf);
         Assert.Equal(new[] { "Tutorial:Step1", "Tutorial:Step2", "Tutorial:Step3", "Tutorial:Step3", "Tutorial:Step4" }, DesignEvents());
         Assert.Empty(StandIn.Errors);
@@ -83,27 +118,19 @@ public class TutorialTests : GameTest
     {
         Constants.Selected_Level = 2;
         var t = MakeTutorial();
-        var enemy = Obj("Enemy", false);
-        enemy.transform.position = new Vector3(20, 0, 0);
-        enemy.AddComponent<AIController>().enabled = false;
-        var catchZone = Obj("tutorialCollider");
-        catchZone.transform.SetParent(enemy.transform, false);
-        var zone = catchZone.AddComponent<BoxCollider>();
-        zone.isTrigger = true;
-        zone.enabled = false;
-        catchZone.AddComponent<tutorialEnemyCatch>();
-        enemy.SetActive(true);
+        var checkpoint = Step(2, 5, new Vector3(90, 0, 0));
         t.gameObject.SetActive(true);
+        var enemy = TutorialGuard(new Vector3(20, 0, 0));
+        var second = TutorialGuard(new Vector3(70, 0, 0));
         StandIn.Run(2.1f);
         Assert.True(t.JoystickTutorial.activeSelf);
 
-        t.Player.transform.position = enemy.transform.position;   // into the guard's catch zone
-        StandIn.Run(0.1f);
+        WalkTo(t, enemy.transform.position);   // into the guard's catch zone
         Assert.Equal(1, Constants.tutorialIncremental);
         Assert.True(enemy.GetComponent<AIController>().isAttacking);
         Assert.True(t.HandFightHand.activeSelf);
 
-        Constants.tutorialIncremental++;   // the guard dies (HealthController)
+        enemy.GetComponent<HealthController>().getHitWithDamage(200, 0, true);
         StandIn.Run(0.2f);
         Assert.False(t.Player.GetComponent<Controller3DExample>().enabled);
         StandIn.Run(3.6f);
@@ -115,18 +142,16 @@ public class TutorialTests : GameTest
         gift.AddComponent<BoxCollider>().isTrigger = true;
         gift.AddComponent<Bonus>();
         StandIn.Frame();
-        t.Player.transform.position = gift.transform.position;
-        StandIn.Run(0.3f);
+        WalkTo(t, gift.transform.position, 0.3f);
         Assert.True(Constants.gotGift);
 
-        Constants.tutorialIncremental = 3;   // second guard's catch zone
-        StandIn.Frame();
+        WalkTo(t, second.transform.position);
         Assert.True(t.KickFightHand.activeSelf);
-        Constants.tutorialIncremental = 4;   // second guard dies
+        second.GetComponent<HealthController>().getHitWithDamage(200, 0, true);
         StandIn.Run(0.2f);
+        Assert.False(t.KickFightHand.activeSelf);
         Assert.NotEqual(1, PreferenceManager.getFighttutorial());
-        Constants.tutorialIncremental = 5;
-        StandIn.Frame();
+        WalkTo(t, checkpoint);
         Assert.Equal(1, PreferenceManager.getFighttutorial());
     }
 
@@ -163,21 +188,48 @@ public class TutorialTests : GameTest
     {
         Constants.Selected_Level = 4;
         var t = MakeTutorial();
+        var door = Step(4, 1, new Vector3(0, 0, 10));
+        var keySpot = Step(4, 2, new Vector3(20, 0, 10));
+        Step(4, 3, door);
+        var key = Obj("Key");
+        key.transform.position = keySpot;
+        key.AddComponent<BoxCollider>().isTrigger = true;
+        key.AddComponent<KeyPickup>();
+        var lockedDoor = Obj("LockedDoor");
+        lockedDoor.tag = "LockedDoor";
+        lockedDoor.transform.position = door;
+        lockedDoor.AddComponent<BoxCollider>().isTrigger = true;
+        lockedDoor.AddComponent<KeyAndLockPick>();
+        lockedDoor.AddComponent<keyPopup>().keymsg = Obj("KeyMsg", false).AddComponent<TextMesh>();
+        var useKey = Make<DoorUnlocking>("UseKey");   // the HUD's use-key button
+        useKey.player = t.Player;
+        useKey.PlayerPartner = Obj("Wife");
+        useKey.PlayerPartner.AddComponent<NavMeshAgent>().enabled = false;
+        useKey.PlayerPartner.AddComponent<Civilian>().enabled = false;
+        useKey.DoorOpened = Make<AudioSource>();
+        useKey.DoorUnlockedText = Obj("Unlocked", false).AddComponent<TextMesh>();
+        var tabs = Make<TrySelection>();
+        tabs.Buttons = new[] { Obj("KeyTab") };
+        tabs.Weapons = new GameObject[0];
+        tabs.Pointer = Obj("Pointer");
         t.gameObject.SetActive(true);
         StandIn.Run(0.2f);
         Assert.False(t.TutorialMsg.activeSelf);
-        Constants.tutorialIncremental = 1;   // at the locked door
-        StandIn.Frame();
+
+        WalkTo(t, door);
         Assert.Equal("Door is locked. Follow green arrows to key.", Msg(t));
         Assert.True(t.KeyArrows.activeSelf);
-        Constants.tutorialIncremental = 2;   // key picked
-        StandIn.Run(0.2f);
+        WalkTo(t, keySpot, 0.2f);
+        Assert.True(key == null);
+        Assert.Equal(1, Constants.NoOfKeys);
         Assert.True(t.DoorArrows.activeSelf);
-        Constants.tutorialIncremental = 3;   // back at the door
-        StandIn.Run(0.2f);
+        WalkTo(t, door, 0.2f);
         Assert.Equal("Use Key", Msg(t));
-        Constants.tutorialIncremental = 4;   // door opened
+        tabs.OnKeySelection();
+        StandIn.Run(0.1f);
+        useKey.SendMessage("OpenTheDoor");
         StandIn.Run(0.2f);
+        Assert.Equal(0, Constants.NoOfKeys);
         Assert.Equal(1, PreferenceManager.getcarttutorial());
     }
 
