@@ -32,8 +32,8 @@ public class MoveBoat : MonoBehaviour {
 			v = 0;
 		} else {
 
-			transform.Translate (transform.forward * v * speed * Time.deltaTime);
-			transform.Rotate (transform.up * rotate_angle * h * Time.deltaTime);
+			transform.Translate (Vector3.forward * v * speed * Time.deltaTime);
+			transform.Rotate (Vector3.up * rotate_angle * h * Time.deltaTime);
 			Debug.Log("Calling Right");
 		}
 	}

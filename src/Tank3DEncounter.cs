@@ -14,12 +14,12 @@ public class Tank3DEncounter : MonoBehaviour
     }
 
     /// <summary>
-    /// Only objects tagged PlayerTank raise the event; the static event may have no listeners,
-    /// hence the null check.
+    /// Only objects tagged PlayerTank raise the event, once: the engine still sends trigger messages
+    /// to the disabled component. The static event may have no listeners, hence the null check.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("PlayerTank"))
+        if (enabled && other.CompareTag("PlayerTank"))
         {
             if (OnTankEncounter != null)
                 OnTankEncounter(Id);

@@ -11,7 +11,7 @@ public class Tank3DTutorialPointerAnimation : MonoBehaviour
     {
         // Scale wins when both flags are set; each animation ping-pongs with half-second legs.
         if (IsScaleAnimation)
-            LeanTween.scale(gameObject, Vector2.one * ScaleFactor, 0.5f).setLoopPingPong();
+            LeanTween.scale(gameObject, Vector3.one * ScaleFactor, 0.5f).setLoopPingPong();
         else if (IsTranslationAnimation)
             LeanTween.moveLocal(gameObject, transform.localPosition + TranslationVector, 0.5f).setLoopPingPong();
     }

@@ -170,7 +170,7 @@ public class TutorialScript : MonoBehaviour {
 	{
 		CanCheckZoomController = true;
 		ZoomInOutDialogue.SetActive(true);
-		LeanTween.moveY(ArrowZoomOut, ArrowZoom.transform.position.y-5, 0.5f).setLoopPingPong();
+		LeanTween.moveY(ArrowZoomOut, ArrowZoomOut.transform.position.y-5, 0.5f).setLoopPingPong();
 	}
 
 	public void ShowFireDialogue()
@@ -190,6 +190,7 @@ public class TutorialScript : MonoBehaviour {
 	public void onShootAgainPressed()
 	{
 		ShootAgainDialogue.SetActive(false);
+		hud.OnResumePressed();
 	}
 
 

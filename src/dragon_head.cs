@@ -55,7 +55,8 @@ public class dragon_head : MonoBehaviour {
 			// First damage lands 0.2 s after entry; damage_cost 2 gives 20 per tick, 100 per
 			// second.
 			yield return new WaitForSeconds(0.2f);
-			GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).GetComponent<HealthController>().getHitWithDamage(damage_cost*10, 0, false);
+			if(is_in_fire)
+				GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).GetComponent<HealthController>().getHitWithDamage(damage_cost*10, 0, false);
 		}
 	}
 }

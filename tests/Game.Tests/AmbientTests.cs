@@ -179,6 +179,11 @@ public class AmbientTests : GameTest
         Assert.Equal(ship.transform.position, player.transform.position);
         StandIn.Run(1f);   // a centred stick leaves the boat still
         Assert.Equal(new Vector3(0, 0, 20), ship.transform.position);
+        ship.transform.eulerAngles = new Vector3(0, 90, 0);   // turned to face +x, stick pushed ahead
+        StandIn.MousePosition(new Vector3(100, 100, 0)); StandIn.Mouse(0, true); StandIn.Frame();
+        StandIn.MousePosition(new Vector3(100, 200, 0)); StandIn.Run(1f);
+        Assert.InRange(ship.transform.position.x, 23f, 26f);
+        Assert.Equal(20f, ship.transform.position.z, 3);
     }
 
     [Fact]

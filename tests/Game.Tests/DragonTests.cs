@@ -185,6 +185,8 @@ public class DragonTests : GameTest
         StandIn.Run(1.6f);
         Assert.True(tut.ShootAgainDialogue.activeSelf);
         Assert.True(Methods.isPaused());
+        tut.onShootAgainPressed();
+        Assert.False(Methods.isPaused());
     }
 
     [Fact]

@@ -270,15 +270,19 @@ public class VehicleTests : GameTest
     [Fact]
     public void EncounterTriggersOnceAndDebugButtonsTuneCameraAndSky()
     {
-        int met = -1;
-        Tank3DEncounter.OnTankEncounter = id => met = id;
+        int met = -1, times = 0;
+        Tank3DEncounter.OnTankEncounter = id => { met = id; times++; };
         var spot = Make<Tank3DEncounter>();
         spot.Id = 4;
         spot.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        Make<BoxCollider>("Tank", "PlayerTank").gameObject.AddComponent<Rigidbody>();
+        var tank = Make<BoxCollider>("Tank", "PlayerTank");
+        tank.gameObject.AddComponent<Rigidbody>();
         StandIn.Run(0.05f);
         Assert.Equal(4, met);
         Assert.False(spot.enabled);
+        tank.transform.position = new Vector3(50, 0, 0); StandIn.Frame();
+        tank.transform.position = Vector3.zero; StandIn.Frame();   // back in: no second encounter
+        Assert.Equal(1, times);
 
         var labels = Make<tmpCamControl>();
         labels.heightLabel = Make<UILabel>().gameObject;
