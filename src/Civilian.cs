@@ -86,7 +86,8 @@ public class Civilian : MonoBehaviour {
 				Constants.family_die = false;
 				break;
 			}
-			die_count--;
+			if(Constants.family_die)
+				die_count--;
 			Constants.family_die = false;
 			
 		}

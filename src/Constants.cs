@@ -308,13 +308,13 @@ public class Constants
     public static Android_Scene Current_Scene = Android_Scene.SPLASH;
 
     /// <summary>
-    /// Clears the soldier, rocket, copter and cop car counters. kill_count_tank and the other kill
-    /// counters keep their values, so getLevelKP and getLevelCash still include them.
+    /// Clears the soldier, rocket, copter, cop car and tank counters that getLevelKP and getLevelCash
+    /// add up. The other kill counters keep their values.
     /// </summary>
     public static void reset()
     {
         isGameOver = false;
-        kill_count_soldier = kill_count_rocket = kill_count_copter = kill_count_copCar = 0;
+        kill_count_soldier = kill_count_rocket = kill_count_copter = kill_count_copCar = kill_count_tank = 0;
         LMC.g_enemiesEscaped = 0;
 
         LMC.totalEnemyUnitsInScene = 0;

@@ -499,7 +499,7 @@ public class EnemySpawnManager : MonoBehaviour {
         float waittime = 2f;
 
         int EnemiesSpawned = 0;
-   		// Health is re-read only on ticks that spawn an enemy.
+   		// Health is re-read on ticks that spawn an enemy and after each wait.
    		float health = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).GetComponent<HealthController>().health;
 		while(health>0){
 
@@ -546,6 +546,7 @@ public class EnemySpawnManager : MonoBehaviour {
             }
 
 			yield return new WaitForSeconds(waittime);
+			health = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).GetComponent<HealthController>().health;
 		}
 	}
 

@@ -180,7 +180,7 @@ public class HudScript : MonoBehaviour {
     public void onTimePicked(int val)
     {
         TimeToComplete_Timer += val;
-        rate = 1f / (TimeToComplete_Timer * 1f);
+        rate = i_timerBar / (TimeToComplete_Timer * 1f);
     }
 
     public void onPlayerHit(float health, float MaxHealth)
@@ -254,7 +254,8 @@ public class HudScript : MonoBehaviour {
 
 	IEnumerator GamePauseCoroutine(){
         yield return new WaitForSeconds(0.9f);
-        Methods.pauseGame();
+        if (Constants.IsGamePause)
+            Methods.pauseGame();
 	}
 
     IEnumerator GameResumeCoroutine()
@@ -385,6 +386,7 @@ public class HudScript : MonoBehaviour {
 
 	public void gameOver()
 	{
+		StopCoroutine("startTimer");
 		Methods.resumeGame ();
 		playerLoose.Play ();
 		Invoke ("ResumeBgMusic", 5.0f);
@@ -625,7 +627,8 @@ public class HudScript : MonoBehaviour {
 		Methods.pauseGame();
         hudItems.SetActive(false);
         pausePanel_.MoveToPostion(0, false, 0f);
-        fireButtons.SetActive(false);
+        if (fireButtons != null)
+            fireButtons.SetActive(false);
 	}
 
     void OnLevelUpContinuePressed()
@@ -706,6 +709,7 @@ public class HudScript : MonoBehaviour {
         StartCoroutine("TimerProgress");
         i_timerBar = 1;
         TimeToComplete_Timer = 300;
+        rate = 1f / (TimeToComplete_Timer * 1f);
         Invoke ("loadAd", 10f);
     }
 

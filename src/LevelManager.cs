@@ -309,8 +309,8 @@ public class LevelManager {
 		float bonusRatio = Methods.getRandomNumber(500, 700);
 		bonusRatio = bonusRatio / 1000;
 		float totalResources = Constants.kill_count_copter * getEnemyHealth(ENEMY_T3) 
-			+ Constants.kill_count_tank * getEnemyHealth(ENEMY_T4) 
-				+ Constants.kill_count_soldier * getEnemyHealth(0);
+			+ Constants.kill_count_tank * getEnemyHealth(ENEMY_T2) 
+				+ Constants.kill_count_soldier * getEnemyHealth(ENEMY_T1);
 		int retValue = (int)(bonusRatio * totalResources);
 		if(getBossStatus()){
 			retValue += (int)getEnemyHealth(ENEMY_T4);

@@ -117,11 +117,11 @@ public class tutorialScripts : MonoBehaviour
 			StartCoroutine(Wait_Blinker());
 			interiorOnOff = GameObject.Find ("InteriorOnOff").GetComponent<InteriorOnOff>();
 			interiorOnOff.InteriorOff();
-		}else if(Constants.Selected_Level==2)
+		}else if(Constants.Selected_Level==2 && PreferenceManager.getFighttutorial()!=1)
 		{
 			TutorialMsg.SetActive(false);
 			StartCoroutine(waitForEnemy1());
-		}else if (Constants.Selected_Level==3){
+		}else if (Constants.Selected_Level==3 && PreferenceManager.GetFireExtinguisherTutorial()!=1){
 			StartCoroutine(FireExtinguisherTutorial());
 		}else if(Constants.Selected_Level==4 && PreferenceManager.getcarttutorial() != 1)
 		{

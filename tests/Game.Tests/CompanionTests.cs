@@ -63,7 +63,7 @@ public class CompanionTests : GameTest
     }
 
     [Fact]
-    public void WifeTouchingTheDeathZoneFallsAndTheGameIsOver()
+    public void WifeTouchingTheDeathZoneAFifthTimeFallsAndTheGameIsOver()
     {
         var player = Level.Player(Vector3.zero);
         var hud = Level.Hud(player.gameObject);
@@ -73,6 +73,14 @@ public class CompanionTests : GameTest
         var zone = Level.Box(new Vector3(10, 0, 30), 2, Constants.TANK3D_TAG_TEMP);
         StandIn.Run(0.5f, 0.05f);
 
+        for (int touch = 0; touch < 4; touch++)            // four touches are survived
+        {
+            zone.transform.position = new Vector3(10, 0, 0);
+            StandIn.Frame(0.05f);
+            zone.transform.position = new Vector3(10, 0, 30);
+            StandIn.Frame(0.05f);
+        }
+        Assert.NotEqual(2, wife.anim.GetInteger("State"));
         zone.transform.position = new Vector3(10, 0, 0);
         StandIn.Frame(0.05f);
         StandIn.Frame(0.05f);

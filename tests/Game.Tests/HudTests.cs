@@ -116,6 +116,16 @@ public class HudTests : GameTest
         StandIn.Run(1f);
         Assert.True(s.hud.hudItems.activeSelf);
         Assert.NotEqual(frozen, s.hud.timerText.text);
+
+        s.hud.OnPausePressed();   // resumed before the pause takes hold
+        StandIn.Run(0.5f);
+        s.hud.OnResumePressed();
+        StandIn.Run(1f);
+        Assert.Equal(1f, Time.timeScale);
+
+        s.hud.onBackPause();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(s.hud.hudItems.activeSelf);
     }
 
     [Fact]
@@ -225,7 +235,8 @@ public class HudTests : GameTest
         var s = Scene(3);
         s.hud.onMissionContinuePressed();
         s.player.GetComponent<HealthController>().getHitWithDamage(500, 0, true);
-        StandIn.Run(1f, 0.05f);
+        StandIn.Run(5f, 0.05f);   // past the clock's end: the game is over once
+        Assert.Equal(2, GA_Wrapper.Events.Count(e => e.EventId.Contains("Mission6:Fail")));
         Assert.True(s.player.GetComponent<Controller3DExample>().isDead);
         Assert.True(s.hud.levelFailComplete.activeSelf);
 

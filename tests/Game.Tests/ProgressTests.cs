@@ -98,7 +98,7 @@ public class ProgressTests : GameTest
     }
 
     [Fact]
-    public void KillPointsAndCashWeighEachEnemyKindAndResetKeepsTanks()
+    public void KillPointsAndCashWeighEachEnemyKindAndResetClearsThem()
     {
         Constants.kill_count_soldier = 3;
         Constants.kill_count_tank = 1;
@@ -110,9 +110,9 @@ public class ProgressTests : GameTest
 
         Constants.reset();
 
-        Assert.Equal((0, 0, 1), (Constants.kill_count_soldier, Constants.kill_count_copter, Constants.kill_count_tank));
+        Assert.Equal((0, 0, 0), (Constants.kill_count_soldier, Constants.kill_count_copter, Constants.kill_count_tank));
         Assert.Equal((0, false), (Constants.currentCash, Constants.isGameOver));
-        Assert.Equal(20, Constants.getLevelKP());
+        Assert.Equal(0, Constants.getLevelKP());
         Assert.Equal(30, GameMethods.calculateLevelKillPoints(3, 10));
     }
 

@@ -74,6 +74,7 @@ public class WaveShooterTests : GameTest
         Assert.Equal((int)ANIMSTATES.Infantry.DEATH, anim.GetInteger("State"));
         Assert.InRange(Constants.killBonus, 5, 6);
         Assert.Equal(1, Constants.kill_count_soldier);
+        Assert.InRange(new LevelManager(1).calculateStageCompletionCash(), 5, 7);   // 0.5-0.7 of 10.1
 
         float health = player.health;
         StandIn.Run(2.1f);
