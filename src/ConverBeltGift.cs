@@ -46,6 +46,7 @@ public class ConverBeltGift : MonoBehaviour {
             if (distance2 < 0.2f)
             {
                 defaultGifts[i].transform.position = rePosition.transform.position;
+                distance = Vector3.Distance(defaultGifts[i].transform.position, giftTarget.transform.position);
             }
             // t = 0.3 / distance * dt, so each step moves 0.3 * dt units: a steady 0.3 units per
             // second at any distance.

@@ -24,9 +24,9 @@ public class DoorCut : MonoBehaviour {
             GameObject smokeEffect = (GameObject)GameObject.Instantiate(Effect as GameObject);
             smokeEffect.transform.position = col.contacts[0].point;
 
-            // Sound and the FileCutRemains decrement happen once per cut, until the coroutine
-            // resets the flag.
-            if (!is_sound_played)
+            // Sound and the FileCutRemains decrement happen once per door, on the hit that finds
+            // the hinge; the flag covers further hits in that frame.
+            if (!is_sound_played && this.gameObject.GetComponent<HingeJoint>())
             {
                 FileCutSound.Play();
                 is_sound_played = true;

@@ -9,13 +9,12 @@ public class DoorUnlock : MonoBehaviour {
 		// Level checks run one second after start.
 		yield return new WaitForSeconds(1.0f);
 		for (int i = 0; i < levels.Length; i++) {
-			// Each entry is tested separately. With levels {1,2} and level 1 selected, the body
-			// freezes and the triggers are still disabled because of entry 2. An empty array
-			// changes nothing.
+			// A matching entry freezes the body; the triggers are disabled only when no entry
+			// matches the selected level. An empty array changes nothing.
 			if(Constants.Selected_Level == levels[i]){
 				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
 			}
-			else{
+			else if(System.Array.IndexOf(levels, Constants.Selected_Level) < 0){
 				BoxCollider[] collide = GetComponents<BoxCollider>();
 				foreach (BoxCollider bx in collide) {
 					if(bx.isTrigger == true)

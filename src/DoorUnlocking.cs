@@ -28,9 +28,9 @@ public class DoorUnlocking : MonoBehaviour {
 	
 	public void OpenTheDoor(){
 		
-		distance=Vector3.Distance(GameObject.FindGameObjectWithTag("LockedDoor").GetComponent<Transform>().position,player.transform.position);
 		// The flag is cleared first, so repeat calls do nothing until it is set again.
 		if(Constants.InDoorCollider){
+			distance=Vector3.Distance(GameObject.FindGameObjectWithTag("LockedDoor").GetComponent<Transform>().position,player.transform.position);
 			Constants.InDoorCollider=false;
 			// One key per unlock.
 			Constants.NoOfKeys--;

@@ -26,11 +26,11 @@ public class EvilCinematicsActions : UnityEngine.MonoBehaviour {
         princess = UnityEngine.Object.FindObjectOfType<PrincessCinematics>();
     }
     /// <summary>
-    /// While isCheck is set, the destination is reassigned every frame until the agent is within
-    /// 0.01 units.
+    /// While isCheck is set and the path is ready, the destination is reassigned every frame until
+    /// the agent is within 0.01 units.
     /// </summary>
     private void Update() {
-        if (isCheck) {
+        if (isCheck && !agent.pathPending) {
             if (agent.remainingDistance < 0.01f) {
                 PlayAnimation(EvilCinematicsActions.Animtypes.SNEAK_IDLE);
                 base.transform.LookAt(princess.gameObject.transform);
@@ -43,8 +43,8 @@ public class EvilCinematicsActions : UnityEngine.MonoBehaviour {
         }
     }
     public void MoveToFinalPosition() {
-        // The destination is taken from finalPos's local position, not its world position.
-        destPos = finalPos.transform.localPosition;
+        // The agent walks to finalPos's world position.
+        destPos = finalPos.transform.position;
         isCheck = true;
         agent.destination = destPos;
     }

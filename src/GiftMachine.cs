@@ -22,8 +22,9 @@ public class GiftMachine : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {        
-        // true_false keeps StopPlayer from starting twice. StopPlayer clears it first.
-        if (Agent && Agent.isActiveAndEnabled && Agent.remainingDistance < 0.2f && true_false)
+        // true_false keeps StopPlayer from starting twice. StopPlayer clears it first. A pending
+        // path has no remaining distance yet.
+        if (Agent && Agent.isActiveAndEnabled && !Agent.pathPending && Agent.remainingDistance < 0.2f && true_false)
         {
             StartCoroutine(StopPlayer());
             PlayerAnim.SetFloat("Translate", 0.2f);
@@ -82,13 +83,12 @@ public class GiftMachine : MonoBehaviour {
         col.GetComponent<NavMeshAgent>().enabled = true;
         col.GetComponent<CharacterController>().enabled = true;
         col.GetComponent<Controller3DExample>().enabled = true;
-        // Five frames, each closing dt of the gap toward -70. At 60 fps the lever turns only about
-        // 8% of the way.
+        // Five frames, each closing 1/(5-i) of the gap toward -70, so the lever ends at -70.
         for (int i = 0; i < 5; i++)
         {
             yield return new WaitForEndOfFrame();
             Vector3 rot = lever.transform.eulerAngles;
-            rot = new Vector3(rot.x, rot.y, Mathf.LerpAngle(rot.z, -70, Time.deltaTime));
+            rot = new Vector3(rot.x, rot.y, Mathf.LerpAngle(rot.z, -70, 1f / (5 - i)));
             lever.transform.eulerAngles = rot;
         }
         converBelt.StartGiftMachine();

@@ -18,8 +18,8 @@ public class LeadMeToRightDestination : MonoBehaviour {
 	void Update () {
 	
 		// Agent stays null until the player enters. true_false limits the stop to once, because
-		// StopPlayer clears it immediately.
-		if (Agent && Agent.isActiveAndEnabled && Agent.remainingDistance < 0.2f && true_false == true)
+		// StopPlayer clears it immediately. A pending path has no remaining distance yet.
+		if (Agent && Agent.isActiveAndEnabled && !Agent.pathPending && Agent.remainingDistance < 0.2f && true_false == true)
 		{
 			StartCoroutine(StopPlayer());
 			PlayerAnim.SetFloat("Translate",0.2f);

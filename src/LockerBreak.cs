@@ -35,8 +35,9 @@ public class LockerBreak : MonoBehaviour
 	private void OnCollisionEnter(Collision col)
 	{
 		// Strength is checked before the decrement, so the lock breaks only on the collision after
-		// five hammer or rod hits, and that collision may be from anything.
-		if (Locker_Strenght == 0f)
+		// five hammer or rod hits, and that collision may be from anything. Disabling the script does
+		// not stop collision messages, so a disabled lock does not break again.
+		if (Locker_Strenght == 0f && base.enabled)
 		{
 			lock_break_sound2.Play();
 			GameObject obj = (GameObject)Object.Instantiate(gems);

@@ -13,7 +13,7 @@ public class XmasLightBlinking : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		
+		LightActive = new bool[Lights.Length];
 		for (int a = 0; a < Lights.Length; a++) {
 			LightActive[a] = false;
 		}

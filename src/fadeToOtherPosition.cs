@@ -69,8 +69,9 @@ public class fadeToOtherPosition : MonoBehaviour
 
     IEnumerator collider_disable()
     {
-        // Disables the destination's collider, so the arriving player does not hit it.
+        // Disables the destination's collider for 10 s, so the arriving player does not hit it.
         other_point.collider.enabled = false;
         yield return new WaitForSeconds(10);
+        other_point.collider.enabled = true;
     }
 }

@@ -26,16 +26,16 @@ public class fire_collision : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        // These flags keep overlapping colliders from starting a second coroutine.
+        // These flags keep overlapping colliders from starting a second coroutine; leaving stops it.
         if (other.CompareTag("waterSpray") && !is_water)
         {
             is_water = true;
-            StartCoroutine(decrease_emmission());
+            StartCoroutine("decrease_emmission");
         }
         if (other.CompareTag(Constants.TANK3D_TAG_PLAYER) && !is_player_enter)
         {
             is_player_enter = true;
-            StartCoroutine(decrease_player_health(other.gameObject));
+            StartCoroutine("decrease_player_health", other.gameObject);
         }
     }
     void OnTriggerExit(Collider other)
@@ -44,10 +44,12 @@ public class fire_collision : MonoBehaviour {
         if (other.CompareTag("waterSpray") && is_water)
         {
             is_water = false;
+            StopCoroutine("decrease_emmission");
         }
         if (other.CompareTag(Constants.TANK3D_TAG_PLAYER))
         {
             is_player_enter = false;
+            StopCoroutine("decrease_player_health");
 
         }
     }

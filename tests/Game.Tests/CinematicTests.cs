@@ -42,9 +42,16 @@ public class CinematicTests : GameTest
         StandIn.Run(5f, 0.05f);
         Assert.Equal(4, cine.Anim.GetInteger("state"));
         Assert.Equal(0, evil.Anim.GetInteger("state"));
+        evil.finalPos = Obj("Spot");               // (1, 0, 3) under a moved parent
+        evil.finalPos.transform.position = new Vector3(1, 0, 3);
+        evil.finalPos.transform.SetParent(Obj("Stage").transform);
+        evil.finalPos.transform.parent.position = new Vector3(0, 0, 3);
+        evil.MoveToFinalPosition();
         StandIn.Run(1f, 0.05f);
         Assert.Equal(-0.1f, cine.Anim.transform.position.y, 3);
         StandIn.Run(3.4f, 0.05f);
+        Assert.Equal(new Vector3(1, 0, 6), evil.transform.position);
+        Assert.Equal(2, evil.Anim.GetInteger("state"));   // sneak idle
         Assert.Equal("", Application.loadedLevelName);
         StandIn.Run(0.6f, 0.05f);   // about 19 s in
         Assert.Equal("castle medieval env", Application.loadedLevelName);

@@ -72,6 +72,8 @@ public class DoorTests : GameTest
         Assert.Equal(RigidbodyConstraints.FreezeAll, door.GetComponent<Rigidbody>().constraints);
         StandIn.Run(2f);
         Assert.Equal(RigidbodyConstraints.None, door.GetComponent<Rigidbody>().constraints);
+        Strike(file, door);   // the cut door counts once
+        Assert.Equal(2, Constants.FileCutRemains);
 
         Strike(file, fence);
         StandIn.Run(2f);
@@ -157,7 +159,9 @@ public class DoorTests : GameTest
 
         for (int hit = 1; hit <= 5; hit++) Strike(hammer, locker);
         Assert.Null(GameObject.Find("Gems(Clone)"));
-        Strike(hammer, locker);
+        Strike(wrench, locker);   // any body breaks it, once
+        Strike(wrench, locker);
+        Assert.Single(Object.FindObjectsOfType<GameObject>(), g => g.name == "Gems(Clone)");
         Assert.Equal(new Vector3(-0.3f, 0, 0), GameObject.Find("Gems(Clone)").transform.position);
         Assert.True(lockSounds.isPlaying);
 
@@ -298,11 +302,16 @@ public class DoorTests : GameTest
         var trigger = door.AddComponent<BoxCollider>();
         trigger.isTrigger = true;
         door.AddComponent<DoorUnlock>().levels = new[] { 1, 2 };
+        var other = Body("Door3", new Vector3(20, 0, 0));
+        var shut = other.AddComponent<BoxCollider>();
+        shut.isTrigger = true;
+        other.AddComponent<DoorUnlock>().levels = new[] { 3 };
         var panel = Make<doorslidingscript>();
         var player = Actors.Player(new Vector3(0, 0, 4));
         StandIn.Run(1.1f);
         Assert.Equal(RigidbodyConstraints.FreezeAll, door.GetComponent<Rigidbody>().constraints);
-        Assert.False(trigger.enabled);
+        Assert.True(trigger.enabled);   // entry 2 does not undo level 1
+        Assert.False(shut.enabled);
         Assert.Equal(0f, panel.transform.localPosition.y);
 
         player.transform.position = new Vector3(0, 0, 6);

@@ -106,8 +106,14 @@ public class HazardTests : GameTest
         StandIn.Run(3f, 0.1f);
         Assert.Equal(40, fire.particleSystem.emissionRate, 3);   // only while the spray is inside
 
+        spray.transform.position = Vector3.zero;   // in, out and back within 1 s: one timer
+        StandIn.Frame(0.1f);
+        spray.transform.position = new Vector3(10, 0, 0);
+        StandIn.Run(0.4f, 0.1f);
         spray.transform.position = Vector3.zero;
-        StandIn.Run(19.5f, 0.1f);                  // 20 more steps: the 25th empties all three
+        StandIn.Run(0.7f, 0.1f);
+        Assert.Equal(36, fire.particleSystem.emissionRate, 3);
+        StandIn.Run(19.5f, 0.1f);                  // 20 steps since the return: the 25th empties all three
         Assert.True(fire == null);
         Assert.True(Constants.isFire);
         Assert.Equal(0, script.sparkles.particleSystem.emissionRate, 3);
@@ -129,6 +135,14 @@ public class HazardTests : GameTest
         fire.transform.position = new Vector3(10, 0, 0);
         StandIn.Run(4f, 0.1f);
         Assert.Equal(70, player.health);
+
+        fire.transform.position = Vector3.zero;    // in, out and back within 2 s: one timer
+        StandIn.Run(1f, 0.1f);
+        fire.transform.position = new Vector3(10, 0, 0);
+        StandIn.Run(0.5f, 0.1f);
+        fire.transform.position = Vector3.zero;
+        StandIn.Run(1.5f, 0.1f);
+        Assert.Equal(50, player.health);
     }
 
     [Fact]

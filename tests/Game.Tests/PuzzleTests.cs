@@ -151,7 +151,7 @@ public class PuzzleTests : GameTest
         Assert.False(anim.GetBool("LeverPull"));
         Assert.True(player.GetComponent<CharacterController>().enabled && player.GetComponent<Controller3DExample>().enabled);
         Assert.True(player.GetComponent<NavMeshAgent>().enabled);
-        Assert.NotEqual(0f, gifts.lever.transform.eulerAngles.z);
+        Assert.Equal(290f, gifts.lever.transform.eulerAngles.z, 1);   // swung to -70
         StandIn.Run(1f);
         Assert.NotEqual(Vector2.zero, belt.rend.material.GetTextureOffset("_MainTex"));
         Assert.InRange(gift.transform.position.x, 0.2f, 0.6f);

@@ -34,6 +34,8 @@ public class TransitionTests : GameTest
         Assert.Equal(0, fade.m_TargetScreenOverlayColor.a);
         Assert.False(other.collider.enabled);
         Assert.False(Constants.is_in_collider);     // left the portal
+        StandIn.Run(10f, 0.1f);                    // back on 10 s after the move
+        Assert.True(other.collider.enabled);
     }
 
     [Fact]
