@@ -56,7 +56,9 @@ public class AdManager {
 		if (PreferenceManager.AdsRemoved)
 			return;
 
-		// A new InterstitialAd is created on every request, replacing any earlier one.
+		// A new InterstitialAd is created on every request; any earlier one is destroyed first.
+		if (interstitial != null)
+			interstitial.Destroy();
 		interstitial = new InterstitialAd(AdMob_AllInterstitial);
 		AdRequest request = new AdRequest.Builder().Build();
 		interstitial.LoadAd(request);

@@ -60,8 +60,10 @@ public class FuelPushServiceHandler : MonoBehaviour
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                AndroidJavaClass pluginClass = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
-				pluginClass.CallStatic("appExit", timeToNotify, 172800, -100, -100, -100, -100);
+                using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
+                {
+                    pluginClass.CallStatic("appExit", timeToNotify, 172800, -100, -100, -100, -100);
+                }
             }
         }
     }
@@ -72,8 +74,10 @@ public class FuelPushServiceHandler : MonoBehaviour
         {
             using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                AndroidJavaClass pluginClass = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
-                pluginClass.CallStatic("StopService");
+                using (AndroidJavaClass pluginClass = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
+                {
+                    pluginClass.CallStatic("StopService");
+                }
             }
         }
     }

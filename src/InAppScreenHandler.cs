@@ -92,8 +92,8 @@ public class InAppScreenHandler : MonoBehaviour {
 	
 	public void OnClosePressed()
 	{
-		LeanTween.moveLocalY(this.gameObject, 500, 1).setEase (LeanTweenType.easeSpring);
-
-		this.gameObject.SetActive(false);
+		LeanTween.moveLocalY(this.gameObject, 500, 1).setEase (LeanTweenType.easeSpring).setOnComplete (() => {
+			this.gameObject.SetActive(false);
+		});
 	}
 }

@@ -35,7 +35,7 @@ public class SingeltonBase<T> : MonoBehaviour where T : Component
 		{
 			_instance = this as T;
 		}
-		else
+		else if( _instance != this )
 		{
 			// A duplicate destroys its whole GameObject, not just this component.
 			Destroy( gameObject );

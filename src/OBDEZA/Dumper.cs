@@ -13,7 +13,7 @@ namespace OBDEZA
 		//********************************************************************
 		public static void Dump<T>(T obj)
 		{
-			string filename = DateTime.Now.ToString("yyyyMMdd_hhmmss") + ".dump";
+			string filename = DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".dump";
 			Dump(obj, filename);
 		}
 

@@ -195,6 +195,15 @@ public class AmbientTests : GameTest
         ping.type = TweenType.PingPong;
         ping.oneTime = false;
         ping.completeAction = new UnityEvent();
+        var loop = new GameObject("Loop", typeof(RectTransform)).AddComponent<TransitionScale>();
+        loop.to = Vector3.one;
+        loop.runOnStart = false;
+        loop.type = TweenType.Loop;
+        loop.oneTime = false;
+        loop.completeAction = new UnityEvent();
+        int loops = 0;
+        loop.completeAction.AddListener(() => loops++);
+        loop.playReverse();
 
         StandIn.Run(1f, 0.01f);
         Assert.Equal(1f, once.transform.localScale.x, 1);   // half way after the delay
@@ -204,6 +213,8 @@ public class AmbientTests : GameTest
         Assert.Equal(1, done);
         Assert.True(once == null);
         Assert.InRange(ping.transform.localScale.x, 0.4f, 0.5f);   // on its way back
+        Assert.Equal(1, loops);   // the reversed loop went back to the start once
+        Assert.InRange(loop.transform.localScale.x, 0.4f, 0.5f);
     }
 
     [Fact]

@@ -113,6 +113,26 @@ public class TutorialTests : GameTest
         Assert.Empty(StandIn.Errors);
     }
 
+    // The level's scene wakes the tutorial before its GAManager: step 1 logs as the tutorial is
+    // enabled, finding the GAManager before its Awake, which must keep it and not destroy it.
+    [Fact]
+    public void GAManagerFoundBeforeItsAwakeStaysTheOneInstance()
+    {
+        Constants.Selected_Level = 1;
+        Make<InteriorOnOff>("InteriorOnOff").allInteriors = new GameObject[0];
+        var scene = Obj("Scene", false);
+        var t = MakeTutorial();
+        t.transform.parent = scene.transform;
+        t.gameObject.SetActive(true);
+        var ga = new GameObject("GAManager");
+        ga.transform.parent = scene.transform;
+        var manager = ga.AddComponent<GAManager>();
+        scene.SetActive(true);
+        StandIn.Frame();
+        Assert.Same(manager, GAManager.Instance);
+        Assert.Equal(new[] { "Tutorial:Step1" }, DesignEvents());
+    }
+
     [Fact]
     public void Level2FightAndGiftAdvanceOnCatchTriggersKillsAndTheGift()
     {
