@@ -46,6 +46,7 @@ public class EnemyCommandoScript : EnemyScript
 	{	
 		Constants.killBonus += Methods.getRandomNumber(8,12);
 		Constants.kill_count_rocket++;
+		StopCoroutine("moveHead");
 		
 		if(animScript!=null)
 		{

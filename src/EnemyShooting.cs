@@ -70,18 +70,20 @@ public class EnemyShooting : MonoBehaviour
 		gunLine.SetPosition (0, transform.position);
 
 		// Set the shootRay so that it starts at the end of the gun and points forward from the barrel.
-		shootRay.origin = transform.position;
-		shootRay.direction = this.transform.parent.forward;
+		shootRay.origin = GunPos.transform.position;
+		shootRay.direction = GunPos.transform.forward;
 
 		RaycastHit hit;
-		if (Physics.Raycast (GunPos.transform.position, GunPos.transform.forward, out hit, 60)) {
-			Debug.DrawLine (GunPos.transform.position, shootHit.point);
+		if (Physics.Raycast (GunPos.transform.position, GunPos.transform.forward, out hit, range)) {
+			Debug.DrawLine (GunPos.transform.position, hit.point);
 			if (hit.collider.gameObject.CompareTag (Constants.TANK3D_TAG_PLAYER)) {
 				gunLine.SetPosition (1, hit.point);
 				hit.collider.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage, 1, true);
 			} else {
 				gunLine.SetPosition (1, shootRay.origin + shootRay.direction * range);
 			}
+		} else {
+			gunLine.SetPosition (1, shootRay.origin + shootRay.direction * range);
 		}
 
 

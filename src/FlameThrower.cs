@@ -26,7 +26,7 @@ public class FlameThrower : MonoBehaviour
 			Flame.enableEmission=false;
 	}
 	
-	void OnCollisionEnter(Collision collision)
+	void OnCollisionStay(Collision collision)
 	{
 		HealthController hc = collision.collider.GetComponent<HealthController>();
 

@@ -82,7 +82,7 @@ public class HealthController : MonoBehaviour
         if (health <= 0)
             return;
         health -= damage;
-        if (health < 0) {
+        if (health <= 0) {
             health = 0;
             if (redHealthBar)
                 redHealthBar.SetActive (false);

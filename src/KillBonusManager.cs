@@ -86,10 +86,10 @@ public class KillBonusManager : MonoBehaviour {
 				break;
 			case HealthController.ObjectType.FURNITURE:
 				if (UnityEngine.Random.Range (0f, 1f) > 0.5f) {
-					if (UnityEngine.Random.Range (0f, 1f) == 0.6f) {
+					if (UnityEngine.Random.Range (0f, 1f) < 0.6f) {
 						Instantiate (healthBonus, bonusPosition, GO.transform.rotation);
 					}
-					if (UnityEngine.Random.Range (0f, 1f) == 0.6f) {
+					if (UnityEngine.Random.Range (0f, 1f) < 0.6f) {
 						Instantiate (TimeBonus, bonusPosition, GO.transform.rotation);
 					}
 				}
@@ -170,10 +170,10 @@ public class KillBonusManager : MonoBehaviour {
 				break;
 			case HealthController.ObjectType.FURNITURE:
 				if (UnityEngine.Random.Range (0f, 1f) > 0.5f) {
-					if (UnityEngine.Random.Range (0f, 1f) == 0.6f) {
+					if (UnityEngine.Random.Range (0f, 1f) < 0.6f) {
 						Instantiate (healthBonus, bonusPosition, GO.transform.rotation);
 					}
-					if (UnityEngine.Random.Range (0f, 1f) == 0.6f) {
+					if (UnityEngine.Random.Range (0f, 1f) < 0.6f) {
 						Instantiate (TimeBonus, bonusPosition, GO.transform.rotation);
 					}
 				}

@@ -70,13 +70,14 @@ public class KillEnemyRange : MonoBehaviour
 
     IEnumerator EnemyDeath()
     {
-        // Damage lands as the 2-second move ends. The enemy is checked again because OnTriggerExit
-        // may have cleared it.
+        // Damage lands as the 2-second move ends, on the enemy the player moved to: trigger
+        // callbacks may set the field to another enemy meanwhile, or clear it.
+        GameObject enemy = EnemyInKillRange;
         yield return new WaitForSeconds(2f);
 
-        if (EnemyInKillRange != null)
+        if (enemy != null)
         {
-            EnemyInKillRange.GetComponent<HealthController>().getHitWithDamage(500, 2, true);
+            enemy.GetComponent<HealthController>().getHitWithDamage(500, 2, true);
         }
 
         // Cleared even when no hit was dealt, so a later kill needs a fresh OnTriggerStay.

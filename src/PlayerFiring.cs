@@ -18,11 +18,10 @@ public class PlayerFiring : MonoBehaviour {
 		
 	}
 	// Update is called once per frame
-	void FixedUpdate () 
+	void Update () 
 	{
         
-        // GetMouseButtonDown is true only in the frame of the press, so a click counts only if a
-        // physics step runs in that frame.
+        // GetMouseButtonDown is true only in the frame of the press, so it is read every frame.
         if (Input.GetMouseButtonDown(0) && !Constants.IsGamePause)
         {
             RaycastHit targetObject;
@@ -86,7 +85,7 @@ public class PlayerFiring : MonoBehaviour {
         }
         else
         {
-            // Each step without a new click queues another stop in 2 s. A click cancels them all,
+            // Each frame without a new click queues another stop in 2 s. A click cancels them all,
             // so the flame ends about 2 s after the last click.
             Invoke("StopFlame", 2f);
         }

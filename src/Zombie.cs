@@ -39,8 +39,9 @@ public class Zombie : MonoBehaviour {
 	 */
 	IEnumerator HitAnimationWithRecover () {
 		// Taken before Hit plays so the zombie returns to Walk or Attack. A second hit within 0.5
-		// s stores Hit as the state to restore.
+		// s leaves the restore to the first.
 		ZombieAnimationHandler.AnimState prevAnim = animHandler.currAnim;
+		if (prevAnim == ZombieAnimationHandler.AnimState.Hit) yield break;
 		animHandler.playAnimation (ZombieAnimationHandler.AnimState.Hit);
 		yield return new WaitForSeconds (0.5f);
 		animHandler.playAnimation (prevAnim);

@@ -160,6 +160,33 @@ public class HealthTests : GameTest
     }
 
     [Fact]
+    public void TwentyGunHitsOfFiveTurnTheDeadEnemysCollidersOff()
+    {
+        var e = Actors.Enemy(Vector3.zero);
+        for (int i = 0; i < 20; i++) e.GetComponent<HealthController>().getHitWithDamage(5, 1, true);
+        Assert.False(e.GetComponent<BoxCollider>().enabled);
+    }
+
+    [Fact]
+    public void DestroyedFurnitureDropsHealthAndTimeAtDeathAndAsItsDeathAnimationEnds()
+    {
+        var s = Play(Constants.GAME_MODE.ESCAPE, true, -8f, -6f, -4f, -2f, 0f, 2f, 4f, 6f);
+        s.bonus.healthBonus = StandIn.MakeAsset(new GameObject("HealthDrop"));
+        s.bonus.TimeBonus = StandIn.MakeAsset(new GameObject("TimeDrop"));
+        int Drops(string name) => GameObject.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)");
+        Random.InitState(2);
+        foreach (var h in s.Enemies.Select(e => e.GetComponent<HealthController>()))
+        {
+            h.characterType = HealthController.ObjectType.FURNITURE;
+            h.getHitWithDamage(30, 0, true);
+        }
+        int health = Drops("HealthDrop"), time = Drops("TimeDrop");
+        Assert.True(health > 0 && time > 0);
+        StandIn.Run(2.1f);
+        Assert.True(Drops("HealthDrop") > health && Drops("TimeDrop") > time);
+    }
+
+    [Fact]
     public void SurvivalKillsCountForTheSessionAndNeverCompleteTheLevel()
     {
         var s = Play(Constants.GAME_MODE.SURVIVAL, false);

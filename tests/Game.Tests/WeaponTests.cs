@@ -70,6 +70,13 @@ public class WeaponTests : GameTest
         Assert.Equal(7f, ai.AttackThreshold);
         Assert.True(gunSound.isPlaying);
         Assert.Equal(enemy.transform.position, shotLine.GetPosition(1));
+
+        for (int i = 0; i < 4; i++)   // clicks at 120 fps: most frames run no physics step
+        {
+            StandIn.Mouse(0, true); StandIn.Frame(1f / 120);
+            StandIn.Mouse(0, false); StandIn.Frame(1f / 120);
+        }
+        Assert.Equal(75f, enemy.GetComponent<HealthController>().health);
         Assert.Empty(StandIn.Errors);
     }
 
@@ -154,6 +161,28 @@ public class WeaponTests : GameTest
         Assert.Equal(0f, enemy.GetComponent<HealthController>().health);
         Assert.Equal(2, enemy.GetComponent<HealthController>().DeathType);
         Assert.Null(range.EnemyInKillRange);
+    }
+
+    [Fact]
+    public void StrangleKillsTheEnemyItMovesToThoughAnotherComesIntoRange()
+    {
+        player = Actors.Player(Vector3.zero);
+        var range = player.AddComponent<KillEnemyRange>();
+        range.player = player;
+        var sphere = player.AddComponent<SphereCollider>();
+        sphere.isTrigger = true; sphere.radius = 2f;
+        var enemy = Actors.Enemy(new Vector3(0, 0, 1.5f));
+        var other = Actors.Enemy(new Vector3(0, 0, 3.2f));   // in range once the player nears the kill position
+        var killAt = new GameObject("KillPosition").transform;
+        killAt.SetParent(enemy.transform);
+        killAt.localPosition = new Vector3(0, 0, -0.6f);
+        enemy.GetComponent<AIController>().KillPosition = killAt;
+        StandIn.Run(0.1f);
+
+        range.KillEnemy(KillEnemyRange.STRANGLED);
+        StandIn.Run(2.1f);
+        Assert.Equal(0f, enemy.GetComponent<HealthController>().health);
+        Assert.Equal(100f, other.GetComponent<HealthController>().health);
     }
 
     [Fact]
