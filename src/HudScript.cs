@@ -261,7 +261,7 @@ public class HudScript : MonoBehaviour {
     IEnumerator GameResumeCoroutine()
     {
         yield return new WaitForSeconds(0.9f);
-        if (missionStarted)
+        if (missionStarted && !Constants.IsGamePause)
         {
             hudItems.SetActive(true);
         }

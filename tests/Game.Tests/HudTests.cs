@@ -126,6 +126,11 @@ public class HudTests : GameTest
         s.hud.onBackPause();
         Assert.Equal(0f, Time.timeScale);
         Assert.False(s.hud.hudItems.activeSelf);
+
+        s.hud.OnResumePressed();
+        s.hud.OnPausePressed();   // paused again before the HUD came back
+        StandIn.Run(1f);
+        Assert.False(s.hud.hudItems.activeSelf);
     }
 
     [Fact]
