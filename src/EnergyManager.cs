@@ -93,7 +93,7 @@ public class EnergyManager : MonoBehaviour {
 		{
 			float frac = energyValue * 10;
 			frac -= (int)frac;
-			return (instance.maxSecToRefillEnergy / EnergyValueMax) *  (1-frac);
+			return (instance.maxSecToRefillEnergy / 10) *  (1-frac);
 		}
 	}
 
@@ -124,7 +124,7 @@ public class EnergyManager : MonoBehaviour {
 	{
 		float val = energyValue;
 		val = val * 10;
-		if(val+1 <=maxEnergy)
+		if(val+1 <=10)
 		{
 			val++;
 			val /= 10;
@@ -189,7 +189,7 @@ public class EnergyManager : MonoBehaviour {
 		instance.SetEnergyLocal(curE);
 		if(onEnergyUpdate != null)
 		{
-			onEnergyUpdate(energyValue);
+			onEnergyUpdate(EnergyValue);
 		}
 	}
 
@@ -210,7 +210,7 @@ public class EnergyManager : MonoBehaviour {
 
 	public static bool HasEnoughEnergyToPlay()
 	{
-		if(EnergyValue > instance.energyPerLevel)
+		if(EnergyValue >= instance.energyPerLevel)
 			return true;
 		
 		return false;

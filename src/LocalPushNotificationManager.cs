@@ -108,8 +108,8 @@ public class LocalPushNotificationManager : SingeltonBase<LocalPushNotificationM
 		{
 			if(notificationInstances[i].type == notificationRegisterInstances.notificationType.dailyGift)
 			{
-				toBeRemovedList.Remove(notificationInstances[i]);
-				i = 0;
+				notificationInstances.Remove(notificationInstances[i]);
+				i--;
 			}
 		}
 	}
@@ -159,7 +159,8 @@ public class LocalPushNotificationManager : SingeltonBase<LocalPushNotificationM
 		if(monthlyGiftTime <= 0)
 			monthlyGiftTime = -2;
 
-		sendNotification(energyTime, gameName, "Your Energy is full come back.");
+		if(energyTime > 0)
+			sendNotification(energyTime, gameName, "Your Energy is full come back.");
 	}
 
 

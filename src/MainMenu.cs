@@ -54,6 +54,7 @@ public class MainMenu : MonoBehaviour
     public LevelType selectedLevelType;
     public View currentView;
     private bool isEnergyView;
+    private string energyFillDefault;
     private bool isHealthView;
     private bool isLeaderboardView;
     public bool isIAPView;
@@ -418,6 +419,9 @@ public class MainMenu : MonoBehaviour
     void OnEnergyPressed()
     {
         isEnergyView = true;
+        if (energyFillDefault == null)
+            energyFillDefault = energyFillText.text;
+        energyFillText.text = energyFillDefault;
         int _time = (int)(EnergyManager.RemainingSeconds / 600f) + 1;
         energyTime.text = _time.ToString();
         energyFillButton.SetActive(EnergyManager.EnergyValue < 10f);
@@ -495,8 +499,9 @@ public class MainMenu : MonoBehaviour
     void RateUsYES()
     {
         PreferenceManager.HasRatedUs = true;
+        RateUs.MoveToPostion(1, false, 0);
         SetIgnoreInput(false);
-        Application.OpenURL("market://details?id=YOUR_APP_ID");
+        Application.OpenURL(Constants.APP_RATING_LINK_URL);
     }
     void RateUsNO()
     {

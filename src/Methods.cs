@@ -31,7 +31,7 @@ public class Methods
 	
 	public static float getIncrementValue(float min, float max ,float current, float step)
 	{
-		float mulFac = Mathf.Pow(min/max, 1f/step);
+		float mulFac = Mathf.Pow(max/min, 1f/step);
 		return min * Mathf.Pow (mulFac, current);
 	}
 	
@@ -282,7 +282,7 @@ public class Methods
 
 	public static LevelData loadAndGetLevelData(int epi,int lvl)
 	{
-		LevelData ld =  Resources.Load("Assets/GWLevelFiles/EP"+epi+"LVL"+lvl+".asset") as LevelData;
+		LevelData ld =  Resources.Load("GWLevelFiles/EP"+epi+"LVL"+lvl, typeof(LevelData)) as LevelData;
 		
 		return ld;	
 	}

@@ -49,6 +49,7 @@ public class EnergyTests : GameTest
         Assert.Equal(80f, EnergyManager.EnergyValue, 1);
         StandIn.Run(30f, 0.1f);  // 100 units in 600 s: 5 in 30 s
         Assert.Equal(85f, EnergyManager.EnergyValue, 1);
+        Assert.Equal(30f, EnergyManager.TimeTillNextEnergy, 0);  // half a tenth of 600 s to go
 
         StandIn.Pause(true);
         Assert.Equal(0.85f, PreferenceManager.getEnergyValue(), 2);
@@ -85,7 +86,7 @@ public class EnergyTests : GameTest
         Energy();
         PreferenceManager.setEnergyValue(0.1f);
         StandIn.Pause(false);  // resume reads exactly 10 units
-        Assert.False(EnergyManager.HasEnoughEnergyToPlay());  // a level needs more than its 10
+        Assert.True(EnergyManager.HasEnoughEnergyToPlay());  // exactly a level's 10 is enough
         EnergyManager.incEnergy();  // a tenth of the bar, saved
         Assert.Equal(20f, EnergyManager.EnergyValue, 3);
         Assert.Equal(0.2f, PreferenceManager.getEnergyValue(), 4);
@@ -102,6 +103,8 @@ public class EnergyTests : GameTest
         Assert.Equal(100f, EnergyManager.EnergyValue);
         Assert.Equal(1f, PreferenceManager.getEnergyValue());
         Assert.Equal(0f, EnergyManager.RemainingSeconds);
+        EnergyManager.incEnergy();  // never above full
+        Assert.Equal(100f, EnergyManager.EnergyValue);
     }
 
     [Fact]
@@ -140,6 +143,9 @@ public class EnergyTests : GameTest
         bar.updateBar(250f);  // clamped to full
         StandIn.Run(0.6f);
         Assert.Equal(1f, go.transform.localScale.x, 3);
+        EnergyManager.SetEnergyValues(30f);  // the bar hears units, as on enable
+        StandIn.Run(0.6f);
+        Assert.Equal(0.3f, go.transform.localScale.x, 3);
 
         bar.valueText = new GameObject("t").AddComponent<TextMesh>();
         bar.defaultScale = 0.05f;

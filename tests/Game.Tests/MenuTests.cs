@@ -306,7 +306,7 @@ public class MenuTests : GameTest
         StandIn.Run(1.5f);
         Assert.Equal(MenuScene.Off, s.menu.RateUs.transform.localPosition);
         s.menu.SendMessage("RateUsYES");
-        Assert.Equal("market://details?id=YOUR_APP_ID", Application.lastOpenedURL);
+        Assert.Equal(Constants.APP_RATING_LINK_URL, Application.lastOpenedURL);
     }
 
     [Fact]

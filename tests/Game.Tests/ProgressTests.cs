@@ -88,6 +88,9 @@ public class ProgressTests : GameTest
         PreferenceManager.upgradeAirGunDamageLevel(0, 1);
         PreferenceManager.upgradeAirGunDamageLevel(0, 1);
         Assert.Equal((10, 1), (PreferenceManager.getAirGunDamageLevel(0), PreferenceManager.getAirGunZoomLevel(0)));
+
+        new PreferenceManager().upgradeGrenadeGunRate(5);
+        Assert.Equal((15, PreferenceManager.BASE_AIR_GUN_RATE_1), (PreferenceManager.getGrenadeGunRate(), PreferenceManager.getAirGunRate1()));
     }
 
     [Fact]
@@ -202,6 +205,10 @@ public class ProgressTests : GameTest
         Assert.Equal(10, Methods.calculateSum(new[] { 1, 2, 3, 4 }));
         Assert.Equal(new[] { "a", "b", "c", "ac", "bc", "ab", "abc" }, Methods.generateSubset("abc"));
         Assert.Equal(0.8f, Methods.getPercentage(0, 10, 2), 4);
+        Assert.Equal(100f, Methods.getIncrementValue(1, 100, 2, 2), 3);  // rises from min to max in step steps
+        var data = new LevelData();
+        StandIn.RegisterResource("GWLevelFiles/EP1LVL2", data);
+        Assert.Same(data, Methods.loadAndGetLevelData(1, 2));
         Assert.Equal(Mathf.PI / 4, Constants.getAngle(new Vector2(1, 1), Vector2.zero), 4);
         Assert.Equal("Escape:", Constants.Return_Game_Mode());
         Constants.SelectedGameMode = Constants.GAME_MODE.CHASECAST;

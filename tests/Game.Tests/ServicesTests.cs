@@ -179,14 +179,14 @@ public class ServicesTests : GameTest
         StandIn.Run(4f, 0.1f); // Start clears what an earlier session left, after 3.5 s
 
         StandIn.Pause(true);
-        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, LocalNotification.Scheduled.Select(n => n.id));
-        Assert.Equal(6, PreferenceManager.GetNotificationCount());
+        Assert.Equal(new[] { 1, 2, 3, 4 }, LocalNotification.Scheduled.Select(n => n.id));  // energy full: no energy reminder
+        Assert.Equal(5, PreferenceManager.GetNotificationCount());
 
         StandIn.Pause(false);
         Assert.Empty(LocalNotification.Scheduled);
 
         StandIn.Quit();
-        Assert.Equal(5, LocalNotification.Scheduled.Count);
+        Assert.Equal(4, LocalNotification.Scheduled.Count);
     }
 
     [Fact]
