@@ -1210,12 +1210,12 @@ public class PreferenceManager  {
 
     public static void setPromoTimer(System.DateTime t)
     {
-        PlayerPrefs.SetString(Promo_Timer_Tag , t.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(Promo_Timer_Tag , t.ToString());
     }
 
     public static void setPromoTimer1(System.DateTime t)
     {
-        PlayerPrefs.SetString(Promo_Timer_Tag, t.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(Promo_Timer_Tag, t.ToString());
     }
 
     public static System.DateTime getPromoTimer()
@@ -1225,7 +1225,7 @@ public class PreferenceManager  {
         if (t == string.Empty)
             return System.DateTime.MinValue;
 
-        return System.DateTime.Parse(t, System.Globalization.CultureInfo.InvariantCulture);
+        return System.DateTime.Parse(t);
     }
 
     const string Promo_Timer_Tag = "promotimertag";
@@ -1235,7 +1235,7 @@ public class PreferenceManager  {
 
     public static void setGameCloseTime()
     {
-        PlayerPrefs.SetString(GAME_CLOSE_TIME, System.DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        PlayerPrefs.SetString(GAME_CLOSE_TIME, System.DateTime.Now.ToString());
     }
 
     public static System.DateTime getGameCloseTime()
@@ -1245,7 +1245,7 @@ public class PreferenceManager  {
         if (t == string.Empty)
             return DateTime.MinValue;
 
-        return System.DateTime.Parse(t, System.Globalization.CultureInfo.InvariantCulture);
+        return System.DateTime.Parse(t);
     }
 
     public static void setEnergyValue(float value)
