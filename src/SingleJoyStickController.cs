@@ -165,7 +165,7 @@ public class SingleJoyStickController : MonoBehaviour {
                         {
                             continue;
                         }
-                        if (myFingerId == touch.fingerId && touch.phase == TouchPhase.Ended)
+                        if (myFingerId == touch.fingerId && (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled))
                         {
                             isMouseDown = false;
                             myFingerId = -1;

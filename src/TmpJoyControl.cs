@@ -49,7 +49,7 @@ public class TmpJoyControl : MonoBehaviour {
 		case 3:
 			controlName.text = "Control: 1 Joysticks";
 			tank.GetComponent<SingleJoyStickController>().enabled = true;
-			NGUITools.SetActive(SingleJoystick, false);
+			NGUITools.SetActive(SingleJoystick, true);
 			break;
 		default:
 			tank.GetComponent<KeyBoardController>().enabled = true;
@@ -81,6 +81,7 @@ public class TmpJoyControl : MonoBehaviour {
 		case 3:
 			controlName.text = "Control: 1 Joysticks";
 			tank.GetComponent<SingleJoyStickController>().enabled = true;
+			NGUITools.SetActive(SingleJoystick, true);
 			break;
 		default:
 			tank.GetComponent<KeyBoardController>().enabled = true;

@@ -123,7 +123,8 @@ public abstract class TouchHandler : MonoBehaviour
 	{
 		if (cam != null)
 		{
-			RaycastHit[] hitInfos = Physics.RaycastAll(tapPosition, Vector3.forward, cam.far);
+			Ray ray = cam.ScreenPointToRay(tapPosition);
+			RaycastHit[] hitInfos = Physics.RaycastAll(ray.origin, ray.direction, cam.far);
 
 			if (hitInfos.Length > 0)
 			{
@@ -177,8 +178,8 @@ public abstract class TouchHandler : MonoBehaviour
 		}
 		else if (!Input.GetMouseButton(0) && (touchStarted || touchIsMoving))
 		{
-			ResetAllVarOnTouchEnd();
 			OnTouchEnd(currMousePos, duration, touchType);
+			ResetAllVarOnTouchEnd();
 		}
 	}
 

@@ -9,6 +9,9 @@ public class touchController : MonoBehaviour {
 
 	private int leftTouchIndex = -1;
 	private int rightTouchIndex = -1;
+	// A lifted finger moves the later touches down the list, so each side follows its own finger.
+	private int leftFingerId = -1;
+	private int rightFingerId = -1;
 	
 	private Vector2 initialPositionLeft;
 	private Vector2 initialPositionRight;
@@ -29,20 +32,24 @@ public class touchController : MonoBehaviour {
 	
 	private void touchInput() {
 		for (int i = 0; i < Input.touchCount; ++i) {
+			if(leftTouchIndex > -1 && Input.GetTouch(i).fingerId == leftFingerId) leftTouchIndex = i;
+			else if(rightTouchIndex > -1 && Input.GetTouch(i).fingerId == rightFingerId) rightTouchIndex = i;
 			
 			if(Input.GetTouch(i).phase == TouchPhase.Began) {
 				// A touch exactly on the centre line is assigned to neither side.
 				if(Input.GetTouch(i).position.x < Screen.width/2) {
 					leftTouchIndex = i;
+					leftFingerId = Input.GetTouch(i).fingerId;
 					initialPositionLeft = Input.GetTouch(i).position;
 				}
 				else if(Input.GetTouch(i).position.x > Screen.width/2) {
 					rightTouchIndex = i;
+					rightFingerId = Input.GetTouch(i).fingerId;
 					initialPositionRight = Input.GetTouch(i).position;
 				}
 			}
 			
-			else if(Input.GetTouch(i).phase == TouchPhase.Ended) {
+			else if(Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled) {
 				if(i == leftTouchIndex) {
 					leftTouchIndex = -1;
 

@@ -66,6 +66,7 @@ public class VehicleTests : GameTest
         Assert.Equal(tank.toFollow.transform, pc.ShipCamera.GetComponent<SmoothFollow>().target);
         Assert.Equal("Control: 1 Joysticks", pc.controlSwitcher.controlName.text);
         Assert.True(tank.GetComponent<SingleJoyStickController>().enabled);
+        Assert.True(pc.controlSwitcher.SingleJoystick.activeSelf);
 
         Hold(Finger(0, 200, 200, TouchPhase.Began));
         for (int i = 0; i < 3; i++) Hold(Finger(0, 200, 300, TouchPhase.Moved));
@@ -74,6 +75,11 @@ public class VehicleTests : GameTest
         Hold(Finger(1, 1000, 300, TouchPhase.Began));
         Hold(Finger(1, 1160, 300, TouchPhase.Moved));
         Assert.Equal(0.25f, tank.toFollow.transform.eulerAngles.y, 3);   // 160 px of a 320 px quarter screen: half of 0.5 degree
+        // A canceled finger, with another still down, lets the next one turn the turret.
+        Hold(Finger(1, 1160, 300, TouchPhase.Canceled), Finger(2, 200, 200, TouchPhase.Stationary));
+        Hold(Finger(2, 200, 200, TouchPhase.Stationary), Finger(3, 1000, 300, TouchPhase.Began));
+        Hold(Finger(2, 200, 200, TouchPhase.Stationary), Finger(3, 1160, 300, TouchPhase.Moved));
+        Assert.Equal(0.5f, tank.toFollow.transform.eulerAngles.y, 3);
 
         // Clicks go on from the one joystick: keyboard, two joysticks, touch, one joystick.
         string[] labels = { "Control: Keyboard", "Control: 2 Joysticks", "Control: Touch", "Control: 1 Joysticks" };
@@ -84,6 +90,7 @@ public class VehicleTests : GameTest
             Assert.Equal(labels[i], pc.controlSwitcher.controlName.text);
             foreach (var s in schemes) Assert.Equal(s == schemes[i], ((Behaviour)tank.GetComponent(s)).enabled);
             Assert.Equal(i == 1, pc.controlSwitcher.DoubleJoystick.activeSelf);
+            Assert.Equal(i == 3, pc.controlSwitcher.SingleJoystick.activeSelf);
         }
     }
 
@@ -133,7 +140,10 @@ public class VehicleTests : GameTest
         Assert.Equal(500f, wheel.motorTorque);
         Assert.Equal(359f, tank.toFollow.transform.eulerAngles.y, 3);
 
-        Hold(Finger(0, 300, 350, TouchPhase.Ended), Finger(1, 830, 300, TouchPhase.Ended));
+        Hold(Finger(0, 300, 350, TouchPhase.Ended), Finger(1, 830, 300, TouchPhase.Moved));
+        Hold(Finger(1, 830, 300, TouchPhase.Moved));   // the right finger is now first in the list
+        Assert.Equal(358f, tank.toFollow.transform.eulerAngles.y, 3);
+        Hold(Finger(1, 830, 300, TouchPhase.Ended));
         Hold();
         Hold();
         Assert.Equal(0f, wheel.motorTorque);
@@ -265,6 +275,7 @@ public class VehicleTests : GameTest
         Assert.True(model.enabled);
         StandIn.Run(0.2f);
         Assert.True(model.transform.eulerAngles.y > 1f);
+        Assert.Equal(new[] { model.gameObject }, spin.GetTouchedGameObjs(new Vector3(640, 360, 0)));
     }
 
     [Fact]
