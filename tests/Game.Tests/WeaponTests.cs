@@ -134,19 +134,26 @@ public class WeaponTests : GameTest
         Assert.False(flame.enableEmission);
     }
 
-    [Fact]
-    public void StrangleWalksThePlayerToTheKillPositionAndKillsTheEnemyInRange()
+    // The player with its kill range, and an enemy 1.5 ahead whose kill position is 0.6 before it.
+    KillEnemyRange KillRange(out GameObject enemy, out Transform killAt)
     {
         player = Actors.Player(Vector3.zero);
         var range = player.AddComponent<KillEnemyRange>();
         range.player = player;
         var sphere = player.AddComponent<SphereCollider>();
         sphere.isTrigger = true; sphere.radius = 2f;
-        var enemy = Actors.Enemy(new Vector3(0, 0, 1.5f));
-        var killAt = new GameObject("KillPosition").transform;
+        enemy = Actors.Enemy(new Vector3(0, 0, 1.5f));
+        killAt = new GameObject("KillPosition").transform;
         killAt.SetParent(enemy.transform);
         killAt.localPosition = new Vector3(0, 0, -0.6f);
         enemy.GetComponent<AIController>().KillPosition = killAt;
+        return range;
+    }
+
+    [Fact]
+    public void StrangleWalksThePlayerToTheKillPositionAndKillsTheEnemyInRange()
+    {
+        var range = KillRange(out var enemy, out var killAt);
 
         range.KillEnemy(KillEnemyRange.STABBED);
         StandIn.Run(0.1f, 0.02f);
@@ -166,17 +173,8 @@ public class WeaponTests : GameTest
     [Fact]
     public void StrangleKillsTheEnemyItMovesToThoughAnotherComesIntoRange()
     {
-        player = Actors.Player(Vector3.zero);
-        var range = player.AddComponent<KillEnemyRange>();
-        range.player = player;
-        var sphere = player.AddComponent<SphereCollider>();
-        sphere.isTrigger = true; sphere.radius = 2f;
-        var enemy = Actors.Enemy(new Vector3(0, 0, 1.5f));
+        var range = KillRange(out var enemy, out _);
         var other = Actors.Enemy(new Vector3(0, 0, 3.2f));   // in range once the player nears the kill position
-        var killAt = new GameObject("KillPosition").transform;
-        killAt.SetParent(enemy.transform);
-        killAt.localPosition = new Vector3(0, 0, -0.6f);
-        enemy.GetComponent<AIController>().KillPosition = killAt;
         StandIn.Run(0.1f);
 
         range.KillEnemy(KillEnemyRange.STRANGLED);
