@@ -265,7 +265,7 @@ public class AIController : MonoBehaviour
                         if (Constants.isAttackStart && SmartEnemy)
                         {
                             // Range(0, 10) yields 0–9, so 6–9 (40%) dodge and 0–5 (60%) attack.
-                            if (UnityEngine.Random.Range(0, 10) > 5)
+                            if (Random.Range(0, 10) > 5)
                             {
                                 Dodge();
                             }
@@ -462,7 +462,7 @@ public class AIController : MonoBehaviour
                         Anim.SetTrigger("TriggerAttack2");
                 }
                 // Gives 0 or 1.
-                attackID = UnityEngine.Random.Range(0, 2);
+                attackID = Random.Range(0, 2);
                 
                 Anim.SetBool("Attacking", true);
                 Anim.SetFloat("AttackID", attackID); 

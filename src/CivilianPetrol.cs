@@ -48,7 +48,7 @@ public class CivilianPetrol : MonoBehaviour
         // 1, only 0 or 2 is accepted. It never loops with one point.
         while (oldrest == destPoint && points.Length > 1)
         {
-            destPoint = UnityEngine.Random.Range(0, points.Length);
+            destPoint = Random.Range(0, points.Length);
         }
     }
 
