@@ -48,9 +48,9 @@ public class AirStrikeScript : MonoBehaviour {
 				Methods.playSound(launchSound);
 				bombsDropped=true;
 				for (int i = 0; i < mTotalBombs; i++) {
-					float sign = (Random.Range(0,100)>50)?-1:1;
-					float sign2 = (Random.Range(0,100)>50)?-1:1;
-					AirStrikeBomb bomb = ObjectPoolExtensions.Spawn<AirStrikeBomb>(bombPrefab,jet.transform.position,Quaternion.Euler(sign2*Random.Range(0,MAX_THROW_ANGLE),0,sign*Random.Range(0,MAX_THROW_ANGLE)));
+					float zSign = (Random.Range(0,100)>50)?-1:1;
+					float xSign = (Random.Range(0,100)>50)?-1:1;
+					AirStrikeBomb bomb = bombPrefab.Spawn(jet.transform.position,Quaternion.Euler(xSign*Random.Range(0,MAX_THROW_ANGLE),0,zSign*Random.Range(0,MAX_THROW_ANGLE)));
 					bomb.dropBomb(player.transform.position.y);					
 				}
 				StartCoroutine("recycleSelf");
