@@ -34,7 +34,7 @@ public class AsLevelManager {
     /// <summary>
     /// The length must equal TOTAL_ENEMIES.
     /// </summary>
-    private int[] individualEnemyCount = new int[4];
+    private int[] individualEnemyCount = new int[TOTAL_ENEMIES];
     private int[] enemySpawnId;
     private int spawnIdCounter = 0;
     private float[] currentHealthArray;
@@ -67,7 +67,7 @@ public class AsLevelManager {
     {
         enemySpawnId = new int[totalEnemies];
         int z = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < TOTAL_ENEMIES; i++)
         {
             for (int j = 0; j < individualEnemyCount[i]; j++)
             {
