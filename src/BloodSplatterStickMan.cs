@@ -11,6 +11,6 @@ public class BloodSplatterStickMan : MonoBehaviour
 
 	void recycleSplat()
 	{
-		this.Recycle<BloodSplatterStickMan>();
+		this.Recycle();
 	}
 }
