@@ -17,7 +17,7 @@ public class Civilian : MonoBehaviour {
 	private bool checkPointReached;
 	public bool ismovingPartnerLevel;
 	
-	private bool killed=true;
+	private bool isAlive=true;
 	
 	public bool isKeyLevel;
 	private int die_count;
@@ -44,7 +44,7 @@ public class Civilian : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		rigidbody.WakeUp();
-		if(isEscapeLevel && killed && target !=null)
+		if(isEscapeLevel && isAlive && target !=null)
 		{
 			self.enabled = true;
 			if(self.enabled)
@@ -74,7 +74,7 @@ public class Civilian : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 			if(Constants.family_die && die_count<=0){
 				
-				killed= false;
+				isAlive= false;
 				anim.SetInteger("State",2);
 				
 				

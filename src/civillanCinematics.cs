@@ -12,7 +12,7 @@ public class civillanCinematics : MonoBehaviour
     bool checkPointReached=false;
     public float health;
     public GameObject healthBar;
-    private bool killed = true;
+    private bool isAlive = true;
     float totalHealth = 15f;
     public bool ismovingPartnerLevel;
     public bool startedFollowing=false;
@@ -71,13 +71,13 @@ public class civillanCinematics : MonoBehaviour
             // to zero is survived.
             if (health <= 0)
             {
-                // killed starts true and is cleared here, so the death sounds and game over run
+                // isAlive starts true and is cleared here, so the death sounds and game over run
                 // once.
-                if (killed)
+                if (isAlive)
                 {
                     playSound(hitSound);
                     playSound(DeathSound);
-                    killed = false;
+                    isAlive = false;
                     anim.SetInteger("State", 2);
                     GameObject.FindGameObjectWithTag("Hud").GetComponent<HudScript>().gameOver();
                     ismovingPartnerLevel = false;
