@@ -43,24 +43,24 @@ public class CivilianPetrol : MonoBehaviour
         // Set the agent to go to the currently selected destination.
         agent.destination = points[destPoint].position;
 
-        int oldrest = destPoint;
+        int previousPoint = destPoint;
         // Draws again until the index differs from the current one, e.g. with 3 points and current
         // 1, only 0 or 2 is accepted. It never loops with one point.
-        while (oldrest == destPoint && points.Length > 1)
+        while (previousPoint == destPoint && points.Length > 1)
         {
             destPoint = Random.Range(0, points.Length);
         }
     }
 
-    bool flag = true;
+    bool isCheckingArrival = true;
     void Update()
     {
-        if (points.Length > 0 && flag == true && agent)
+        if (points.Length > 0 && isCheckingArrival == true && agent)
         {
             if (agent != null && agent.enabled && agent.remainingDistance < 1.5f)
             {
                 Anim.SetFloat("Translate", 0);
-                // turn() sets flag to false before its first yield, so the coroutine is started
+                // turn() sets isCheckingArrival to false before its first yield, so the coroutine is started
                 // only once per arrival.
                 StartCoroutine(turn());
             }
@@ -75,13 +75,13 @@ public class CivilianPetrol : MonoBehaviour
     {
         if (EscortingEnemies)
         {
-            // flag stays false, so Update stops driving the NPC for good.
-            flag = false;
+            // isCheckingArrival stays false, so Update stops driving the NPC for good.
+            isCheckingArrival = false;
             yield break;
         }
 
 
-        flag = false;
+        isCheckingArrival = false;
 
         yield return new WaitForSeconds(turningStay);
         GotoNextPoint();
@@ -89,7 +89,7 @@ public class CivilianPetrol : MonoBehaviour
         // This 1 s delay lets the agent leave the 1.5-unit radius around the old point before
         // arrival is checked again.
         yield return new WaitForSeconds(1.0f);
-        flag = true;
+        isCheckingArrival = true;
 
     }
 
