@@ -8,7 +8,7 @@ public class ConverBeltGift : MonoBehaviour {
     public GameObject rePosition;
     public Renderer rend;
     private float distance;
-    private float distance2;
+    private float distanceDown;
     private GameObject rePositionObj;
     public float scrollSpeed = -0.5f;
 
@@ -42,8 +42,8 @@ public class ConverBeltGift : MonoBehaviour {
         for (int i = 0; i < defaultGifts.Length; i++)
         {
             distance = Vector3.Distance(defaultGifts[i].transform.position, giftTarget.transform.position);
-            distance2 = Vector3.Distance(defaultGifts[i].transform.position, giftTargetDown.transform.position);
-            if (distance2 < 0.2f)
+            distanceDown = Vector3.Distance(defaultGifts[i].transform.position, giftTargetDown.transform.position);
+            if (distanceDown < 0.2f)
             {
                 defaultGifts[i].transform.position = rePosition.transform.position;
                 distance = Vector3.Distance(defaultGifts[i].transform.position, giftTarget.transform.position);
