@@ -37,7 +37,7 @@ public class AIController : MonoBehaviour
 
     private float minimumDistanceScale = 0.005f;
     private float maximumDistanceScale = 1.0f;
-    private bool isDadge = true;
+    private bool canDodge = true;
     
     // infomation bools for input on inspector
 
@@ -340,8 +340,8 @@ public class AIController : MonoBehaviour
             {
                 GameObject hitGameObj = hit.collider.gameObject;
                 Debug.DrawLine(this.RayCastPositions[0].transform.position, hit.point);
-                float distnance = Vector3.Distance(this.RayCastPositions[0].transform.position, hit.point);
-                UpdateScale(distnance);
+                float distance = Vector3.Distance(this.RayCastPositions[0].transform.position, hit.point);
+                UpdateScale(distance);
                 if (hitGameObj.tag.Equals(Constants.TANK3D_TAG_PLAYER))
                 {
                     Color col = Color.red;
@@ -378,9 +378,9 @@ public class AIController : MonoBehaviour
                 GameObject hitGameObj = hit.collider.gameObject;
 
                 Debug.DrawLine(this.RayCastPositions[0].transform.position, hit.point);
-                float distnance = Vector3.Distance(this.RayCastPositions[0].transform.position, hit.point);
-                Debug.LogError("distance ======= " + distnance);
-                UpdateScale(distnance);
+                float distance = Vector3.Distance(this.RayCastPositions[0].transform.position, hit.point);
+                Debug.LogError("distance ======= " + distance);
+                UpdateScale(distance);
             }
         }
 
@@ -408,10 +408,10 @@ public class AIController : MonoBehaviour
 
     private void Dodge()
     {
-        // isDadge blocks overlapping dodges and re-arms one second after the trigger.
-        if (isDadge)
+        // canDodge blocks overlapping dodges and re-arms one second after the trigger.
+        if (canDodge)
         {
-            isDadge = false;
+            canDodge = false;
             StartCoroutine(PlayDodge());
         }
     }
@@ -419,7 +419,7 @@ public class AIController : MonoBehaviour
     {
         gameObject.GetComponent<Animator>().SetTrigger("Dodge");
         yield return new WaitForSeconds(1);
-        isDadge = true;
+        canDodge = true;
     }
     private void stopAttack()
     {
@@ -451,14 +451,14 @@ public class AIController : MonoBehaviour
                     enemy_gun_fire.OnGunFired(bullet_damage);
                 else if (type == animationType.random)
                 {
-                    int temp;
+                    int attackIndex;
                     // Integer Range excludes the top, so 0, 1 and 2 each pick one trigger.
-                    temp = Random.Range(0, 3);
-                    if (temp == 0)
+                    attackIndex = Random.Range(0, 3);
+                    if (attackIndex == 0)
                         Anim.SetTrigger("TriggerAttack");
-                    else if (temp == 1)
+                    else if (attackIndex == 1)
                         Anim.SetTrigger("TriggerAttack1");
-                    else if (temp == 2)
+                    else if (attackIndex == 2)
                         Anim.SetTrigger("TriggerAttack2");
                 }
                 // Gives 0 or 1.
