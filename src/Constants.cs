@@ -280,13 +280,12 @@ public class Constants
 
     public static float getAngle(Vector2 destVect, Vector2 startVect)
     {
-        // Going by the values, delY holds the x difference and delX the y difference. Atan2
+        // Going by the values, delX holds the x difference and delY the y difference. Atan2
         // therefore gets (dy, dx) and returns radians from the +x axis, in -π..π. Example: dest
         // (1,1) from start (0,0) gives π/4 ≈ 0.785.
-        float delY = destVect.x - startVect.x;
-        float delX = destVect.y - startVect.y;
-        float angle = Mathf.Atan2(delX, delY);
-        return angle;
+        float delX = destVect.x - startVect.x;
+        float delY = destVect.y - startVect.y;
+        return Mathf.Atan2(delY, delX);
     }
 
     public enum Medals
