@@ -85,12 +85,12 @@ public class AIController : MonoBehaviour
     void resetTarget()
     {
         GameObject player = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER);
-        float distanceFromPlayer = Vector3.Distance(transform.gameObject.transform.position, player.transform.position);
+        float distanceFromPlayer = Vector3.Distance(transform.position, player.transform.position);
         GameObject pTarget = GameObject.FindGameObjectWithTag(PrimaryTarget_Tag);
         float distancefromPrimaryTarget = 10000000;
 
         if (pTarget)
-            distancefromPrimaryTarget = Vector3.Distance(transform.gameObject.transform.position, pTarget.transform.position);
+            distancefromPrimaryTarget = Vector3.Distance(transform.position, pTarget.transform.position);
 
         if (distanceFromPlayer < distancefromPrimaryTarget)
         {
