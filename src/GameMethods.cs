@@ -7,8 +7,7 @@ public class GameMethods
     {
 
         // Three kills at KP_COPTER (10) give 30.
-        int kp = enemiesKilled * perEnemyKP;
-        return kp;
+        return enemiesKilled * perEnemyKP;
 
     }
 }

@@ -220,7 +220,6 @@ public class GenericMovementScript : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 			rotationTimer+=Time.deltaTime;
 			transform.RotateAround (center.position, axis, -rotationSpeed * Time.deltaTime);
-			Vector3 _localEulerAngles = this.transform.localEulerAngles;
 			float rotationAngle = Mathf.Atan2(transform.position.z, transform.position.x) * 180 / Mathf.PI;
 			this.transform.localEulerAngles = new Vector3(0,0-rotationAngle,0);
 			desiredPosition = (transform.position - center.position).normalized * radius + center.position;

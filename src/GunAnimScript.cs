@@ -22,7 +22,7 @@ public class GunAnimScript : MonoBehaviour {
 	/// </summary>
 	public void Gun1Call()
 	{
-		LTDescr move = LeanTween.moveLocalZ(Gun1Parent,-0.0377f,0.35f).setOnComplete(Gun1Done);
+		LeanTween.moveLocalZ(Gun1Parent,-0.0377f,0.35f).setOnComplete(Gun1Done);
 	}
 	
 	void Gun1Done()
@@ -32,7 +32,7 @@ public class GunAnimScript : MonoBehaviour {
 	
 	public void Gun2Call()
 	{
-		LTDescr move = LeanTween.moveLocalZ(Gun2Parent,1.85f,0.13f).setOnComplete(Gun2Done);
+		LeanTween.moveLocalZ(Gun2Parent,1.85f,0.13f).setOnComplete(Gun2Done);
 	}
 	
 	void Gun2Done()
@@ -42,7 +42,7 @@ public class GunAnimScript : MonoBehaviour {
 	
 	public void Gun4Call()
 	{
-		LTDescr move = LeanTween.moveLocalZ(this.gameObject,-0.07259f,0.35f).setOnComplete(Gun4Done);
+		LeanTween.moveLocalZ(this.gameObject,-0.07259f,0.35f).setOnComplete(Gun4Done);
 	}
 	
 	void Gun4Done()

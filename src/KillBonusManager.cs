@@ -186,19 +186,19 @@ public class KillBonusManager : MonoBehaviour {
 		if(GO.GetComponent<AIController>().have_gifts && gift1 != null && gift2 != null && gift3 != null){
 			int randomGift = UnityEngine.Random.Range(0,3);			
 			if(Constants.Selected_Level == Constants.fightTutorialLevel && !Constants.gotGift){
-				GameObject effectInstance = Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z-1.32f),Quaternion.identity) as GameObject;												
+				Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z-1.32f),Quaternion.identity);												
 				tutorialGift.transform.position = new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z-1.32f);	
 				Instantiate(tutorialGift);
 			}else if(randomGift == 0){
-				GameObject effectInstance = Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z),Quaternion.identity) as GameObject;												
+				Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z),Quaternion.identity);												
 				gift1.transform.position =  new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z);	
 				Instantiate(gift1);
 			}else if(randomGift == 1){
-				GameObject effectInstance = Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z),Quaternion.identity) as GameObject;							
+				Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z),Quaternion.identity);							
 				gift2.transform.position =  new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z);							
 				Instantiate(gift2);
 			}else if(randomGift == 2){
-				GameObject effectInstance = Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z),Quaternion.identity) as GameObject;							
+				Instantiate(HolyEffect,new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z),Quaternion.identity);							
 				gift3.transform.position =  new Vector3(GO.transform.position.x, GO.transform.position.y+.5f, GO.transform.position.z);							
 				Instantiate(gift3);
 			}

@@ -74,8 +74,7 @@ public class LevelButtonsInitializer : MonoBehaviour {
         {
             if (i < 10)
             {
-                GameObject level = levels[i].gameObject;
-                level.SetActive(true);
+                levels[i].gameObject.SetActive(true);
             }
             else
             {

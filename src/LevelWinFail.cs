@@ -53,7 +53,7 @@ public class LevelWinFail : MonoBehaviour
 
     private void showToast()
     {
-        GameObject go = (GameObject)Instantiate(toast);
+        Instantiate(toast);
     }
     // Update is called once per frame
     void Update()

@@ -32,8 +32,7 @@ public class notificationRegisterInstances
 
 		case notificationType.dailyGift:
 			{
-				string statement	=	"My lord, Daily Gift is here. Go get it";
-				return statement;
+				return "My lord, Daily Gift is here. Go get it";
 			}
 
 		case notificationType.offers:
