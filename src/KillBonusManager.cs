@@ -71,16 +71,16 @@ public class KillBonusManager : MonoBehaviour {
 				case HealthController.ObjectType.ENEMY:
 					switch (h.dropType) {
 					case Bonus.BonusType.CASH:
-						GameObject _go = (GameObject)Instantiate(cashBonus, bonusPosition, GO.transform.rotation);
-						_go.GetComponent<Bonus>().value = h.dropValue;
+						GameObject cashDrop = Instantiate(cashBonus, bonusPosition, GO.transform.rotation);
+						cashDrop.GetComponent<Bonus>().value = h.dropValue;
 						break;
 					case Bonus.BonusType.HEALTH:
-						GameObject _go2 = (GameObject)Instantiate(healthBonus, bonusPosition, GO.transform.rotation);
-						_go2.GetComponent<Bonus>().value = h.dropValue;
+						GameObject healthDrop = Instantiate(healthBonus, bonusPosition, GO.transform.rotation);
+						healthDrop.GetComponent<Bonus>().value = h.dropValue;
 						break;
 					case Bonus.BonusType.TIME:
-						GameObject _go3 = (GameObject)Instantiate(TimeBonus, bonusPosition, GO.transform.rotation);
-						_go3.GetComponent<Bonus>().value = h.dropValue;
+						GameObject timeDrop = Instantiate(TimeBonus, bonusPosition, GO.transform.rotation);
+						timeDrop.GetComponent<Bonus>().value = h.dropValue;
 						break;
 				}
 				break;
@@ -236,19 +236,19 @@ public class KillBonusManager : MonoBehaviour {
 		GO.GetComponent<Collider>().enabled = false;
 		GO.GetComponent<AIController>().enabled = false;
 		GO.GetComponent<Animator>().SetFloat("Translate",0);		
-		GameObject CycloneObj = (GameObject)Instantiate(Cyclone);
+		GameObject CycloneObj = Instantiate(Cyclone);
 		CycloneObj.transform.position = GO.transform.position;
 		CycloneObj.transform.rotation = GO.transform.rotation;
 		
 		yield return new WaitForSeconds(4.0f);						
-		GameObject HolyEffectObj = (GameObject)Instantiate(HolyEffect);
+		GameObject HolyEffectObj = Instantiate(HolyEffect);
 		HolyEffectObj.transform.position = GO.transform.position;
 		HolyEffectObj.transform.rotation = GO.transform.rotation;
 		GO.SetActive(false);
 		
-		GameObject K = (GameObject)Instantiate(Knight);
-		K.transform.position = GO.transform.position;
-		K.transform.rotation = GO.transform.rotation;
-		K.GetComponent<HealthController>().onDeath += new Action<GameObject>(giveBonus);		
+		GameObject knight = Instantiate(Knight);
+		knight.transform.position = GO.transform.position;
+		knight.transform.rotation = GO.transform.rotation;
+		knight.GetComponent<HealthController>().onDeath += new Action<GameObject>(giveBonus);		
 	}
 }
