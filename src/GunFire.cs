@@ -35,7 +35,7 @@ public class GunFire : MonoBehaviour
 
 		// Taken on every enable; the first PlayerShooting found in this object or its children is
 		// used.
-		player_shoot = base.gameObject.GetComponentsInChildren<PlayerShooting>()[0];
+		player_shoot = gameObject.GetComponentsInChildren<PlayerShooting>()[0];
 
 
 	}

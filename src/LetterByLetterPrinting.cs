@@ -19,8 +19,8 @@ public class LetterByLetterPrinting : MonoBehaviour
 
 	private void Start()
 	{
-		textmesh = base.gameObject.GetComponent<TextMesh>();
-		presssound = base.gameObject.GetComponent<AudioSource>();
+		textmesh = gameObject.GetComponent<TextMesh>();
+		presssound = gameObject.GetComponent<AudioSource>();
 		resumesound = SoundToActive.GetComponent<AudioSource>();
 		// Read the full caption first, because AnimateText overwrites textmesh.text with growing
 		// prefixes.
@@ -39,9 +39,9 @@ public class LetterByLetterPrinting : MonoBehaviour
 			yield return new WaitForSeconds(0.03f);
 		}
 		yield return new WaitForSeconds(2f);
-		boatScene.SetActive(value: true);
+		boatScene.SetActive(true);
 		resumesound.Play();
-		prisoneScene.SetActive(value: false);
+		prisoneScene.SetActive(false);
 	}
 
 	private void Update()

@@ -21,7 +21,7 @@ public class LockerBreak : MonoBehaviour
 		lock_break_sound = GameObject.FindGameObjectWithTag("LockBreakSound").GetComponents<AudioSource>()[0];
 		// Both sounds come from one tagged object, which needs at least two AudioSources.
 		lock_break_sound2 = GameObject.FindGameObjectWithTag("LockBreakSound").GetComponents<AudioSource>()[1];
-		base.gameObject.GetComponent<Rigidbody>().inertiaTensor = new Vector3(1f, 1f, 1f);
+		gameObject.GetComponent<Rigidbody>().inertiaTensor = new Vector3(1f, 1f, 1f);
 	}
 
 	private void Update()
@@ -37,14 +37,14 @@ public class LockerBreak : MonoBehaviour
 		// Strength is checked before the decrement, so the lock breaks only on the collision after
 		// five hammer or rod hits, and that collision may be from anything. Disabling the script does
 		// not stop collision messages, so a disabled lock does not break again.
-		if (Locker_Strenght == 0f && base.enabled)
+		if (Locker_Strenght == 0f && enabled)
 		{
 			lock_break_sound2.Play();
-			GameObject obj = (GameObject)Object.Instantiate(gems);
+			GameObject droppedGems = Instantiate(gems);
 			// Gems appear 0.3 units to the left of the lock.
-			obj.transform.position = base.transform.position + new Vector3(-0.3f, 0f, 0f);
-			obj.SetActive(value: true);
-			base.gameObject.GetComponent<LockerBreak>().enabled = false;
+			droppedGems.transform.position = transform.position + new Vector3(-0.3f, 0f, 0f);
+			droppedGems.SetActive(true);
+			gameObject.GetComponent<LockerBreak>().enabled = false;
 		}
 		if (col.collider.gameObject.tag == Constants.TANK3D_TAG_HAMMER || col.collider.gameObject.tag == Constants.TANK3D_TAG_ROD)
 		{
