@@ -191,7 +191,7 @@ public class HealthController : MonoBehaviour
         HUD.GetComponent<HudScript>().CriticalShot.SetActive(true);
         GameObject inst_cash = null;
         if(cashCollect != null) {
-            inst_cash = Instantiate(cashCollect) as GameObject;
+            inst_cash = Instantiate(cashCollect);
             inst_cash.transform.position = new Vector3(214, 5812, 0);
             inst_cash.GetComponent<TextMesh>().text = "Silver 10";
             inst_cash.SetActive(true);

@@ -8,7 +8,7 @@ public class gasCylinderScript : MonoBehaviour
     public GameObject timePanel;
     public GameObject GasCylinder;
 
-    GameObject obj;
+    GameObject cylinder;
     public GameObject Player;
 
     public AudioClip ClockTick;
@@ -33,7 +33,7 @@ public class gasCylinderScript : MonoBehaviour
         timePanel.SetActive(true);
         StartCoroutine(StartTimer());
         // The cylinder spawns 0.2 units above the player's position.
-        obj = (GameObject) Instantiate(GasCylinder, new Vector3(Player.transform.position.x, Player.transform.position.y + .2f, Player.transform.position.z), Quaternion.identity);
+        cylinder = Instantiate(GasCylinder, new Vector3(Player.transform.position.x, Player.transform.position.y + .2f, Player.transform.position.z), Quaternion.identity);
     }
 
     public IEnumerator StartTimer()
@@ -51,7 +51,7 @@ public class gasCylinderScript : MonoBehaviour
         // Every enemy-tagged object takes 100 damage, so each one needs a HealthController.
         KillAllEnimies();
         timePanel.SetActive(false);
-        obj.SetActive(false);
+        cylinder.SetActive(false);
         // Deactivating this object ends the countdown, which leaves Timer below zero.
         this.gameObject.SetActive(false);
     }

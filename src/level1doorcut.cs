@@ -25,10 +25,10 @@ public class level1doorcut : MonoBehaviour {
 
         if (col.collider.gameObject.tag == Constants.TANK3D_TAG_File)
         {
-               GameObject g;
-                g = (GameObject)Instantiate(Effect);
+               GameObject fireEffect;
+                fireEffect = Instantiate(Effect);
                 // Every file hit spawns a fire effect at the first contact point.
-                g.transform.position = col.contacts[0].point;
+                fireEffect.transform.position = col.contacts[0].point;
               
                 // The sound plays and FileCutRemains drops once per file, until the flag resets
                 // two seconds later.
