@@ -7,7 +7,7 @@ using System.Collections;
 public class GiftMachine : MonoBehaviour {
     public GameObject face;
     private GameObject Girl;
-    private bool true_false;
+    private bool isWalkingToDest;
     public GameObject dest;
     private GameObject Player;
     private NavMeshAgent Agent;
@@ -22,9 +22,9 @@ public class GiftMachine : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {        
-        // true_false keeps StopPlayer from starting twice. StopPlayer clears it first. A pending
+        // isWalkingToDest keeps StopPlayer from starting twice. StopPlayer clears it first. A pending
         // path has no remaining distance yet.
-        if (Agent && Agent.isActiveAndEnabled && !Agent.pathPending && Agent.remainingDistance < 0.2f && true_false)
+        if (Agent && Agent.isActiveAndEnabled && !Agent.pathPending && Agent.remainingDistance < 0.2f && isWalkingToDest)
         {
             StartCoroutine(StopPlayer());
             PlayerAnim.SetFloat("Translate", 0.2f);
@@ -40,7 +40,7 @@ public class GiftMachine : MonoBehaviour {
             Agent = Player.GetComponent<NavMeshAgent>();
             PlayerAnim = other.GetComponent<Animator>();
             PlayerAnim.SetFloat("Translate", 2.69f);
-            true_false = true;
+            isWalkingToDest = true;
             Player.transform.LookAt(dest.transform);
             // time rises by time_ * dt, so the loop lasts about 1 s whatever time_ is. Each frame
             // closes 0.2 * dt of the gap.
@@ -66,7 +66,7 @@ public class GiftMachine : MonoBehaviour {
 
     IEnumerator StopPlayer()
     {
-        true_false = false;
+        isWalkingToDest = false;
         Agent.enabled = false;
         // Disabling this trigger stops the sequence from starting again.
         GetComponent<BoxCollider>().enabled = false;

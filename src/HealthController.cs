@@ -109,10 +109,10 @@ public class HealthController : MonoBehaviour
                     playSound (hitSound, 0.4f); //as enemies manage thier own sound so for player only
                 } else
                 {   
-                    GameObject putcursor = GameObject.FindGameObjectWithTag("Scream").gameObject;
-                    if(putcursor != null)
-                    if(!putcursor.GetComponent<AudioSource>().isPlaying )
-                    putcursor.GetComponent<AudioSource>().Play();
+                    GameObject scream = GameObject.FindGameObjectWithTag("Scream").gameObject;
+                    if(scream != null)
+                    if(!scream.GetComponent<AudioSource>().isPlaying )
+                    scream.GetComponent<AudioSource>().Play();
                 }
                 gameObject.GetComponentInChildren<Animator> ().SetBool ("GotHits", true);
                 Invoke("DisableHit",0.1f);

@@ -4,7 +4,7 @@ using UnityEngine;
 public class LeadMeToRightDestination : MonoBehaviour {
 	
 	GameObject Girl;
-	bool true_false;
+	bool isWalkingToDest;
 	public GameObject dest;
 	GameObject Player;
 	NavMeshAgent Agent;
@@ -17,9 +17,9 @@ public class LeadMeToRightDestination : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// Agent stays null until the player enters. true_false limits the stop to once, because
+		// Agent stays null until the player enters. isWalkingToDest limits the stop to once, because
 		// StopPlayer clears it immediately. A pending path has no remaining distance yet.
-		if (Agent && Agent.isActiveAndEnabled && !Agent.pathPending && Agent.remainingDistance < 0.2f && true_false == true)
+		if (Agent && Agent.isActiveAndEnabled && !Agent.pathPending && Agent.remainingDistance < 0.2f && isWalkingToDest == true)
 		{
 			StartCoroutine(StopPlayer());
 			PlayerAnim.SetFloat("Translate",0.2f);
@@ -36,7 +36,7 @@ public class LeadMeToRightDestination : MonoBehaviour {
 			Agent = Player.GetComponent<NavMeshAgent>();
 			PlayerAnim = other.GetComponent<Animator>();
 			PlayerAnim.SetFloat("Translate",2.69f);
-			true_false = true;
+			isWalkingToDest = true;
 			Player.transform.LookAt(dest.transform);
 			// time grows by 0.2·deltaTime up to 0.2, so the turn lasts about one second.
 			StartCoroutine(turn(dest,0.2f));
@@ -61,7 +61,7 @@ public class LeadMeToRightDestination : MonoBehaviour {
 
 	IEnumerator StopPlayer()
 	{
-		true_false = false;
+		isWalkingToDest = false;
 		Agent.enabled = false;
 		// Disabled so that re-entering cannot restart the walk.
 		this.GetComponent<BoxCollider>().enabled = false;

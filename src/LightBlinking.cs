@@ -3,7 +3,7 @@ using System.Collections;
 
 public class LightBlinking : MonoBehaviour {
     Light light;
-    bool FLAG = true;
+    bool isDimming = true;
 	// Use this for initialization
 	void Start () 
 	{
@@ -31,7 +31,7 @@ public class LightBlinking : MonoBehaviour {
     {
         
         yield return new WaitForSeconds(0.1f);
-        if(FLAG)
+        if(isDimming)
         {
             light.intensity -= 0.4f;
 		}
@@ -43,11 +43,11 @@ public class LightBlinking : MonoBehaviour {
 		
 		if(light.intensity == 0)
 		{
-            FLAG = false;
+            isDimming = false;
 		}
 		if(light.intensity >= 2)
 		{
-            FLAG = true;
+            isDimming = true;
             yield return new WaitForSeconds(0.3f);
         }
         
