@@ -21,8 +21,8 @@ public class HealthScript : MonoBehaviour {
 		Vector3 gui = Camera.main.WorldToScreenPoint(transform.position);
 		gui.y = Screen.height - gui.y;
 		
-		GUI.DrawTexture(new Rect(gui.x+positionOffset.x,gui.y+positionOffset.y,width, 4*2),bgTexture,ScaleMode.ScaleAndCrop,true,0);
-		GUI.DrawTexture(new Rect(gui.x+positionOffset.x,gui.y+positionOffset.y + 2,(width*health), 4),barTexture,ScaleMode.ScaleAndCrop,true,0);
+		GUI.DrawTexture(new Rect(gui.x+positionOffset.x,gui.y+positionOffset.y,width, height*2),bgTexture,ScaleMode.ScaleAndCrop,true,0);
+		GUI.DrawTexture(new Rect(gui.x+positionOffset.x,gui.y+positionOffset.y + 2,(width*health), height),barTexture,ScaleMode.ScaleAndCrop,true,0);
 		
 		
 	}

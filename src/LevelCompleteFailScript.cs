@@ -157,7 +157,7 @@ public class LevelCompleteFailScript : MonoBehaviour {
 			btnRetry.SetActive(false);
 			btnContinue.SetActive(true);
 			MedalsRoot.gameObject.SetActive(true);
-			if (MEDAL == 0)
+			if (MEDAL == Constants.Medals.BRONZE)
 			{
 				BrawnsMedal.gameObject.SetActive(true);
 				GoldMedal.gameObject.SetActive(false);

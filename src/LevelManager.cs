@@ -215,16 +215,16 @@ public class LevelManager {
 				Debug.Log("T1 " + mEnemyRangeT1 + " T2 " + mEnemyRangeT2 + " T3 " + mEnemyRangeT3 + " T4 " + mEnemyRangeT4);
 
 				if(rSeed < mEnemyRangeT1){
-					r = 1;
+					r = ENEMY_T1;
 					mEnemyUnitsT1--;
 				}else if(rSeed > mEnemyRangeT1 && rSeed < mEnemyRangeT2){
-					r = 2;
+					r = ENEMY_T2;
 					mEnemyUnitsT2--;
 				}else if(rSeed > mEnemyRangeT2 && rSeed < mEnemyRangeT3){
-					r = 3;
+					r = ENEMY_T3;
 					mEnemyUnitsT3--;
 				}else if(rSeed > mEnemyRangeT3 && rSeed < mEnemyRangeT4){
-					r = 4;
+					r = ENEMY_T4;
 					mEnemyUnitsT4--;
 				}else if(rSeed > mEnemyRangeT4 && rSeed < mEnemySquadRange){
 					r = -1;
@@ -233,22 +233,22 @@ public class LevelManager {
 
 			}else{
 				if(mEnemyUnitsT1 > 5){
-					r = 1;
+					r = ENEMY_T1;
 					mEnemyUnitsT1--;
 				}else if(mTotalSquads > 0){
 					r = -1;
 					mTotalSquads--;
 				}else if(mEnemyUnitsT2 > 0){
-					r = 2;
+					r = ENEMY_T2;
 					mEnemyUnitsT2--;
 				}else if(mEnemyUnitsT3 > 0){
-					r = 3;
+					r = ENEMY_T3;
 					mEnemyUnitsT3--;
 				}else if(mEnemyUnitsT4 > 0){
-					r = 4;
+					r = ENEMY_T4;
 					mEnemyUnitsT4--;
 				}else{
-					r = 1;
+					r = ENEMY_T1;
 					mEnemyUnitsT1--;
 				}
 			}
