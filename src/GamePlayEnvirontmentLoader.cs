@@ -16,9 +16,9 @@ public class GamePlayEnvirontmentLoader : MonoBehaviour {
         // found.
         yield return new WaitForFixedUpdate();
         Transform newEnv = GameObject.Find("Environment").transform;
-        newEnv.transform.position = gameObject.transform.position;
-        newEnv.transform.localScale = gameObject.transform.localScale;
-        newEnv.transform.rotation = gameObject.transform.rotation;
+        newEnv.position = gameObject.transform.position;
+        newEnv.localScale = gameObject.transform.localScale;
+        newEnv.rotation = gameObject.transform.rotation;
     }
 	
 	// Update is called once per frame

@@ -229,7 +229,7 @@ public class HealthController : MonoBehaviour
         onDeath(gameObject);
     }
 
-    private System.Collections.IEnumerator playHitAnimation() {
+    private IEnumerator playHitAnimation() {
 
         this.gameObject.GetComponent<AIController>().hudOverride = true;
         gameObject.GetComponent<Animator>().SetBool("Attacking", false);
@@ -288,7 +288,7 @@ public class HealthController : MonoBehaviour
         StartCoroutine(stopStabSound());
     }
 
-    System.Collections.IEnumerator stopStabSound() {
+    IEnumerator stopStabSound() {
         yield return new WaitForSeconds(5f);
     }
 }

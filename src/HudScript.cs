@@ -546,7 +546,7 @@ public class HudScript : MonoBehaviour {
         PreferenceManager.setPlayerCash(prevCash + collectedCash);
         SingeltonBase<GAManager>.Instance.LogDesignEvent("SplashStart:MainMenuScreen:PlayButtonMainMenu:LevelScreen:Mission" + Constants.Selected_Level + ":Success");
         SingeltonBase<GAManager>.Instance.LogDesignEvent("Mission" + Constants.Selected_Level + ":Success");
-        SingeltonBase<GAManager>.Instance.LogProgressionEvent(GameAnalyticsSDK.GAProgressionStatus.Complete, "Castle", "MissionComplete", "Mission" + Constants.Selected_Level, 0);
+        SingeltonBase<GAManager>.Instance.LogProgressionEvent(GAProgressionStatus.Complete, "Castle", "MissionComplete", "Mission" + Constants.Selected_Level, 0);
 
         if (Constants.SelectedGameMode == Constants.GAME_MODE.ESCAPE)
         {
