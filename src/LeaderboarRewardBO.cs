@@ -4,9 +4,6 @@
 /// </summary>
 public class LeaderboarRewardBO
 {
-	public LeaderboarRewardBO ()
-	{
-	}
 	int _id;
 	
 	int _leaderboardType;

@@ -17,12 +17,6 @@ public class notificationRegisterInstances
 	public notificationType type;
 
 
-	public notificationRegisterInstances()
-	{
-
-	}
-
-
 	public string getMessage()
 	{
 		switch(type)
