@@ -109,10 +109,10 @@ public class HealthController : MonoBehaviour
                     playSound (hitSound, 0.4f); //as enemies manage thier own sound so for player only
                 } else
                 {   
-                    GameObject putcursor = GameObject.FindGameObjectWithTag("Scream").gameObject;
-                    if(putcursor != null)
-                    if(!putcursor.GetComponent<AudioSource>().isPlaying )
-                    putcursor.GetComponent<AudioSource>().Play();
+                    GameObject scream = GameObject.FindGameObjectWithTag("Scream").gameObject;
+                    if(scream != null)
+                    if(!scream.GetComponent<AudioSource>().isPlaying )
+                    scream.GetComponent<AudioSource>().Play();
                 }
                 gameObject.GetComponentInChildren<Animator> ().SetBool ("GotHits", true);
                 Invoke("DisableHit",0.1f);
@@ -191,7 +191,7 @@ public class HealthController : MonoBehaviour
         HUD.GetComponent<HudScript>().CriticalShot.SetActive(true);
         GameObject inst_cash = null;
         if(cashCollect != null) {
-            inst_cash = Instantiate(cashCollect) as GameObject;
+            inst_cash = Instantiate(cashCollect);
             inst_cash.transform.position = new Vector3(214, 5812, 0);
             inst_cash.GetComponent<TextMesh>().text = "Silver 10";
             inst_cash.SetActive(true);
@@ -229,7 +229,7 @@ public class HealthController : MonoBehaviour
         onDeath(gameObject);
     }
 
-    private System.Collections.IEnumerator playHitAnimation() {
+    private IEnumerator playHitAnimation() {
 
         this.gameObject.GetComponent<AIController>().hudOverride = true;
         gameObject.GetComponent<Animator>().SetBool("Attacking", false);
@@ -288,7 +288,7 @@ public class HealthController : MonoBehaviour
         StartCoroutine(stopStabSound());
     }
 
-    System.Collections.IEnumerator stopStabSound() {
+    IEnumerator stopStabSound() {
         yield return new WaitForSeconds(5f);
     }
 }

@@ -17,12 +17,6 @@ public class notificationRegisterInstances
 	public notificationType type;
 
 
-	public notificationRegisterInstances()
-	{
-
-	}
-
-
 	public string getMessage()
 	{
 		switch(type)
@@ -32,8 +26,7 @@ public class notificationRegisterInstances
 
 		case notificationType.dailyGift:
 			{
-				string statement	=	"My lord, Daily Gift is here. Go get it";
-				return statement;
+				return "My lord, Daily Gift is here. Go get it";
 			}
 
 		case notificationType.offers:
