@@ -280,8 +280,7 @@ public class Constants
 
     public static float getAngle(Vector2 destVect, Vector2 startVect)
     {
-        // Going by the values, delX holds the x difference and delY the y difference. Atan2
-        // therefore gets (dy, dx) and returns radians from the +x axis, in -π..π. Example: dest
+        // Atan2 gets (dy, dx) and returns radians from the +x axis, in -π..π. Example: dest
         // (1,1) from start (0,0) gives π/4 ≈ 0.785.
         float delX = destVect.x - startVect.x;
         float delY = destVect.y - startVect.y;
