@@ -1,9 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// Start and Update are empty, so this component has no behaviour of its own.
 /// </summary>
-public class ElectricFence : UnityEngine.MonoBehaviour {
-    public ElectricFence() {
-    }
+public class ElectricFence : MonoBehaviour {
     private void Start() {
     }
     private void Update() {

@@ -1,15 +1,15 @@
+using UnityEngine;
+
 /// <summary>
 /// Shows the arrow if the selected level is listed in levels; it never hides it.
 /// </summary>
-public class EnableArrow : UnityEngine.MonoBehaviour {
+public class EnableArrow : MonoBehaviour {
     public int[] levels;
-    public UnityEngine.GameObject arrow;
-    public EnableArrow() {
-    }
+    public GameObject arrow;
     private void Start() {
         // Invoked by method name, so renaming EnableStrangle stops the arrow with no compile
         // error.
-        base.Invoke("EnableStrangle", 1f);
+        Invoke("EnableStrangle", 1f);
     }
     private void Update() {
     }

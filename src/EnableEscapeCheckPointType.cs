@@ -1,14 +1,14 @@
+using UnityEngine;
+
 /// <summary>
 /// CheckPointType picks which entry of Rewards to switch on, two seconds after each enable.
 /// </summary>
-public class EnableEscapeCheckPointType : UnityEngine.MonoBehaviour {
+public class EnableEscapeCheckPointType : MonoBehaviour {
     public int CheckPointType;
-    public UnityEngine.GameObject[] Rewards;
-    public EnableEscapeCheckPointType() {
-    }
+    public GameObject[] Rewards;
     private void OnEnable() {
         // OnEnable runs on every re-enable, so each enable schedules another activation.
-        base.Invoke("SetRewardType", 2f);
+        Invoke("SetRewardType", 2f);
     }
     private void Update() {
     }

@@ -1,13 +1,13 @@
+using UnityEngine;
+
 /// <summary>
 /// Turns on RainStrom one second after Start when the selected level is in RainLevels.
 /// </summary>
-public class EnableRain : UnityEngine.MonoBehaviour {
-    public UnityEngine.GameObject RainStrom;
+public class EnableRain : MonoBehaviour {
+    public GameObject RainStrom;
     public int[] RainLevels;
-    public EnableRain() {
-    }
     private void Start() {
-        base.Invoke("StartRain", 1f);
+        Invoke("StartRain", 1f);
     }
     private void Update() {
     }

@@ -1,29 +1,29 @@
+using UnityEngine;
+
 /// <summary>
 /// Walks the villain to finalPos on request, then switches to sneak idle facing the princess.
 /// </summary>
-public class EvilCinematicsActions : UnityEngine.MonoBehaviour {
-    private UnityEngine.NavMeshAgent agent;
-    public EvilCinematicsActions.Animtypes currentType;
-    public UnityEngine.Animator Anim;
-    public UnityEngine.GameObject finalPos;
+public class EvilCinematicsActions : MonoBehaviour {
+    private NavMeshAgent agent;
+    public Animtypes currentType;
+    public Animator Anim;
+    public GameObject finalPos;
     private PrincessCinematics princess;
-    private UnityEngine.Vector3 destPos;
+    private Vector3 destPos;
     public bool IsSneakIdelState;
-    public UnityEngine.GameObject particles;
-    public UnityEngine.GameObject evilMesh;
-    public UnityEngine.GameObject evilHeadMesh;
-    public UnityEngine.GameObject helBoard;
+    public GameObject particles;
+    public GameObject evilMesh;
+    public GameObject evilHeadMesh;
+    public GameObject helBoard;
     private bool isCheck;
-    public EvilCinematicsActions() {
-    }
     private void Start() {
         particles.SetActive(false);
-        agent = base.gameObject.GetComponent<UnityEngine.NavMeshAgent>();
+        agent = gameObject.GetComponent<NavMeshAgent>();
         PlayAnimation(currentType);
         // destPos starts at the agent's own position, so Update has a target before
         // MoveToFinalPosition is called.
         destPos = agent.gameObject.transform.position;
-        princess = UnityEngine.Object.FindObjectOfType<PrincessCinematics>();
+        princess = FindObjectOfType<PrincessCinematics>();
     }
     /// <summary>
     /// While isCheck is set and the path is ready, the destination is reassigned every frame until
@@ -32,8 +32,8 @@ public class EvilCinematicsActions : UnityEngine.MonoBehaviour {
     private void Update() {
         if (isCheck && !agent.pathPending) {
             if (agent.remainingDistance < 0.01f) {
-                PlayAnimation(EvilCinematicsActions.Animtypes.SNEAK_IDLE);
-                base.transform.LookAt(princess.gameObject.transform);
+                PlayAnimation(Animtypes.SNEAK_IDLE);
+                transform.LookAt(princess.gameObject.transform);
                 isCheck = false;
                 // Sneak idle is set here only once the destination is reached.
                 IsSneakIdelState = true;
@@ -52,15 +52,15 @@ public class EvilCinematicsActions : UnityEngine.MonoBehaviour {
     /// The Animator state number is not the enum value. WALK, whose enum value is 2, sends 1, and
     /// SNEAK_IDLE, whose value is 1, sends 2, so never cast the enum straight to an int.
     /// </summary>
-    public void PlayAnimation(EvilCinematicsActions.Animtypes type) {
+    public void PlayAnimation(Animtypes type) {
         int state = 0;
-        if (type == EvilCinematicsActions.Animtypes.IDLE) {
+        if (type == Animtypes.IDLE) {
             state = 0;
-        } else if (type == EvilCinematicsActions.Animtypes.WALK) {
+        } else if (type == Animtypes.WALK) {
             state = 1;
-        } else if (type == EvilCinematicsActions.Animtypes.SNEAK_IDLE) {
+        } else if (type == Animtypes.SNEAK_IDLE) {
             state = 2;
-        } else if (type == EvilCinematicsActions.Animtypes.ACTION) {
+        } else if (type == Animtypes.ACTION) {
             state = 3;
         }
         // Any type not listed here falls back to state 0, which is idle.
@@ -72,7 +72,7 @@ public class EvilCinematicsActions : UnityEngine.MonoBehaviour {
     /// <summary>
     /// These values do not match the Animator state numbers; PlayAnimation holds that mapping.
     /// </summary>
-    public enum Animtypes : int {
+    public enum Animtypes {
         IDLE = 0,
         SNEAK_IDLE = 1,
         WALK = 2,

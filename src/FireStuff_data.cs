@@ -1,10 +1,10 @@
+using UnityEngine;
+
 /// <summary>
 /// Holds only FireItemNumber; Start and Update are empty.
 /// </summary>
-public class FireStuff_data : UnityEngine.MonoBehaviour {
+public class FireStuff_data : MonoBehaviour {
     public int FireItemNumber;
-    public FireStuff_data() {
-    }
     private void Start() {
     }
     private void Update() {

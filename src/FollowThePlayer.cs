@@ -1,7 +1,7 @@
-public class FollowThePlayer : UnityEngine.MonoBehaviour {
-    public UnityEngine.GameObject player_parachute;
-    public FollowThePlayer() {
-    }
+using UnityEngine;
+
+public class FollowThePlayer : MonoBehaviour {
+    public GameObject player_parachute;
     private void Start() {
     }
     private void Update() {
@@ -11,15 +11,15 @@ public class FollowThePlayer : UnityEngine.MonoBehaviour {
     /// tween's time field in seconds.
     /// </summary>
     public void follow_player() {
-        base.gameObject.GetComponentInChildren<Follow>().target.gameObject.SetActive(true);
-        base.gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(0);
+        gameObject.GetComponentInChildren<Follow>().target.gameObject.SetActive(true);
+        gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(0);
         // Moveplayer is invoked by name, so renaming it breaks this call silently.
-        base.Invoke("Moveplayer", base.gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<AnimateTweenUsingPositionArray>().time);
+        Invoke("Moveplayer", gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<AnimateTweenUsingPositionArray>().time);
     }
     private void Moveplayer() {
         player_parachute.SetActive(false);
         // Follow is enabled only after the parachute is hidden.
-        base.gameObject.GetComponentInChildren<Follow>().enabled = true;
-        base.gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<MockupMovePlayer>().mock_move();
+        gameObject.GetComponentInChildren<Follow>().enabled = true;
+        gameObject.GetComponentInChildren<Follow>().target.parent.gameObject.GetComponent<MockupMovePlayer>().mock_move();
     }
 }
