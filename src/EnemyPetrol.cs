@@ -8,7 +8,7 @@ public class EnemyPetrol : MonoBehaviour
     private int destPoint = 0;
     private NavMeshAgent agent;
     private AIController AiController;
-    bool flag = true;
+    bool checkingArrival = true;
     public bool is_civilian;
     public float movementSpeed = 0.01f;
     bool EscortingEnemies;
@@ -68,13 +68,13 @@ public class EnemyPetrol : MonoBehaviour
     private static bool is_reached_at_destination = false;
     void Update()
     {
-        if (points.Length > 0 && flag && !AiController.isAlert && agent)
+        if (points.Length > 0 && checkingArrival && !AiController.isAlert && agent)
         {
-            // Within 0.2 units the walk blend drops to 0 and turn() starts. turn() clears flag
+            // Within 0.2 units the walk blend drops to 0 and turn() starts. turn() clears checkingArrival
             // before its first wait, so it starts only once per arrival.
             if (agent != null && agent.enabled && agent.remainingDistance < 0.2f)
             {
-                AiController.Anim.SetFloat("Translate", (float)(0));
+                AiController.Anim.SetFloat("Translate", 0f);
                 StartCoroutine(turn());
 
             }
@@ -88,15 +88,15 @@ public class EnemyPetrol : MonoBehaviour
     IEnumerator turn()
     {
         if (EscortingEnemies)
-        { flag = false; yield break; }
-        flag = false;
+        { checkingArrival = false; yield break; }
+        checkingArrival = false;
         // Pauses for turningStay seconds, then walks at half speed for one second before arrival
         // is checked again. This gives the agent time to leave the waypoint it just reached.
         yield return new WaitForSeconds(turningStay);
         GotoNextPoint();
         AiController.Anim.SetFloat("Translate", movementSpeed / 2);
         yield return new WaitForSeconds(1f);
-        flag = true;
+        checkingArrival = true;
     }
 
     void OnTriggerEnter(Collider other)
