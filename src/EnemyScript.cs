@@ -144,7 +144,7 @@ public class EnemyScript : MonoBehaviour
 					self.enabled = true;
 					self.stoppingDistance = 0.0f;
 					
-					distanceOffset = UnityEngine.Random.Range((int) MIN_RAND_STOP, (int) MAX_RAND_STOP);
+					distanceOffset = UnityEngine.Random.Range(MIN_RAND_STOP, MAX_RAND_STOP);
 					self.SetDestination(targetTransform.position);
 					StartCoroutine("SADmoveToTargetNavMesh");
 				}else
@@ -178,10 +178,10 @@ public class EnemyScript : MonoBehaviour
 		
 		if(isSoldier)
 		{
-			int blink = UnityEngine.Random.Range(0,100);
+			int chance = UnityEngine.Random.Range(0,100);
 			
 			
-			if(blink>80)
+			if(chance>80)
 			{			
 				Methods.playSound(randomSoldierSounds[UnityEngine.Random.Range(0,randomSoldierSounds.Length)]);
 			}
