@@ -27,15 +27,13 @@ public class EnemyDO
 		public const int CASH_COPTER = 125;
 		public const int CASH_TANK = 365;
 
-        public EnemyDO.Type type;
+        public Type type;
         public float health;
         public float fireDamage;
         public float fireRate;
         public float moveSpeed;
         public float stopDistance;
         public float recycleDelay;
-
-        public EnemyDO() {}
 
         /// <summary>
         /// Copies every field one by one. A new field must also be added here, or copies keep its
