@@ -35,26 +35,26 @@ public class FuelPushServiceHandler : MonoBehaviour
             timeToNotify = -2000;
         }
 
-        int _l = -2;
-        if (_l <= 0)
+        int troopNotifTime = -2;
+        if (troopNotifTime <= 0)
         {
-            _l = -2;
+            troopNotifTime = -2;
         }
 
-        int _dl = (int)Constants.DailyTimer;
-        if (_dl <= 0)
+        int dailyGiftTime = (int)Constants.DailyTimer;
+        if (dailyGiftTime <= 0)
         {
-            _dl = -2;
+            dailyGiftTime = -2;
         }
-        int _wl = (int)Constants.WeeklyTimer;
-        if (_wl <= 0)
+        int weeklyGiftTime = (int)Constants.WeeklyTimer;
+        if (weeklyGiftTime <= 0)
         {
-            _wl = -2;
+            weeklyGiftTime = -2;
         }
-        int _ml = (int)Constants.MonthlyTimer;
-        if (_ml <= 0)
+        int monthlyGiftTime = (int)Constants.MonthlyTimer;
+        if (monthlyGiftTime <= 0)
         {
-            _ml = -2;
+            monthlyGiftTime = -2;
         }
         using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
