@@ -21,7 +21,7 @@ public class DoorCut : MonoBehaviour {
 		if(col.collider.gameObject.tag == Constants.TANK3D_TAG_File)
         {
             // A smoke effect spawns at the first contact point on every File hit.
-            GameObject smokeEffect = (GameObject)GameObject.Instantiate(Effect as GameObject);
+            GameObject smokeEffect = (GameObject)GameObject.Instantiate(Effect);
             smokeEffect.transform.position = col.contacts[0].point;
 
             // Sound and the FileCutRemains decrement happen once per door, on the hit that finds
