@@ -55,10 +55,10 @@ namespace Newtonsoft.Json.Utilities
                 else
                 {
                     // double check locking
-                    TValue value2;
-                    if (_store.TryGetValue(key, out value2))
+                    TValue existingValue;
+                    if (_store.TryGetValue(key, out existingValue))
                     {
-                        return value2;
+                        return existingValue;
                     }
 
                     // Copy-on-write: every new key copies the whole dictionary.
