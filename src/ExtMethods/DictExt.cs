@@ -15,12 +15,12 @@ namespace ExtMethods
 				return value;
 			}
 
-			return (V)null;
+			return null;
 		}
 		//********************************************************************
 		public static V ForceGet<K,V>(this Dictionary<K,V> dict, K key, V defVal) where V : class
 		{
-			V value = (V)null;
+			V value = null;
 			if(dict.TryGetValue(key, out value))
 			{
 				return value;
@@ -33,7 +33,7 @@ namespace ExtMethods
 		//********************************************************************
 		public static V ForceGet<K,V>(this Dictionary<K,V> dict, K key) where V : class
 		{
-			return dict.ForceGet(key, (V)null);
+			return dict.ForceGet(key, null);
 		}
 
 	}
