@@ -27,25 +27,21 @@ namespace OBDEZA
 			{
 				s_PrettyWriter.Reset();
 				JsonMapper.ToJson(obj, s_PrettyWriter);
-				string pretty = s_PrettyWriter.ToString();
 
-				return pretty;
+				return s_PrettyWriter.ToString();
 			}else{
-				string rawStr = JsonMapper.ToJson(obj);
-				return rawStr;
+				return JsonMapper.ToJson(obj);
 			}
 		}
 		//********************************************************************
 		public static T ToObj<T>(string str)
 		{
-			T data = JsonMapper.ToObject<T>(str);
-			return data;
+			return JsonMapper.ToObject<T>(str);
 		}
 		//********************************************************************
 		public static object ToObj(string str, Type t)
 		{
-			object obj = JsonMapper.ToObject(str, t);
-			return obj;
+			return JsonMapper.ToObject(str, t);
 		}
 	}
 }
