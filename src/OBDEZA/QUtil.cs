@@ -46,9 +46,7 @@ namespace OBDEZA {
 				y = Vector3.Cross(z,x);
 			}
 
-			Quaternion zyRot = Quaternion.LookRotation(z, y);
-
-			return zyRot;
+			return Quaternion.LookRotation(z, y);
 		}
 
 		//********************************************************************
@@ -74,9 +72,7 @@ namespace OBDEZA {
 				x = Vector3.Cross(y,z);
 			}
 
-			Quaternion zxRot = Quaternion.LookRotation(z, y);
-
-			return zxRot;
+			return Quaternion.LookRotation(z, y);
 		}
 		//********************************************************************
 		public static Quaternion LookAtXY(Vector3 lookDir, Vector3 refDir)
@@ -100,9 +96,7 @@ namespace OBDEZA {
 				y = Vector3.Cross(x,z);
 			}
 
-			Quaternion xyRot = Quaternion.LookRotation(x, y);
-
-			return xyRot;
+			return Quaternion.LookRotation(x, y);
 		}
 		//********************************************************************
 		public static Quaternion LookAtXZ(Vector3 lookDir, Vector3 refDir)
@@ -126,9 +120,7 @@ namespace OBDEZA {
 				x = Vector3.Cross(z,y);
 			}
 
-			Quaternion xzRot = Quaternion.LookRotation(x, y);
-
-			return xzRot;
+			return Quaternion.LookRotation(x, y);
 		}
 		//********************************************************************
 		public static Quaternion LookAtYX(Vector3 lookDir, Vector3 refDir)
@@ -153,9 +145,7 @@ namespace OBDEZA {
 				y = Vector3.Cross(x,z);
 			}
 
-			Quaternion yxRot = Quaternion.LookRotation(z, x);
-
-			return yxRot;
+			return Quaternion.LookRotation(z, x);
 		}
 		//********************************************************************
 		public static Quaternion LookAtYZ(Vector3 lookDir, Vector3 refDir)
@@ -179,9 +169,7 @@ namespace OBDEZA {
 				y = Vector3.Cross(x,z);
 			}
 
-			Quaternion yzRot = Quaternion.LookRotation(y, z);
-
-			return yzRot;
+			return Quaternion.LookRotation(y, z);
 		}
 
 		//********************************************************************
