@@ -6,7 +6,7 @@ public class XmasLightBlinking : MonoBehaviour {
 	public GameObject[] Lights;
 	public float WaitValue;
 	public bool random;
-	int temp;
+	int roll;
 	bool Switch=true;
 	int i = 0;
 	bool[] LightActive = new bool[11];
@@ -43,8 +43,8 @@ public class XmasLightBlinking : MonoBehaviour {
 	public IEnumerator RandomLight()
 	{
 		while (true) {
-			temp = Random.Range(0,100);
-			if (temp>30 && !LightActive[i % Lights.Length]) {
+			roll = Random.Range(0,100);
+			if (roll>30 && !LightActive[i % Lights.Length]) {
 				Lights[i % Lights.Length].SetActive (true);
 			}else{
 				Lights[i % Lights.Length].SetActive (false);
