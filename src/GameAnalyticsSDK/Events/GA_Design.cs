@@ -9,7 +9,7 @@ namespace GameAnalyticsSDK.Events {
         public static void NewEvent(string eventName) {
             CreateNewEvent(eventName, null);
         }
-        private static void CreateNewEvent(string eventName, System.Nullable<float> eventValue) {
+        private static void CreateNewEvent(string eventName, float? eventValue) {
             // A value of 0f still counts as a value and is sent.
             if (eventValue.HasValue) {
                 GameAnalyticsSDK.Wrapper.GA_Wrapper.AddDesignEvent(eventName, eventValue.Value);

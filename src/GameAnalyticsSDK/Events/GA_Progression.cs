@@ -31,7 +31,7 @@ namespace GameAnalyticsSDK.Events {
         public static void NewEvent(GAProgressionStatus progressionStatus, string progression01, string progression02, string progression03, int score) {
             CreateEvent(progressionStatus, progression01, progression02, progression03, score);
         }
-        private static void CreateEvent(GAProgressionStatus progressionStatus, string progression01, string progression02, string progression03, System.Nullable<int> score) {
+        private static void CreateEvent(GAProgressionStatus progressionStatus, string progression01, string progression02, string progression03, int? score) {
             // A null score selects the call without a score; no default number is substituted.
             if (score.HasValue) {
                 GameAnalyticsSDK.Wrapper.GA_Wrapper.AddProgressionEventWithScore(progressionStatus, progression01, progression02, progression03, score.Value);
