@@ -43,7 +43,7 @@ namespace OBDEZA {
 				// Only spawns left without a parent are attached under this object.
 				// Already-parented ones keep their parent.
 				if(childT.parent==null) {
-					Misc.AddChild(base.transform,childGO);
+					Misc.AddChild(transform,childGO);
 				}
 			}
 		}
