@@ -1,4 +1,4 @@
-// J08 Ads: MoPub video/interstitial alternation by the saved AD_COUNT, AdMob interstitial, Upsight
+// Ads: MoPub video/interstitial alternation by the saved AD_COUNT, AdMob interstitial, Upsight
 // placements, nothing when ads are removed; Tapjoy connect, Tapstream tracker, Tapdaq cross-promo check.
 using System.Linq;
 using UnityEngine;

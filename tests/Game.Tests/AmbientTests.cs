@@ -1,4 +1,4 @@
-// J28 Ambient animation and sound: spinners, ping-pong tweens, blinkers, holders, the scale
+// Ambient animation and sound: spinners, ping-pong tweens, blinkers, holders, the scale
 // transition and the background music kept across scenes.
 using UnityEngine;
 using UnityEngine.Events;

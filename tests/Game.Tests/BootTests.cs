@@ -1,4 +1,4 @@
-// J01 Boot: GameState as the boot scene holds it, and its back-key routing.
+// Boot: GameState as the boot scene holds it, and its back-key routing.
 using GooglePlayGames;
 using UnityEngine;
 using Xunit;

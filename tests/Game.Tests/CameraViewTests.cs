@@ -1,4 +1,4 @@
-// J32 Camera helpers and debug views: follow, look and zoom; the GUI overlays draw what their code states.
+// Camera helpers and debug views: follow, look and zoom; the GUI overlays draw what their code states.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J27 Cinematics: the princess cutscene with its villain, the camera intro handing over to
+// Cinematics: the princess cutscene with its villain, the camera intro handing over to
 // SmoothFollow, and the typed captions and conversations.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J23 Companions: they follow the player and reach the safe area (level complete) or die (game over).
+// Companions: they follow the player and reach the safe area (level complete) or die (game over).
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J19 Doors, locks and breakables: file cuts, the key door, sliding doors, breakable lockers and
+// Doors, locks and breakables: file cuts, the key door, sliding doors, breakable lockers and
 // walls, the toilet part, the explosion, the lid, the vault and the push/pull props.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J29 Dragon hunt: contract, dragons, kills against the total, timer, tutorial and scene helpers.
+// Dragon hunt: contract, dragons, kills against the total, timer, tutorial and scene helpers.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J18 Enemy AI: AIController (chase, attack, alert), the patrols, the enemy guns, the bribe
+// Enemy AI: AIController (chase, attack, alert), the patrols, the enemy guns, the bribe
 // and the smaller NavMesh walkers. Also holds Actors, the scene objects the weapon, door and puzzle
 // tests share.
 using UnityEngine;

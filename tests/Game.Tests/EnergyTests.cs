@@ -1,4 +1,4 @@
-// J05 Energy: EnergyManager (refill, save on pause/quit, time away), its bars, the menu's energy view,
+// Energy: EnergyManager (refill, save on pause/quit, time away), its bars, the menu's energy view,
 // GenericTimer and the Android reminder plug-in (AndroidJava stand-in records the calls).
 using System;
 using System.Linq;

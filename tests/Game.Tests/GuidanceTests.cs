@@ -1,4 +1,4 @@
-// J24 Guidance and hints: the guiding arrow, hints in order, blinking buttons, pointers and arrows.
+// Guidance and hints: the guiding arrow, hints in order, blinking buttons, pointers and arrows.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J21 Hazards: flames, fire, spikes, lava, lasers and moving tiles acting on the player.
+// Hazards: flames, fire, spikes, lava, lasers and moving tiles acting on the player.
 using UnityEngine;
 using Xunit;
 

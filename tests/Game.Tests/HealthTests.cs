@@ -1,4 +1,4 @@
-// J15 Health, kills and drops: HealthController, KillBonusManager, bloodSpillScript, critical_shot,
+// Health, kills and drops: HealthController, KillBonusManager, bloodSpillScript, critical_shot,
 // BloodSplatterStickMan, disableGiftCollider.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J14 Gameplay HUD: HudScript's mission flow, timer, pickups, pause, scene buttons, level end; RateUsScript;
+// Gameplay HUD: HudScript's mission flow, timer, pickups, pause, scene buttons, level end; RateUsScript;
 // TrySelection.
 using System.Linq;
 using GameAnalyticsSDK.Wrapper;

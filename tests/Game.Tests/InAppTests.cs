@@ -1,4 +1,4 @@
-// J07 In-app purchases: billing set up once, prices from the inventory, offers bought, the receipt
+// In-app purchases: billing set up once, prices from the inventory, offers bought, the receipt
 // verified by the game server, the purchase consumed and its coins, cash or energy granted.
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J04 Level select: the menu's level buttons (MenuScene), the in-game picker after a level, the unlock
+// Level select: the menu's level buttons (MenuScene), the in-game picker after a level, the unlock
 // dialog and the episode lock.
 using System;
 using UnityEngine;

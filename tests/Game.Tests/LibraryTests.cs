@@ -1,4 +1,4 @@
-// J33 Libraries and data objects: ExtMethods, OBDEZA (QUtil, PathUtil, Json, Dumper), ThreadSafeStore,
+// Libraries and data objects: ExtMethods, OBDEZA (QUtil, PathUtil, Json, Dumper), ThreadSafeStore,
 // Easing and the server data objects.
 using System;
 using System.Collections;

@@ -1,4 +1,4 @@
-// J02 Main menu and J03 Game modes: the menu scene as it would hold MainMenu, its panels, top bar,
+// Main menu and game modes: the menu scene as it would hold MainMenu, its panels, top bar,
 // level buttons and the energy manager; buttons pressed by the messages the UI sends.
 using System;
 using UnityEngine;
@@ -393,7 +393,7 @@ public class MenuTests : GameTest
         Assert.False(p.gameObject.activeSelf);
     }
 
-    // ---- J03 Game modes ----
+    // ---- Game modes ----
 
     [Fact]
     public void SurvivalAlwaysStartsLevelOneAndLoadsGameplay()

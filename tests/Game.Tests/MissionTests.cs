@@ -1,4 +1,4 @@
-// J13 Mission setup: EnemySpawnManager places a level from its LevelSpawnDef and spawns the enemies.
+// Mission setup: EnemySpawnManager places a level from its LevelSpawnDef and spawns the enemies.
 // GameplayScene builds the gameplay scene's objects (HUD, spawn manager, player, camera, pools) as the
 // scene holds them; HudTests and HealthTests use it too.
 using System.Linq;
@@ -125,7 +125,7 @@ class GameplayScene
         enemyPrefab = EnemyPrefab();
         spawner.enemyPrefabs = spawner.enemyPrefabs_RiotMode = new[] { enemyPrefab };
         spawner.wife = C<Civilian>("Wife").gameObject;
-        spawner.wife.GetComponent<Civilian>().enabled = false;   // the companion's walk is J23's
+        spawner.wife.GetComponent<Civilian>().enabled = false;   // the companion's walk is tested in CompanionTests
         spawner.escapeCheckPoint = Go("EscapeCheckPoint"); spawner.safeArea = Go("SafeArea"); spawner.guidingArrow = Go("Arrow");
         spawner.inital_checkPoint = Go("InitialCheckPoint"); spawner.LockedDoor = Go("LockedDoor"); spawner.BlockedDoor = Go("BlockedDoor");
         spawner.Grenade = Go("Grenade"); spawner.Key = Go("Key"); spawner.GasCylinder = Go("Gas");
@@ -140,7 +140,7 @@ class GameplayScene
         bonus.tutorialGift = Go("TutorialGift");
         C<Bonus>("Gift", bonus.tutorialGift.transform);
         bonus.gift1 = C<Bonus>("Gift1").gameObject; bonus.gift2 = C<Bonus>("Gift2").gameObject; bonus.gift3 = C<Bonus>("Gift3").gameObject;
-        // Every level holds the tutorial object; its steps are J25's.
+        // Every level holds the tutorial object; its steps are tested in TutorialTests.
         var tut = Go("Tutorial");
         tut.SetActive(false);
         tut.AddComponent<tutorialScripts>().enabled = false;

@@ -1,4 +1,4 @@
-// J16 Player character: Controller3DExample, AttackAnimationEventReciever, MockupMovePlayer, Chest, Follow,
+// Player character: Controller3DExample, AttackAnimationEventReciever, MockupMovePlayer, Chest, Follow,
 // FollowThePlayer, enableCombo, punchEnable, jetsky_sitting_style, RootMotionScript, Communicator,
 // LeadMeToRightDestination (weaponColliderHandler: HealthTests.Punch).
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J09 Progress and settings: PreferenceManager's saved progress, Constants' shared rules and helpers,
+// Progress and settings: PreferenceManager's saved progress, Constants' shared rules and helpers,
 // Methods (pause, sound, shuffles, random, sums) and GameMethods.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J20 Puzzles and items: the computer-room password, the gas cylinder countdown and the level-7 gift
+// Puzzles and items: the computer-room password, the gas cylinder countdown and the level-7 gift
 // machine with its conveyor.
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J26 Level result screens: LevelCompleteFailScript (medal from the level clock, texts, rate-us,
+// Level result screens: LevelCompleteFailScript (medal from the level clock, texts, rate-us,
 // retry/home/next/level selection) and LevelWinFail (survival kills and cash, revive, score, toast).
 using System.Linq;
 using System.Reflection;

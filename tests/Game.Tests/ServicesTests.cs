@@ -1,4 +1,4 @@
-// J10 Play services, J11 Analytics, J12 Local notifications.
+// Play services, analytics and local notifications.
 using System;
 using System.Linq;
 using GameAnalyticsSDK;
@@ -15,7 +15,7 @@ public class ServicesTests : GameTest
 
     static PlayGamesPlatform Play { get { return (PlayGamesPlatform)Social.Active; } }
 
-    // J10: the menu's leaderboard button signs in first (submitting the survival best), then shows the board.
+    // Play services: the menu's leaderboard button signs in first (submitting the survival best), then shows the board.
     [Fact]
     public void LeaderboardButtonSignsInSubmitsSurvivalBestThenShowsBoard()
     {
@@ -108,7 +108,7 @@ public class ServicesTests : GameTest
         Assert.Equal(Gravity.LEFT, Gravity.LEFT | Gravity.CENTER_HORIZONTAL);
     }
 
-    // J11: the menu's welcome tutorial logs its design event through GAManager to GameAnalytics.
+    // Analytics: the menu's welcome tutorial logs its design event through GAManager to GameAnalytics.
     [Fact]
     public void WelcomeTutorialLogsItsDesignEventToGameAnalytics()
     {
@@ -169,7 +169,7 @@ public class ServicesTests : GameTest
         Assert.Equal("resource Sink:Coins:Weapon:bat = 2.5", GA_Wrapper.Events[2].ToString());
     }
 
-    // J12: pausing the game schedules the come-back notifications, resuming clears them, quitting
+    // Local notifications: pausing the game schedules the come-back notifications, resuming clears them, quitting
     // schedules them again.
     [Fact]
     public void PauseSchedulesComeBackNotificationsResumeClearsThemQuitSchedulesAgain()

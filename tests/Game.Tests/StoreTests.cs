@@ -1,4 +1,4 @@
-// J06 Store and weapons: weapon rows bought and equipped from the menu's store, the IAP pack offered
+// Store and weapons: weapon rows bought and equipped from the menu's store, the IAP pack offered
 // when money falls short, level gates, upgrade backups, stat bars and the upgrade suggestion popup.
 using System.Linq;
 using GameAnalyticsSDK.Wrapper;

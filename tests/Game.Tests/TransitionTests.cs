@@ -1,4 +1,4 @@
-// J22 In-level transitions and scenery switches: teleport with fade, tunnel, ladder, switches on
+// In-level transitions and scenery switches: teleport with fade, tunnel, ladder, switches on
 // triggers, rain and snow, checkpoint rewards.
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// J25 Tutorials: tutorialScripts' steps per level advancing on the Constants it polls, the fire and
+// Tutorials: tutorialScripts' steps per level advancing on the Constants it polls, the fire and
 // enemy-catch triggers, the tank tutorial's pointer and turret check.
 using System.Linq;
 using GameAnalyticsSDK.Wrapper;

@@ -1,4 +1,4 @@
-// J30 Tank and ship controls: the chosen tank with its upgrades, the four control schemes, turret
+// Tank and ship controls: the chosen tank with its upgrades, the four control schemes, turret
 // aim, fire buttons, air strike, SAM surfacing and the workshop's drag rotation.
 using UnityEngine;
 using Xunit;

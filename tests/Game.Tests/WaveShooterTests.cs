@@ -1,4 +1,4 @@
-// J31 Wave shooter: enemies of five kinds against the level state and the player, the level
+// Wave shooter: enemies of five kinds against the level state and the player, the level
 // managers, the level switch, aircraft, pools and aiming.
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// J17 Player weapons: the gun from a level on, a click that fires at an enemy or an office worker,
+// Player weapons: the gun from a level on, a click that fires at an enemy or an office worker,
 // the flamethrower, the strangle along a bezier and the recoil tweens.
 using UnityEngine;
 using Xunit;
