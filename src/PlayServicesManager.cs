@@ -39,17 +39,13 @@ public class PlayServicesManager
 		public const string A_UNTOUCHABLE5 = "ACHIEVEMENT_ID_UNTOUCHABLE5_PLACEHOLDER";
 		public const string A_UNTOUCHABLE10 = "ACHIEVEMENT_ID_UNTOUCHABLE10_PLACEHOLDER";
 		public const string A_UNTOUCHABLE50 = "ACHIEVEMENT_ID_UNTOUCHABLE50_PLACEHOLDER";
-		public PlayServicesManager ()
-		{
-		
-		}
 		public static void SignIn(){
 				//handle null object reference
 				try{
 						Social.localUser.Authenticate(delegate(bool success) {
-								int pl = PreferenceManager.getSurvivalMax(); 
-								if(pl > 0){
-										SubmitScoreSurvialKills(pl);
+								int bestKills = PreferenceManager.getSurvivalMax(); 
+								if(bestKills > 0){
+										SubmitScoreSurvialKills(bestKills);
 								}
 						});
 				}catch(UnityException){
