@@ -282,9 +282,7 @@ public class Methods
 
 	public static LevelData loadAndGetLevelData(int epi,int lvl)
 	{
-		LevelData ld =  Resources.Load("GWLevelFiles/EP"+epi+"LVL"+lvl, typeof(LevelData)) as LevelData;
-		
-		return ld;	
+		return Resources.Load("GWLevelFiles/EP"+epi+"LVL"+lvl, typeof(LevelData)) as LevelData;
 	}
 
 }

@@ -16,8 +16,7 @@ public class PoolHandler : MonoBehaviour {
 	}
 	
 	public FireEffectParticleScript getFireEffect(Vector3 position){
-		FireEffectParticleScript fireEffect = ObjectPool.Spawn<FireEffectParticleScript> (fireEffectPrefab, position);
-		return fireEffect;
+		return ObjectPool.Spawn<FireEffectParticleScript> (fireEffectPrefab, position);
 	}
 
 	public void showSplat(Vector3 pos){
