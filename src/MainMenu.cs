@@ -144,8 +144,8 @@ public class MainMenu : MonoBehaviour
 	void onStorePressed()
     {
 		StorePrefab.GetComponent<NewStoreScript> ().refreshItems ();
-		int _tempFlag = PreferenceManager.getItemEquipped ();
-        StoreScreen.gameObject.GetComponentInChildren<tk2dUIScrollableArea>().SetScrollPercentWithoutEvent((_tempFlag - 1 == -1 ? 0 : _tempFlag - 1) * 0.1f);
+		int equippedItem = PreferenceManager.getItemEquipped ();
+        StoreScreen.gameObject.GetComponentInChildren<tk2dUIScrollableArea>().SetScrollPercentWithoutEvent((equippedItem - 1 == -1 ? 0 : equippedItem - 1) * 0.1f);
 
         currentView = View.STORE;
 		BackButton.MoveToPostion (0, false, 0);
@@ -255,12 +255,12 @@ public class MainMenu : MonoBehaviour
             currentView = View.LEVELS;
             PlayButton.SetActive(false);
             levels.refreshLevels();
-            int _tempMissionBtn = PreferenceManager.getEscapeLevel();
-            if (_tempMissionBtn <= 10)
+            int escapeLevel = PreferenceManager.getEscapeLevel();
+            if (escapeLevel <= 10)
             {
                 levels.Chapter1Call();
             }
-            else if (_tempMissionBtn <= 20)
+            else if (escapeLevel <= 20)
             {
                 levels.Chapter2Call();
             }
