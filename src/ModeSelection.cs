@@ -33,8 +33,8 @@ public class ModeSelection : MonoBehaviour
         Constants.SelectedGameMode = Constants.GAME_MODE.ESCAPE;
         // Clamp stored progress to 31, the level count ModeIni divides by, so the bar never
         // exceeds full width.
-        if(PreferenceManager.getEscapeLevel() > 31) {
-            PreferenceManager.setEscapeLevel(31);
+        if(PreferenceManager.getEscapeLevel() > Constants.LEVELS_IN_BUILD) {
+            PreferenceManager.setEscapeLevel(Constants.LEVELS_IN_BUILD);
 
         }
 		ModeScreen.MoveToPostion(1, false, 0);

@@ -404,10 +404,10 @@ public class PreferenceManager  {
 
     public static void setEscapeLevel(int Lvl)
     {
-        if (Lvl <= 31)
+        if (Lvl <= Constants.LEVELS_IN_BUILD)
             PlayerPrefs.SetInt(EscapeLevel, Lvl);
         else
-            PlayerPrefs.SetInt(EscapeLevel, 31);
+            PlayerPrefs.SetInt(EscapeLevel, Constants.LEVELS_IN_BUILD);
     }
 
     public static int getRiotLevel()
@@ -902,7 +902,7 @@ public class PreferenceManager  {
 
     public static int getInvisiabilityLevel()
     {
-        return PlayerPrefs.GetInt(K_Invisiability, 1);
+        return PlayerPrefs.GetInt(K_Invisiability, BASE_InvisiabilityLevel);
     }
     //################################
     //########### AIR STRIKE LEVEL ###########
@@ -918,7 +918,7 @@ public class PreferenceManager  {
 
     public static int getAirStrikeLevel()
     {
-        return PlayerPrefs.GetInt(K_AirStrike, 1);
+        return PlayerPrefs.GetInt(K_AirStrike, BASE_AirStrikeLevel);
     }
     //################################
     //########### PLAYER CASH ###########
@@ -1141,7 +1141,7 @@ public class PreferenceManager  {
 
     public static int getKillShots()
     {
-        return PlayerPrefs.GetInt(K_KillShots, 0);
+        return PlayerPrefs.GetInt(K_KillShots, BASE_KillShot);
     }
     //################################
 
