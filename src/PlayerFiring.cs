@@ -24,14 +24,14 @@ public class PlayerFiring : MonoBehaviour {
         // GetMouseButtonDown is true only in the frame of the press, so it is read every frame.
         if (Input.GetMouseButtonDown(0) && !Constants.IsGamePause)
         {
-            RaycastHit targetObject;
-            Ray ray_ = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f));
-            Debug.DrawRay(ray_.origin, ray_.direction * 10, Color.yellow);
-            if (Physics.Raycast(ray_.origin, ray_.direction, out targetObject, 100.0f))
+            RaycastHit hit;
+            Ray ray = Camera.main.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f));
+            Debug.DrawRay(ray.origin, ray.direction * 10, Color.yellow);
+            if (Physics.Raycast(ray.origin, ray.direction, out hit, 100.0f))
             {
                 // Any collider within 0.2 units of the hit point counts, so a near miss still
                 // connects.
-                Collider[] hitColliders = Physics.OverlapSphere(targetObject.point, 0.2f);
+                Collider[] hitColliders = Physics.OverlapSphere(hit.point, 0.2f);
                 foreach (Collider c in hitColliders)
                 {
                     // firstkilled limits each click to one enemy. It is re-armed after the loop.
@@ -47,7 +47,7 @@ public class PlayerFiring : MonoBehaviour {
                         else if (ft && ft.enabled == true)
                         {
                             // Aims at the object the ray struck, which may not be c.
-                            Vector3 lookTarget = targetObject.transform.position;
+                            Vector3 lookTarget = hit.transform.position;
                             lookTarget.y = 0;
 
                             transform.LookAt(lookTarget);
@@ -71,7 +71,7 @@ public class PlayerFiring : MonoBehaviour {
                         }
                         else if (ft && ft.enabled == true)
                         {
-                            Vector3 lookTarget = targetObject.transform.position;
+                            Vector3 lookTarget = hit.transform.position;
                             lookTarget.y = 0;
 
                             transform.LookAt(lookTarget);

@@ -13,9 +13,9 @@ public class RectScript : MonoBehaviour {
 	}
 
 	void OnGUI(){
-		Vector3 temp = Camera.main.WorldToScreenPoint (cubePos.transform.position);
-		temp.y = Screen.height - temp.y;
-		if (aimRect.Contains (temp))GUI.Box(aimRect,"Box In Rect");
+		Vector3 screenPos = Camera.main.WorldToScreenPoint (cubePos.transform.position);
+		screenPos.y = Screen.height - screenPos.y;
+		if (aimRect.Contains (screenPos))GUI.Box(aimRect,"Box In Rect");
 		else GUI.Box(aimRect,"This is a title");
 	}
 }
