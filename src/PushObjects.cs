@@ -8,7 +8,7 @@ public class PushObjects : MonoBehaviour {
 	private AudioSource pull_push_sound;    
 
 	private float pull_thrust=10f;
-	bool flag=true;
+	bool canMove=true;
 	// Use this for initialization
 	void Start () {
 		// Needs an object tagged PullPushSound with an AudioSource to exist at Start.
@@ -22,8 +22,8 @@ public class PushObjects : MonoBehaviour {
 	
 	void OnTriggerStay(Collider col){
         
-		// flag blocks repeats until FreezeObject re-arms it.
-		if(col.gameObject.tag == Constants.TANK3D_TAG_PLAYER && Constants.PushButtonPressed && flag){
+		// canMove blocks repeats until FreezeObject re-arms it.
+		if(col.gameObject.tag == Constants.TANK3D_TAG_PLAYER && Constants.PushButtonPressed && canMove){
 			pull_push_sound.Play();
             gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
             // Y position and all rotations stay frozen, so the object only slides along the floor.
@@ -31,17 +31,17 @@ public class PushObjects : MonoBehaviour {
             // Push makes the collider solid so the player's contact shoves it. Pull leaves it a
             // trigger.
             gameObject.collider.isTrigger = false;
-            flag=false;
+            canMove=false;
             Invoke("FreezeObject", 2f);
             
         }
-		else if(col.gameObject.tag == Constants.TANK3D_TAG_PLAYER && Constants.PullButtonPressed && flag){
+		else if(col.gameObject.tag == Constants.TANK3D_TAG_PLAYER && Constants.PullButtonPressed && canMove){
 			pull_push_sound.Play();
             gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
             gameObject.GetComponent<Rigidbody>().constraints = (RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ);
 			// The impulse grows with distance: 1 unit away gives 10, 2 units gives 20.
 			gameObject.GetComponent<Rigidbody>().AddForce((col.gameObject.transform.position - gameObject.transform.position)*pull_thrust,ForceMode.Impulse);
-            flag = false;
+            canMove = false;
             Invoke("FreezeObject", 2f);
 		}
 	}
@@ -53,6 +53,6 @@ public class PushObjects : MonoBehaviour {
     {
         gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
         gameObject.collider.isTrigger = true;
-        flag = true;
+        canMove = true;
     }
 }
