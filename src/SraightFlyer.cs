@@ -18,7 +18,7 @@ public class SraightFlyer : MonoBehaviour {
 		transform.position = startPos.position;
 		yield return new WaitForSeconds(startDelay);
 		controller = GetComponent<DragonController>();
-		controller.anim.speed = UnityEngine.Random.Range(0.8f, 1.0f);
+		controller.anim.speed = Random.Range(0.8f, 1.0f);
 		while(!controller.isDead){
 			
 			LeanTween.move(transform.parent.gameObject, endPos.position, duration);

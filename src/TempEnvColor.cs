@@ -13,7 +13,7 @@ public class TempEnvColor : MonoBehaviour {
 	/// <summary>
 	/// Channels are given as 0-255 and scaled to 0..1. For example, 128/255 is about 0.502.
 	/// </summary>
-	private float div = (float)255;
+	private float div = 255f;
 	private int totalShades = 6;
 
 	void Start () {
