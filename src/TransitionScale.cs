@@ -7,7 +7,7 @@ using UnityEngine.Events;
 public class TransitionParams {
     public float duration = 0.0f;
     public float delay = 0.0f;
-    public EaseType easing = 0;
+    public EaseType easing = EaseType.Linear;
 }
 
 public class BaseTween : MonoBehaviour {
