@@ -2,31 +2,31 @@ using UnityEngine;
 
 public class ScaleAnimation : MonoBehaviour {
 
-	private float offset = -1f;
+	private float direction = -1f;
 	public float intensity = 1f;
 	public float limit = 1f;
 
-	private float sc;
+	private float scale;
 
 	void Start () {
-		sc = transform.localScale.x;
+		scale = transform.localScale.x;
 	}
 
 	/// <summary>
 	/// Shrinks first, then bounces between 1 - limit and 1 + limit; z always stays 1.
 	/// </summary>
 	void Update () {
-		sc += offset * intensity * Time.deltaTime;
+		scale += direction * intensity * Time.deltaTime;
 
-		if (sc > 1f + limit) {
-			sc = 1f + limit;
-			offset = -1f;
-		} else if (sc < 1f - limit) {
-			sc = 1f - limit;
-			offset = 1f;
+		if (scale > 1f + limit) {
+			scale = 1f + limit;
+			direction = -1f;
+		} else if (scale < 1f - limit) {
+			scale = 1f - limit;
+			direction = 1f;
 		}
 
-		transform.localScale = new Vector3 (sc, sc, 1f);
+		transform.localScale = new Vector3 (scale, scale, 1f);
 	}
 
 	/// <summary>
