@@ -15,15 +15,15 @@ public class StartKeyBlinking : MonoBehaviour {
 	void OnTriggerEnter(Collider other)
 	{
 		if (is_hammer) {
-				GameObject hmr = GameObject.FindGameObjectWithTag ("hammerBtn");
-				if ((other.tag == Constants.TANK3D_TAG_PLAYER) && (hmr) && (hmr.activeSelf)) {
-						hmr.GetComponent<KeyBlinking> ().makeItBlink ();
+				GameObject hammerButton = GameObject.FindGameObjectWithTag ("hammerBtn");
+				if ((other.tag == Constants.TANK3D_TAG_PLAYER) && (hammerButton) && (hammerButton.activeSelf)) {
+						hammerButton.GetComponent<KeyBlinking> ().makeItBlink ();
 				}
 		} else {
-				GameObject go = GameObject.FindGameObjectWithTag ("KeyToOpen");
+				GameObject keyButton = GameObject.FindGameObjectWithTag ("KeyToOpen");
 
-				if ((other.tag == Constants.TANK3D_TAG_PLAYER) && (go) && (go.activeSelf)) {
-						go.GetComponent<KeyBlinking> ().makeItBlink ();
+				if ((other.tag == Constants.TANK3D_TAG_PLAYER) && (keyButton) && (keyButton.activeSelf)) {
+						keyButton.GetComponent<KeyBlinking> ().makeItBlink ();
 				}
 		}
 	}

@@ -14,8 +14,8 @@ public class SwitchScreenScript : MonoBehaviour {
         {
             // Requires an object tagged BackGroundMusic with an AudioSource whenever Target is
             // Menu.
-            GameObject gometaSound = GameObject.FindGameObjectWithTag("BackGroundMusic");
-            AudioSource sound = gometaSound.GetComponent<AudioSource>();
+            GameObject backgroundMusic = GameObject.FindGameObjectWithTag("BackGroundMusic");
+            AudioSource sound = backgroundMusic.GetComponent<AudioSource>();
             if(!sound.isPlaying)
             {
                 sound.Play();

@@ -35,9 +35,9 @@ public class Tank3DBeforePlayTutorial : MonoBehaviour
     private void Start()
     {
         // The options buttons are hidden while the welcome tutorial runs.
-        foreach (var transform in OptionsButtons)
+        foreach (var button in OptionsButtons)
         {
-            transform.gameObject.SetActive(false);
+            button.gameObject.SetActive(false);
         }
         GAManager.Instance.LogDesignEvent("Welcome");
     }
