@@ -332,9 +332,9 @@ public class TutorialScript : MonoBehaviour {
 		enableCollider(btnPowerUp, true);
 	}
 
-	void enableCollider(GameObject btn, bool flag)
+	void enableCollider(GameObject btn, bool isEnabled)
 	{
-		btn.collider.enabled = flag;
+		btn.collider.enabled = isEnabled;
 	}
 
 }

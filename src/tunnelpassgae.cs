@@ -6,7 +6,7 @@ public class tunnelpassgae : MonoBehaviour
 	public Vector3 end_position_offset;
 	public GameObject fadeIn;
 	AudioSource fadeInSound;
-	private Vector3 playertransform;
+	private Vector3 playerLocalPosition;
 	void Start()
 	{
 		fadeInSound = GameObject.FindGameObjectWithTag("FadeSound").GetComponent<AudioSource>();
@@ -21,7 +21,7 @@ public class tunnelpassgae : MonoBehaviour
 	{   
 		if(other.gameObject.tag == Constants.TANK3D_TAG_PLAYER)
 		{
-			playertransform=other.gameObject.transform.localPosition;
+			playerLocalPosition=other.gameObject.transform.localPosition;
 			fadeIn.SetActive(true);	
 			other.gameObject.GetComponent<NavMeshAgent>().enabled=false;
 			fadeInSound.Play();
@@ -31,12 +31,12 @@ public class tunnelpassgae : MonoBehaviour
 			StartCoroutine(EnableNavMesh(other) );
 		}
 	}
-	IEnumerator EnableNavMesh(Collider obj){
+	IEnumerator EnableNavMesh(Collider player){
 
 		yield return new WaitForSeconds(0.3f);	
 
-		obj.gameObject.transform.localPosition = playertransform;
-		obj.gameObject.GetComponent<NavMeshAgent>().enabled=true;
+		player.gameObject.transform.localPosition = playerLocalPosition;
+		player.gameObject.GetComponent<NavMeshAgent>().enabled=true;
 	}
 	void tempfunction()
 	{
@@ -45,8 +45,8 @@ public class tunnelpassgae : MonoBehaviour
 	void ResetFade()
 	{
 		fadeIn.SetActive(false);
-		Color tmp=Color.black;
-		tmp.a = 255.0f;
-		fadeIn.GetComponent<tk2dSprite>().color = tmp;
+		Color fadeColor=Color.black;
+		fadeColor.a = 255.0f;
+		fadeIn.GetComponent<tk2dSprite>().color = fadeColor;
 	}
 }
