@@ -179,7 +179,6 @@ public class tutorialScripts : MonoBehaviour
 	{
 		while (true)
 		{
-			float y = Mathf.Clamp(Camera.transform.localRotation.y, 0.35f, 0.47f);
 			if(Camera.transform.localRotation.y >0.45f)
 			{
 				CameraMovementTutorial.SetActive(false);
